@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class NoAction : ActionLockStep
+{
+    public override void ProcessAction()
+    {
+        //Does nothing
+    }
+}
