@@ -25,8 +25,8 @@ public class EnduranceLogic : MonoBehaviourPun
     private void Update() {
         EnduranceRegen();
 
-        // The exact check works only when Endurance is clamped to a MinEndurance of 0; regen then
-        // lifts it above 0 the next frame, so the break triggers once.
+        // The exact check works only when Endurance is clamped to a MinEndurance of 0; the clamp
+        // frame skips regen, which lifts it above 0 the next frame, so the break triggers once.
         if(Endurance == 0f && !_isActive)
         {
             audioManager.PlaySoundEffect(FighterAudioManager.AudioEffects.BrokenEndurance);
@@ -39,7 +39,7 @@ public class EnduranceLogic : MonoBehaviourPun
         {
             Endurance = MinEndurance;
         }
-        if (Endurance < MaxEndurance)
+        else if (Endurance < MaxEndurance)
         {
             Endurance += EnduranceRegenRate * Time.deltaTime;
             
@@ -59,6 +59,12 @@ public class EnduranceLogic : MonoBehaviourPun
     public void RPC_DecreaseEndurance(int amount)
     {
         DecreaseEndurance(amount);
+    }
+
+    [PunRPC]
+    public void RPC_Superpower(int powerMultiplier)
+    {
+        PowerMultiplier = powerMultiplier;
     }
 
     private IEnumerator BrokenEndurance()

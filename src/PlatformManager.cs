@@ -71,7 +71,7 @@ public class PlatformManager : MonoBehaviourPun
 
     void InstantiatePlatform(PlatformData.PlatformType platformType, Vector3 platformPosition, int team)
     {
-        PlatformsInventorySO.Platform platform = PlatformsInventory.GetPlatform(platformType);
+        PlatformData platform = PlatformsInventory.GetPlatform(platformType);
         GameObject platformInstance = Instantiate(platform.Prefab);
         platformInstance.transform.SetParent(transform);
 

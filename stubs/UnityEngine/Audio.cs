@@ -1,0 +1,109 @@
+// Stand-in for Unity's UnityEngine.AudioClip and AudioSource (plain engine replacement for this project).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// A sound asset; here a name and a length.
+    /// </summary>
+    public sealed class AudioClip : Object
+    {
+        public int samples { get; private set; }
+        public int channels { get; private set; }
+        public int frequency { get; private set; }
+
+        public float length => frequency > 0 ? (float)samples / frequency : 0f;
+
+        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
+        {
+            return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
+        }
+    }
+
+    /// <summary>
+    /// Plays clips silently: it keeps the clip, loop and timing, so isPlaying is true from the
+    /// (delayed) start until the clip's length has passed, for ever when looping, or until Stop.
+    /// One-shots keep it playing for their own length.
+    /// </summary>
+    public class AudioSource : Behaviour
+    {
+        [SerializeField]
+        private AudioClip m_Clip;
+        public bool loop;
+        public bool playOnAwake = true;
+
+        [NonSerialized]
+        private float m_StartTime = float.PositiveInfinity;
+        [NonSerialized]
+        private bool m_Playing;
+        [NonSerialized]
+        private readonly List<float> m_OneShotEnds = new List<float>();
+
+        public AudioClip clip
+        {
+            get { return m_Clip; }
+            set { m_Clip = value; }
+        }
+
+        public bool isPlaying
+        {
+            get
+            {
+                m_OneShotEnds.RemoveAll(end => end <= Time.time);
+                return m_OneShotEnds.Count > 0 || (m_Playing && Time.time >= m_StartTime && (loop || m_Clip == null || Time.time < m_StartTime + m_Clip.length));
+            }
+        }
+
+        public void Play()
+        {
+            PlayDelayed(0f);
+        }
+
+        public void PlayDelayed(float delay)
+        {
+            if (m_Clip == null)
+            {
+                return;
+            }
+            m_Playing = true;
+            m_StartTime = Time.time + delay;
+        }
+
+        public void Stop()
+        {
+            m_Playing = false;
+            m_OneShotEnds.Clear();
+        }
+
+        public void PlayOneShot(AudioClip clip)
+        {
+            PlayOneShot(clip, 1f);
+        }
+
+        public void PlayOneShot(AudioClip clip, float volumeScale)
+        {
+            if (clip == null)
+            {
+                Debug.LogWarning("PlayOneShot was called with a null AudioClip.");
+                return;
+            }
+            m_OneShotEnds.Add(Time.time + clip.length);
+        }
+
+        // -- Monobehaviour Functions --
+
+        private void OnEnable()
+        {
+            if (playOnAwake)
+            {
+                Play();
+            }
+        }
+
+        private void OnDisable()
+        {
+            Stop();
+        }
+    }
+}

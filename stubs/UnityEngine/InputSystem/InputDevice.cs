@@ -1,0 +1,46 @@
+// Stand-in for Unity's UnityEngine.InputSystem.InputDevice and InputSystem (plain engine replacement for this project).
+using System.Collections.Generic;
+
+namespace UnityEngine.InputSystem
+{
+    /// <summary>
+    /// A device a player can be paired with, such as a keyboard or a gamepad.
+    /// </summary>
+    public class InputDevice
+    {
+        public string name { get; internal set; }
+        public string layout { get; internal set; }
+        public int deviceId { get; internal set; }
+
+        public override string ToString()
+        {
+            return layout + ":/" + name;
+        }
+    }
+
+    /// <summary>
+    /// The devices known to the input system; the host adds one for each joining controller.
+    /// </summary>
+    public static class InputSystem
+    {
+        private static readonly List<InputDevice> s_Devices = new List<InputDevice>();
+
+        public static ReadOnlyArray<InputDevice> devices => new ReadOnlyArray<InputDevice>(s_Devices.ToArray());
+
+        /// <summary>
+        /// Adds a device of the layout ("Keyboard", "Gamepad"); its name gets a number when taken.
+        /// </summary>
+        public static InputDevice AddDevice(string layout, string name = null)
+        {
+            string baseName = name ?? layout;
+            string uniqueName = baseName;
+            for (int i = 1; s_Devices.Exists(d => d.name == uniqueName); i++)
+            {
+                uniqueName = baseName + i;
+            }
+            InputDevice device = new InputDevice { layout = layout, name = uniqueName, deviceId = s_Devices.Count + 1 };
+            s_Devices.Add(device);
+            return device;
+        }
+    }
+}

@@ -1,0 +1,18 @@
+// Stand-in for Unity's UnityEngine.UI.InputField (plain engine replacement for this project).
+namespace UnityEngine.UI
+{
+    /// <summary>
+    /// A selectable holding editable text.
+    /// </summary>
+    public class InputField : Selectable
+    {
+        [SerializeField]
+        private string m_Text = "";
+
+        public string text
+        {
+            get { return m_Text; }
+            set { m_Text = value ?? ""; }
+        }
+    }
+}
