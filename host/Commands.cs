@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// Runs the script commands, one a line, against the running game. NAME is an active object's name,
 /// or a path "Parent/Child" where names repeat.
 /// </summary>
-public class Commands
+public partial class Commands
 {
     public const float FrameTime = 1f / 60f;
 
@@ -32,6 +32,21 @@ public class Commands
                     break;
                 case "show":
                     Show();
+                    break;
+                case "toggle":
+                    Toggle(rest);
+                    break;
+                case "type":
+                    Type(rest);
+                    break;
+                case "move":
+                    Move(rest);
+                    break;
+                case "join":
+                    Join(rest);
+                    break;
+                case "input":
+                    Input(rest);
                     break;
                 default:
                     Console.WriteLine("Unknown command: " + line);

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Builds the game's scenes in code, registered in build order.
 /// </summary>
-public static class Scenes
+public static partial class Scenes
 {
     public static void Register()
     {
