@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
@@ -48,6 +49,15 @@ public partial class Commands
                 case "input":
                     Input(rest);
                     break;
+                case "hover":
+                    Hover(rest);
+                    break;
+                case "submit":
+                    Submit(rest);
+                    break;
+                case "inspect":
+                    Inspect(rest);
+                    break;
                 default:
                     Console.WriteLine("Unknown command: " + line);
                     break;
@@ -60,43 +70,65 @@ public partial class Commands
     }
 
     /// <summary>
-    /// Runs frames of 1/60 s until that much time has passed, or the game quits.
+    /// Runs frames of 1/60 s until that much time has passed, or the game quits; the cloud's clock
+    /// moves on with them.
     /// </summary>
     public void Wait(float seconds)
     {
-        int frames = Mathf.Max(1, (int)Math.Round(seconds / FrameTime));
-        for (int i = 0; i < frames && !EngineHost.QuitRequested; i++)
+        for (int i = 0; i < Frames(seconds) && !EngineHost.QuitRequested; i++)
         {
             EngineHost.Step(FrameTime);
+            PhotonServer.Cloud.Advance(FrameTime);
         }
+    }
+
+    public static int Frames(float seconds)
+    {
+        return Mathf.Max(1, (int)Math.Round(seconds / FrameTime));
     }
 
     public void Click(string name)
     {
-        Button button = Find(name)?.GetComponent<Button>();
-        if (button == null)
+        if (!ExecuteEvents.Execute(Find(name), new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler))
         {
-            Console.WriteLine("click: no active button " + name);
-            return;
+            Console.WriteLine("click: nothing to click at " + name);
         }
-        button.OnPointerClick(new PointerEventData(EventSystem.current));
     }
 
     /// <summary>
-    /// Prints the text of every active Text, then the selected object.
+    /// Prints the active scene's name, the text of every active Text, the value of every active
+    /// ProgressBar, then the selected object.
     /// </summary>
     public void Show()
     {
+        Console.WriteLine(EngineHost.LogPrefix + "  scene: " + SceneManager.GetActiveScene().name);
         foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
         {
             Console.WriteLine(EngineHost.LogPrefix + "  " + text.name + ": " + text.text);
+        }
+        foreach (ProgressBar bar in UnityEngine.Object.FindObjectsOfType<ProgressBar>())
+        {
+            Console.WriteLine(EngineHost.LogPrefix + "  " + bar.name + ": " + bar.current + "/" + bar.maximum);
         }
         GameObject selected = EventSystem.current != null ? EventSystem.current.currentSelectedGameObject : null;
         Console.WriteLine(EngineHost.LogPrefix + "  selected: " + (selected != null ? selected.name : "none"));
     }
 
+    /// <summary>
+    /// The active object of that name; where none has it, "PlayerN" is the object of the Input
+    /// System's player N (counted from 1, as in "input"), and "PlayerN/CHILD" an active object
+    /// of that name under it.
+    /// </summary>
     public static GameObject Find(string name)
     {
-        return GameObject.Find(name);
+        GameObject found = GameObject.Find(name);
+        string[] parts = name.Split('/', 2);
+        if (found == null && parts[0].StartsWith("Player") && int.TryParse(parts[0].Substring(6), out int number))
+        {
+            found = UnityEngine.InputSystem.PlayerInput.GetPlayerByIndex(number - 1)?.gameObject;
+            found = found != null && parts.Length > 1 ? UI.Find(found.transform, parts[1]) : found;
+            found = found != null && found.activeInHierarchy ? found : null;
+        }
+        return found;
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 
@@ -8,14 +9,9 @@ using UnityEngine;
 /// </summary>
 public static class Program
 {
-    /// <summary>Number of clients to run (--clients N).</summary>
-    public static int Clients = 1;
-
-    /// <summary>Whether the in-process cloud is up (off with --no-cloud).</summary>
-    public static bool Cloud = true;
-
     public static int Main(string[] args)
     {
+        int clients = 1;
         string scene = "MainMenu";
         string script = null;
         for (int i = 0; i < args.Length; i++)
@@ -23,13 +19,25 @@ public static class Program
             switch (args[i])
             {
                 case "--clients":
-                    Clients = int.Parse(args[++i]);
+                    clients = int.Parse(args[++i]);
                     break;
                 case "--scene":
                     scene = args[++i];
                     break;
                 case "--no-cloud":
-                    Cloud = false;
+                    PhotonServer.Cloud.Available = false;
+                    break;
+                case "--lineup":
+                    Scenes.FillOfflineLobby(args[++i]);
+                    break;
+                case "--any-teams":
+                    Scenes.RequireWellFormedTeams = false;
+                    break;
+                case "--points":
+                    Scenes.PointsToWin = int.Parse(args[++i]);
+                    break;
+                case "--time-limit":
+                    Scenes.MatchTimeLimit = float.Parse(args[++i], CultureInfo.InvariantCulture);
                     break;
                 default:
                     script = args[i];
@@ -37,11 +45,16 @@ public static class Program
             }
         }
 
+        TextReader input = script == null ? Console.In : File.OpenText(script);
+        if (clients > 1)
+        {
+            Client.Run(clients, scene, input);
+            return 0;
+        }
         Scenes.Register();
         EngineHost.LoadScene(scene);
 
         Commands commands = new Commands();
-        TextReader input = script == null ? Console.In : File.OpenText(script);
         string line;
         while (!EngineHost.QuitRequested && (line = input.ReadLine()) != null)
         {

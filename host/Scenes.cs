@@ -14,34 +14,21 @@ public static partial class Scenes
         EngineHost.RegisterScene("VersusOnlineGame", VersusOnlineGame);
         EngineHost.RegisterScene("MatchResults", MatchResults);
         EngineHost.RegisterScene("LoadingScreen", LoadingScreen);
-        // The network prototype scenes follow here.
-    }
-
-    public static void MainMenu()
-    {
-    }
-
-    public static void VersusOfflineLobby()
-    {
-    }
-
-    public static void OnlineMenu()
-    {
-    }
-
-    public static void VersusOfflineGame()
-    {
+        // The network prototype scenes follow here; Game_Network first (Scenes.GameNetworkIndex).
+        EngineHost.RegisterScene("Game_Network", Game_Network);
+        EngineHost.RegisterScene("ConnectToServer", () => ConnectToServer("LobbyManager_Network"));
+        EngineHost.RegisterScene("LobbyManager_Network", LobbyManager_Network);
+        EngineHost.RegisterScene("VersusGame_Network", VersusGame_Network);
+        EngineHost.RegisterScene("Connect_RoomManager", () => ConnectToServer("RoomManager_Network"));
+        EngineHost.RegisterScene("RoomManager_Network", RoomManager_Network);
+        EngineHost.RegisterScene("Connect_PhotonRoomCMM", () => ConnectToServer("PhotonRoomCMM"));
+        EngineHost.RegisterScene("PhotonRoomCMM", PhotonRoomCMM);
+        EngineHost.RegisterScene("Connect_PhotonRoom", () => ConnectToServer("PhotonRoom"));
+        EngineHost.RegisterScene("PhotonRoom", PhotonRoom);
+        EngineHost.RegisterScene("CharacterSandbox", CharacterSandbox);
     }
 
     public static void VersusOnlineGame()
-    {
-    }
-
-    public static void MatchResults()
-    {
-    }
-
-    public static void LoadingScreen()
     {
     }
 }

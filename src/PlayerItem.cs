@@ -94,8 +94,8 @@ public class PlayerItem : MonoBehaviourPunCallbacks
     }
 
     /// <summary>
-    /// Copies the avatar index, or 0 when none is set, and writes it back as the local player's
-    /// properties.
+    /// Copies the avatar index, or 0 when none is set; only the local player's own row writes that
+    /// 0 back, once (writing on every update echoed the update between clients without end).
     /// </summary>
     void UpdatePlayerItem(Player player)
     {
@@ -109,9 +109,10 @@ public class PlayerItem : MonoBehaviourPunCallbacks
         {   
             //I want to give the playerProperties["playerAvatar"] to Avatar 0
             _playerProperties["playerAvatar"] = 0;
+            if (player.IsLocal)
+            {
+                PhotonNetwork.SetPlayerCustomProperties(_playerProperties);
+            }
         }
-
-
-        PhotonNetwork.SetPlayerCustomProperties(_playerProperties);
     }
 }

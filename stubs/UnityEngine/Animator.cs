@@ -8,7 +8,8 @@ namespace UnityEngine
     /// A state of an animator controller: a name, a length in seconds and how it is entered. A state
     /// is entered when its trigger is set (from any state), while its bool is true, or when the state
     /// named by After has played to its end. A state entered by a bool plays on until the bool turns
-    /// false; other states end after one length.
+    /// false; other states end after one length. Shows names objects under the Animator whose
+    /// active flag the state's clip keys on when it starts.
     /// </summary>
     public class AnimatorControllerState
     {
@@ -17,6 +18,7 @@ namespace UnityEngine
         public string Trigger;
         public string Bool;
         public string After;
+        public string[] Shows;
 
         public int NameHash => Animator.StringToHash(Name);
     }
@@ -163,6 +165,24 @@ namespace UnityEngine
         {
             m_State = state;
             m_StateTime = 0f;
+            foreach (string name in state.Shows ?? new string[0])
+            {
+                FindChild(transform, name)?.gameObject.SetActive(true);
+            }
+        }
+
+        private static Transform FindChild(Transform parent, string name)
+        {
+            for (int i = 0; i < parent.childCount; i++)
+            {
+                Transform child = parent.GetChild(i);
+                Transform found = child.name == name ? child : FindChild(child, name);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
         }
 
         private bool IsLooping(AnimatorControllerState state)

@@ -38,7 +38,7 @@ namespace UnityEngine
         [NonSerialized]
         private bool m_Playing;
         [NonSerialized]
-        private readonly List<float> m_OneShotEnds = new List<float>();
+        private readonly List<KeyValuePair<AudioClip, float>> m_OneShots = new List<KeyValuePair<AudioClip, float>>();
 
         public AudioClip clip
         {
@@ -50,8 +50,31 @@ namespace UnityEngine
         {
             get
             {
-                m_OneShotEnds.RemoveAll(end => end <= Time.time);
-                return m_OneShotEnds.Count > 0 || (m_Playing && Time.time >= m_StartTime && (loop || m_Clip == null || Time.time < m_StartTime + m_Clip.length));
+                return playingOneShots.Length > 0 || (m_Playing && Time.time >= m_StartTime && (loop || m_Clip == null || Time.time < m_StartTime + m_Clip.length));
+            }
+        }
+
+        /// <summary>
+        /// The playback position in seconds (wrapping round when looping).
+        /// </summary>
+        public float time
+        {
+            get
+            {
+                float played = isPlaying && m_Playing ? Time.time - m_StartTime : 0f;
+                return loop && m_Clip != null && m_Clip.length > 0f ? played % m_Clip.length : played;
+            }
+        }
+
+        /// <summary>
+        /// Stand-in for the speaker (not an engine member): the one-shot clips still sounding.
+        /// </summary>
+        public AudioClip[] playingOneShots
+        {
+            get
+            {
+                m_OneShots.RemoveAll(shot => shot.Value <= Time.time);
+                return m_OneShots.ConvertAll(shot => shot.Key).ToArray();
             }
         }
 
@@ -73,7 +96,7 @@ namespace UnityEngine
         public void Stop()
         {
             m_Playing = false;
-            m_OneShotEnds.Clear();
+            m_OneShots.Clear();
         }
 
         public void PlayOneShot(AudioClip clip)
@@ -88,7 +111,7 @@ namespace UnityEngine
                 Debug.LogWarning("PlayOneShot was called with a null AudioClip.");
                 return;
             }
-            m_OneShotEnds.Add(Time.time + clip.length);
+            m_OneShots.Add(new KeyValuePair<AudioClip, float>(clip, Time.time + clip.length));
         }
 
         // -- Monobehaviour Functions --

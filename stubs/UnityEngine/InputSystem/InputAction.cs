@@ -57,6 +57,7 @@ namespace UnityEngine.InputSystem
                 return;
             }
             m_Phase = InputActionPhase.Waiting;
+            InputSystem.s_EnabledActions.Add(this);
             if (m_Type != InputActionType.Button && IsActuated(m_Value))
             {
                 Raise(InputActionPhase.Started, started);
@@ -75,6 +76,7 @@ namespace UnityEngine.InputSystem
                 Raise(InputActionPhase.Canceled, canceled);
             }
             m_Phase = InputActionPhase.Disabled;
+            InputSystem.s_EnabledActions.Remove(this);
         }
 
         /// <summary>

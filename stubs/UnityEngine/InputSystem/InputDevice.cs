@@ -24,8 +24,17 @@ namespace UnityEngine.InputSystem
     public static class InputSystem
     {
         private static readonly List<InputDevice> s_Devices = new List<InputDevice>();
+        internal static readonly List<InputAction> s_EnabledActions = new List<InputAction>();
 
         public static ReadOnlyArray<InputDevice> devices => new ReadOnlyArray<InputDevice>(s_Devices.ToArray());
+
+        /// <summary>
+        /// Every enabled action, those of PlayerInputs and of generated input classes alike.
+        /// </summary>
+        public static List<InputAction> ListEnabledActions()
+        {
+            return new List<InputAction>(s_EnabledActions);
+        }
 
         /// <summary>
         /// Adds a device of the layout ("Keyboard", "Gamepad"); its name gets a number when taken.

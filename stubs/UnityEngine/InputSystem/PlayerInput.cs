@@ -7,7 +7,7 @@ namespace UnityEngine.InputSystem
 {
     /// <summary>
     /// One player: an index, paired devices, a control scheme and its own copy of the actions. While
-    /// enabled its actions are enabled and each action performed or canceled is sent to the
+    /// enabled its actions are enabled and each action performed (or a Value action canceled) is sent to the
     /// components of its object as the message On&lt;Action&gt;(InputValue). Enabling it makes it
     /// join (lowest free index unless PlayerInput.Instantiate gave one) and tells the
     /// PlayerInputManager; disabling or destroying it makes it leave.
@@ -159,6 +159,11 @@ namespace UnityEngine.InputSystem
 
         private void OnActionTriggered(InputAction.CallbackContext context)
         {
+            // As the engine does, a release reaches the messages only for Value actions.
+            if (context.canceled && context.action.type != InputActionType.Value)
+            {
+                return;
+            }
             SendMessage("On" + context.action.name, new InputValue(context.ReadValueAsObject()), SendMessageOptions.DontRequireReceiver);
         }
 

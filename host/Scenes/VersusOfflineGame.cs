@@ -1,0 +1,176 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.InputSystem;
+using UnityEngine.UI;
+
+public static partial class Scenes
+{
+    /// <summary>The offline match's points to win (--points).</summary>
+    public static int PointsToWin = 5;
+
+    /// <summary>The offline match's time limit in seconds, 0 for none (--time-limit).</summary>
+    public static float MatchTimeLimit = 60f;
+
+    /// <summary>
+    /// Fills VersusOfflineLobbyData as the lobby's Play does, for starting the game scene directly
+    /// (--lineup): one entry a player, "F" or "B" for the role, then the team (by default the
+    /// lobby's index / 2), e.g. "F0,B0,F1,B1". Each player gets a gamepad of its own.
+    /// </summary>
+    public static void FillOfflineLobby(string lineup)
+    {
+        VersusOfflineLobbyData.PlayerDatas = new List<LocalPlayerData>();
+        VersusOfflineLobbyData.PlayerInputDatas = new List<PlayerInputData>();
+        string[] entries = lineup.Split(',', StringSplitOptions.RemoveEmptyEntries);
+        for (int i = 0; i < entries.Length; i++)
+        {
+            LocalPlayerData player = new LocalPlayerData(i);
+            player.Team = entries[i].Length > 1 ? int.Parse(entries[i].Substring(1)) : i / 2;
+            if (char.ToUpperInvariant(entries[i][0]) == 'B')
+            {
+                player.Setup = new BuilderSetup();
+            }
+            InputDevice device = InputSystem.AddDevice("Gamepad");
+            VersusOfflineLobbyData.PlayerDatas.Add(player);
+            VersusOfflineLobbyData.PlayerInputDatas.Add(new PlayerInputData(i, device.layout, new[] { device }));
+        }
+    }
+
+    /// <summary>
+    /// The offline match: the game manager with its spawner, spawn points and countdowns; a ground
+    /// under each team's point with a gap between them; a rising Arena (DeathArea below, the arena
+    /// limits and the respawn positions); the followed camera, the platform manager and the HUD
+    /// with the pause menu.
+    /// </summary>
+    public static void VersusOfflineGame()
+    {
+        UI.Add<EventSystem>("EventSystem");
+        GameObject camera = UI.Object("Main Camera", null, typeof(Camera));
+        camera.tag = "MainCamera";
+        camera.transform.position = new Vector3(0f, 4f, -15f);
+
+        Prefabs.Box("GroundTeam1", null, new Vector3(-6f, -1f, 0f), new Vector3(8f, 2f, 3f));
+        Prefabs.Box("GroundTeam2", null, new Vector3(6f, -1f, 0f), new Vector3(8f, 2f, 3f));
+        GameObject arena = UI.Object("Arena");
+        BoxCollider deathArea = Prefabs.Box("DeathArea", arena, new Vector3(0f, -8f, 0f), new Vector3(60f, 4f, 10f));
+        deathArea.isTrigger = true;
+        // Ignore Raycast: the DeathArea never stops a platform from being placed.
+        deathArea.gameObject.layer = 2;
+        ArenaLimitManager limits = UI.Add<ArenaLimitManager>("ArenaLimits", arena);
+        limits.UpLimit = Point("UpLimit", limits.gameObject, 0f, 20f);
+        limits.DownLimit = Point("DownLimit", limits.gameObject, 0f, -4f);
+        limits.LeftLimit = Point("LeftLimit", limits.gameObject, -14f, 0f);
+        limits.RightLimit = Point("RightLimit", limits.gameObject, 14f, 0f);
+
+        PlatformManager platforms = UI.Add<PlatformManager>("PlatformManager");
+        platforms.PlatformsInventory = Inventories.Platforms;
+        platforms.PlatformNotBuildablePrefab = Prefabs.PlatformNotBuildable;
+        platforms.PlacingCollisionLayerMask = 1 | 1 << Prefabs.PlatformLayer;
+
+        GameObject game = UI.Object("GameManager");
+        VersusOfflinePlayerSpawner spawner = game.AddComponent<VersusOfflinePlayerSpawner>();
+        VersusOfflineGameManager manager = game.AddComponent<VersusOfflineGameManager>();
+        game.GetComponent<VersusPointsManager>().PointsToWin = PointsToWin;
+        manager.CameraFollowTargets = camera.AddComponent<CameraFollowTargets>();
+        manager.MoveUpwards = arena.AddComponent<MoveUpwards>();
+        manager.MoveUpwardsEnabled = true;
+        manager.MatchTimeLimitEnabled = MatchTimeLimit > 0f;
+        manager.MatchTimeLimit = MatchTimeLimit;
+
+        spawner.SpawnPointPrefab = Prefabs.SpawnPoint;
+        spawner.SpawnPointTeam1 = SpawnPointAt("SpawnPointTeam1", -6f);
+        spawner.SpawnPointTeam2 = SpawnPointAt("SpawnPointTeam2", 6f);
+        spawner.RespawnPositionTeam1 = Point("RespawnPositionTeam1", arena, -6f, 4f);
+        spawner.RespawnPositionTeam2 = Point("RespawnPositionTeam2", arena, 6f, 4f);
+        spawner.FighterMattiasPrefab = Prefabs.Fighter(FighterSetup.PlayerCharacter.Mattias, false);
+        spawner.FighterAtosPrefab = Prefabs.Fighter(FighterSetup.PlayerCharacter.Atos, false);
+        spawner.FighterLunaPrefab = Prefabs.Fighter(FighterSetup.PlayerCharacter.Luna, false);
+        spawner.FighterAetneaPrefab = Prefabs.Fighter(FighterSetup.PlayerCharacter.Aetna, false);
+        spawner.BuilderMagicBudPrefab = Prefabs.Builder(false);
+
+        GameObject canvas = UI.Object("Canvas");
+        manager.MatchStartCountdown = CountdownTo("MatchStartCountdown", game, UI.Text("CountdownText", UI.Object("GameCountdownUI", canvas)));
+        GameObject players = UI.Object("PlayersUI", canvas);
+        GameObject points = UI.Object("PointsUI", canvas);
+        UI.Text("Team1PointsText", points, "0");
+        UI.Text("Team2PointsText", points, "0");
+        manager.MatchTimeCountdown = CountdownTo("MatchTimeCountdown", game, UI.Text("MatchTimeText", UI.Object("MatchTimeUI", canvas)));
+        GameObject ending = UI.Object("GameEndingUI", canvas);
+        UI.Text("EndingTitle", ending, "FINISH");
+        manager.MatchEndingCountdown = CountdownTo("MatchEndingCountdown", game, UI.Text("MatchEndingText", ending));
+
+        GameObject pause = UI.Object("PauseMenuContainer", canvas);
+        UI.Text("PauseTitle", pause, "PAUSE");
+        PauseMenuManager pauseMenu = pause.AddComponent<PauseMenuManager>();
+        pauseMenu.PauseMenu = pause;
+        pauseMenu.ResumeButton = UI.Button("PauseResumeButton", pause);
+        UI.Text("ResumeLabel", pauseMenu.ResumeButton.gameObject, "Resume");
+        pauseMenu.QuitButton = UI.Button("PauseQuitButton", pause);
+        UI.Text("QuitLabel", pauseMenu.QuitButton.gameObject, "Quit");
+        pause.SetActive(false);
+
+        VersusOfflineGameUIManager ui = UI.Add<VersusOfflineGameUIManager>("GameUIManager", canvas);
+        ui.GameManager = manager;
+        for (int team = 1; team <= 2; team++)
+        {
+            Gauge<FighterSpecialAbilityUIManager>("Fighter" + team + "SpecialAbility", players);
+            Gauge<BuilderSpecialAbilityUIManager>("Builder" + team + "SpecialAbility", players);
+            Gauge<BuilderFuelUiManager>("Builder" + team + "Fuel", players);
+            BuilderPlatformControlUIManager[] controls = new BuilderPlatformControlUIManager[3];
+            for (int i = 0; i < controls.Length; i++)
+            {
+                controls[i] = Gauge<BuilderPlatformControlUIManager>("Builder" + team + "PlatformControl" + (i + 1), players);
+                controls[i].PlatformIndex = i;
+            }
+            typeof(VersusGameUIManager).GetField("Builder" + team + "PlatformControlUIs").SetValue(ui, controls);
+        }
+        UI.Fill(ui, canvas);
+    }
+
+    private static Transform Point(string name, GameObject parent, float x, float y)
+    {
+        Transform point = UI.Object(name, parent).transform;
+        point.localPosition = new Vector3(x, y, 0f);
+        return point;
+    }
+
+    private static SpawnPoint SpawnPointAt(string name, float x)
+    {
+        GameObject spawnPoint = UnityEngine.Object.Instantiate(Prefabs.SpawnPoint);
+        spawnPoint.name = name;
+        spawnPoint.transform.position = new Vector3(x, 0f, 0f);
+        return spawnPoint.GetComponent<SpawnPoint>();
+    }
+
+    private static Countdown CountdownTo(string name, GameObject parent, Text text)
+    {
+        Countdown countdown = UI.Add<Countdown>(name, parent);
+        countdown.TextToUpdate = text;
+        return countdown;
+    }
+
+    /// <summary>
+    /// A HUD gauge "NAMEUI" with its ProgressBar "NAMEBar" (fill "NAMEFill") and, where the manager
+    /// has one, its icon "NAMEIcon", grey until ready.
+    /// </summary>
+    private static T Gauge<T>(string name, GameObject parent) where T : Component
+    {
+        T gauge = UI.Add<T>(name + "UI", parent);
+        ProgressBar bar = UI.Add<ProgressBar>(name + "Bar", gauge.gameObject);
+        bar.fill = UI.Image(name + "Fill", bar.gameObject);
+        Dictionary<string, object> values = new Dictionary<string, object>
+        {
+            { "ProgressBar", bar },
+            { "IconImage", typeof(T).GetField("IconImage") != null ? UI.Image(name + "Icon", gauge.gameObject) : null },
+            { "NotReadyIconColor", new Color(0.5f, 0.5f, 0.5f, 1f) },
+            { "ReadyIconColor", Color.white }
+        };
+        foreach (KeyValuePair<string, object> value in values)
+        {
+            typeof(T).GetField(value.Key)?.SetValue(gauge, value.Value);
+        }
+        return gauge;
+    }
+}

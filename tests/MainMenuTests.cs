@@ -1,0 +1,75 @@
+using System;
+using System.Linq;
+using Xunit;
+
+/// <summary>
+/// The main menu as a player uses it through the host: pages, Versus Offline, Quit.
+/// </summary>
+public class MainMenuTests
+{
+    /// <summary>
+    /// The `show` blocks of the output, one string each.
+    /// </summary>
+    private static string[] Shows(string output)
+    {
+        return output.Split("  scene: ").Skip(1).ToArray();
+    }
+
+    [Fact]
+    public void MainPageShowsFirst_HelpAndCreditsSwitchPages_BackReturnsToMainPage()
+    {
+        var (code, output) = HostRun.Run(
+            "wait 0.1\nshow\nclick HelpButton\nshow\nclick HelpBackButton\nshow\n" +
+            "click CreditsButton\nshow\nclick CreditsBackButton\nshow\n");
+
+        Assert.Equal(0, code);
+        string[] shows = Shows(output);
+        Assert.Equal(5, shows.Length);
+        string[] titles = { "Main Menu", "Help", "Main Menu", "Credits", "Main Menu" };
+        string[] selected = { "VersusOfflineButton", "HelpBackButton", "VersusOfflineButton", "CreditsBackButton", "VersusOfflineButton" };
+        for (int i = 0; i < shows.Length; i++)
+        {
+            Assert.StartsWith("MainMenu\n", shows[i]);
+            // Only the shown page's texts are active.
+            Assert.Single(shows[i].Split('\n'), line => line.StartsWith("  Title: "));
+            Assert.Contains("  Title: " + titles[i] + "\n", shows[i]);
+            Assert.Contains("  selected: " + selected[i] + "\n", shows[i]);
+        }
+    }
+
+    [Fact]
+    public void VersusOffline_RequestsTheOfflineLobby()
+    {
+        var (code, output) = HostRun.Run("wait 0.1\nclick VersusOfflineButton\nshow\nwait 0.1\nshow\n");
+
+        Assert.Equal(0, code);
+        Assert.Contains("Switching scene to: VersusOfflineLobby", output);
+        string[] shows = Shows(output);
+        // The load is asked for at once and takes effect at the end of the frame.
+        Assert.StartsWith("MainMenu\n", shows[0]);
+        Assert.StartsWith("VersusOfflineLobby\n", shows[1]);
+    }
+
+    [Fact]
+    public void Quit_EndsTheProgramBeforeTheRestOfTheScript()
+    {
+        var (code, output) = HostRun.Run("wait 0.1\nclick QuitButton\nshow\nwait 1\nshow\n");
+
+        Assert.Equal(0, code);
+        Assert.Empty(Shows(output));
+        Assert.DoesNotContain("Error", output);
+    }
+
+    [Theory]
+    [InlineData("click NoSuchButton", "click: nothing to click at NoSuchButton")]
+    // A hidden page's buttons cannot be clicked.
+    [InlineData("click HelpBackButton", "click: nothing to click at HelpBackButton")]
+    public void Click_OnMissingOrHiddenObject_IsRefused(string command, string message)
+    {
+        var (code, output) = HostRun.Run("wait 0.1\n" + command + "\nshow\n");
+
+        Assert.Equal(0, code);
+        Assert.Contains(message, output);
+        Assert.Contains("  Title: Main Menu\n", output);
+    }
+}
