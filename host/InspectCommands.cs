@@ -5,8 +5,8 @@ using UnityEngine.EventSystems;
 
 /// <summary>
 /// The pointer hover and submit a player gives a UI object, and `inspect NAME`, which prints what
-/// an object shows or sounds: where it is, its animator state and set bools, its audio, its image or
-/// renderer colour.
+/// an object shows or sounds: where it is, its animator state and set bools, its audio, its image (colour
+/// and sprite) or renderer colour.
 /// </summary>
 public partial class Commands
 {
@@ -60,12 +60,12 @@ public partial class Commands
         if (source != null)
         {
             string shots = string.Join(",", Array.ConvertAll(source.playingOneShots, clip => clip.name));
-            parts.Add("audio " + (source.clip != null ? source.clip.name : "none") + (source.isPlaying ? " playing at " + source.time.ToString("F1") + "s" : "") + " one-shots [" + shots + "]");
+            parts.Add("audio " + (source.clip != null ? source.clip.name : "none") + (source.clip != null && source.isPlaying ? " playing at " + source.time.ToString("F1") + "s" : "") + " one-shots [" + shots + "]");
         }
         UnityEngine.UI.Image image = target.GetComponent<UnityEngine.UI.Image>();
         if (image != null)
         {
-            parts.Add("color " + image.color);
+            parts.Add("color " + image.color + (image.sprite != null ? "; sprite " + image.sprite.name : ""));
         }
         Renderer renderer = target.GetComponent<Renderer>();
         if (renderer != null)

@@ -55,8 +55,9 @@ public class TeamTagManager : MonoBehaviour
 
             // Calculate direction and angle
             Vector3 direction = (ObjectToFollow.position - clampedWorldPos).normalized;
-            // Angle around z that makes the tag's down direction point toward the object.
-            float angleBetweenArrowAndTarget = Quaternion.FromToRotation(-_teamTagTransform.up, direction).eulerAngles.z;
+            // Angle around z that turns the upright tag's down direction toward the object; measured
+            // from straight down (not from the tag's last rotation), as it is set as the absolute rotation.
+            float angleBetweenArrowAndTarget = Quaternion.FromToRotation(Vector3.down, direction).eulerAngles.z;
 
             // A zero angle leaves the previous rotation in place unless the object is below the
             // screen.

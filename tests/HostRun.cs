@@ -1,5 +1,8 @@
+using System;
 using System.Diagnostics;
 using System.IO;
+using System.Text;
+using System.Threading;
 
 /// <summary>
 /// Runs the host as a player starts it, in a process of its own (the stand-ins hold static state):
@@ -8,6 +11,15 @@ using System.IO;
 public static class HostRun
 {
     public static (int ExitCode, string Output) Run(string script, params string[] args)
+    {
+        return Run(script, null, args);
+    }
+
+    /// <summary>
+    /// As Run, but standard input stays open: each printed line goes to answer, and the first
+    /// answer that is not null is sent as the rest of the script (the game's random room codes).
+    /// </summary>
+    public static (int ExitCode, string Output) Run(string script, Func<string, string> answer, params string[] args)
     {
         string dir = Path.GetDirectoryName(typeof(HostRun).Assembly.Location);
         var info = new ProcessStartInfo("dotnet")
@@ -23,14 +35,24 @@ public static class HostRun
             info.ArgumentList.Add(arg);
         }
         using Process process = Process.Start(info);
+        using var timeout = new Timer(_ => process.Kill(true), null, 120000, Timeout.Infinite);
         var error = process.StandardError.ReadToEndAsync();
-        var output = process.StandardOutput.ReadToEndAsync();
         process.StandardInput.Write(script.Replace("\r", ""));
-        process.StandardInput.Close();
-        if (!process.WaitForExit(120000))
+        var output = new StringBuilder();
+        string line;
+        while (answer != null && (line = process.StandardOutput.ReadLine()) != null)
         {
-            process.Kill(true);
+            output.AppendLine(line);
+            string rest = answer(line);
+            if (rest != null)
+            {
+                process.StandardInput.Write(rest.Replace("\r", ""));
+                answer = null;
+            }
         }
-        return (process.ExitCode, output.Result + error.Result);
+        process.StandardInput.Close();
+        output.Append(process.StandardOutput.ReadToEnd());
+        process.WaitForExit();
+        return (process.ExitCode, output + error.Result);
     }
 }

@@ -9,6 +9,11 @@ using Xunit;
 public class LoadingScreenTests
 {
     /// <summary>
+    /// Shows at 0.1 s, 1.1 s ... 4.1 s, 4.8 s and 5.1 s after the script's start.
+    /// </summary>
+    private static readonly string Watch = "wait 0.1\nshow\n" + string.Concat(Enumerable.Repeat("wait 1\nshow\n", 4)) + "wait 0.7\nshow\nwait 0.3\nshow\n";
+
+    /// <summary>
     /// The active scene and the loading bar's value of each `show` (-1 where no bar is shown).
     /// </summary>
     private static (string Scene, int Bar)[] Shows(string output)
@@ -21,15 +26,16 @@ public class LoadingScreenTests
     }
 
     [Fact]
-    public void StartedWithoutData_ShowsItsOwnTexts_ClimbsAtSmoothSpeed_ThenLoadsTheMainMenu()
+    public void StartingTheOfflineMatch_ShowsItsTexts_ClimbsAtSmoothSpeed_ThenLoadsTheGame()
     {
-        string script = "wait 0.1\nshow\n" + string.Concat(Enumerable.Repeat("wait 1\nshow\n", 4)) + "wait 0.7\nshow\nwait 0.3\nshow\n";
-        var (code, output) = HostRun.Run(script, "--scene", "LoadingScreen");
+        var (code, output) = HostRun.Run("wait 0.1\njoin Keyboard\njoin Gamepad\njoin Gamepad\njoin Gamepad\nwait 0.1\n" +
+            "toggle Player1/ReadyToggle on\ntoggle Player2/ReadyToggle on\ntoggle Player3/ReadyToggle on\ntoggle Player4/ReadyToggle on\n" +
+            "click Player1/PlayButton\n" + Watch, "--scene", "VersusOfflineLobby");
 
         Assert.Equal(0, code);
-        Assert.Contains("  TitleText: Loading\n  SubtitleText: Please wait\n", output);
+        Assert.Contains("  scene: LoadingScreen\n  TitleText: Versus\n  SubtitleText: 2 VS 2\n", output);
         var shows = Shows(output);
-        // 0.1 s, 1.1 s ... 4.1 s, 4.8 s: still loading, never more than 200 a second (SmoothSpeed 0.2).
+        // Up to 4.8 s still loading, the bar never more than 200 a second (SmoothSpeed 0.2).
         for (int i = 0; i < 6; i++)
         {
             Assert.Equal("LoadingScreen", shows[i].Scene);
@@ -39,7 +45,19 @@ public class LoadingScreenTests
         {
             Assert.InRange(shows[i].Bar - shows[i - 1].Bar, 190, 200);
         }
-        // 5.1 s: the bar has filled and only then has the main menu loaded.
+        // 5.1 s: the bar has filled, and only then has the match loaded.
+        Assert.Equal(("VersusOfflineGame", -1), shows[6]);
+    }
+
+    [Fact]
+    public void StartedWithoutData_KeepsItsOwnTextsAndTarget()
+    {
+        var (code, output) = HostRun.Run(Watch, "--scene", "LoadingScreen");
+
+        Assert.Equal(0, code);
+        Assert.Contains("  scene: LoadingScreen\n  TitleText: Loading\n  SubtitleText: Please wait\n", output);
+        var shows = Shows(output);
+        Assert.Equal("LoadingScreen", shows[5].Scene);
         Assert.Equal(("MainMenu", -1), shows[6]);
     }
 }

@@ -95,17 +95,19 @@ public static partial class Prefabs
 
     /// <summary>
     /// Registers the PhotonPrefabs the room drivers and PhotonPlayer instantiate: the per-player
-    /// object with its PhotonPlayer, and the fighter avatars.
+    /// objects with their PhotonPlayer (one for each room driver), and the fighter avatar.
     /// </summary>
     public static void RegisterPhotonPrefabs()
     {
-        if (Resources.Load("PhotonPrefabs/FighterNetworkPlayer") != null)
+        if (Resources.Load("PhotonPrefabs/FighterPlayerAvatar") != null)
         {
             return;
         }
-        EngineHost.RegisterResource("PhotonPrefabs/FighterNetworkPlayer", EngineHost.BuildPrefab("FighterNetworkPlayer",
-            root => root.AddComponent<PhotonView>().gameObject.AddComponent<PhotonPlayer>()));
-        EngineHost.RegisterResource("PhotonPrefabs/FighterPlayerReyaPhotonNetwork", NetworkAvatar("FighterPlayerReyaPhotonNetwork"));
+        foreach (string player in new[] { "FighterNetworkPlayer", "FighterPlayerReyaPhotonNetwork" })
+        {
+            EngineHost.RegisterResource("PhotonPrefabs/" + player, EngineHost.BuildPrefab(player,
+                root => root.AddComponent<PhotonView>().gameObject.AddComponent<PhotonPlayer>()));
+        }
         EngineHost.RegisterResource("PhotonPrefabs/FighterPlayerAvatar", NetworkAvatar("FighterPlayerAvatar"));
     }
 

@@ -27,6 +27,7 @@ public static partial class Scenes
 
         NumericKeypad keypad = UI.Add<NumericKeypad>("Keypad");
         keypad.TargetInputField = UI.InputField("KeypadInput", keypad.gameObject);
+        keypad.TargetInputField.textComponent = UI.Text("KeypadText", keypad.TargetInputField.gameObject);
         keypad.DeleteButton = UI.Button("DeleteButton", keypad.gameObject);
         keypad.NumberButtons = new Button[9];
         for (int i = 0; i < keypad.NumberButtons.Length; i++)

@@ -31,6 +31,7 @@ public static partial class Scenes
 
         GenericDialog(canvas);
         UI.Fill(UI.Add<MainMenuUIManager>("MainMenuUIManager", canvas), canvas).MainMenuManager = manager;
+        Prefabs.MenuAudio(canvas);
     }
 
     /// <summary>

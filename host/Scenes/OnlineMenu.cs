@@ -71,5 +71,6 @@ public static partial class Scenes
         menuUI.GenericDialog = GenericDialog(canvas);
         menuUI.OnlineMenuManager = manager;
         UI.Fill(menuUI, canvas);
+        Prefabs.MenuAudio(canvas);
     }
 }

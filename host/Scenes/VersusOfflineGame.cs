@@ -17,7 +17,8 @@ public static partial class Scenes
     /// <summary>
     /// Fills VersusOfflineLobbyData as the lobby's Play does, for starting the game scene directly
     /// (--lineup): one entry a player, "F" or "B" for the role, then the team (by default the
-    /// lobby's index / 2), e.g. "F0,B0,F1,B1". Each player gets a gamepad of its own.
+    /// lobby's index / 2), e.g. "F0,B0,F1,B1", and the choices (SetChoices). Each player gets a
+    /// gamepad of its own.
     /// </summary>
     public static void FillOfflineLobby(string lineup)
     {
@@ -27,15 +28,38 @@ public static partial class Scenes
         for (int i = 0; i < entries.Length; i++)
         {
             LocalPlayerData player = new LocalPlayerData(i);
-            player.Team = entries[i].Length > 1 ? int.Parse(entries[i].Substring(1)) : i / 2;
+            string[] entry = entries[i].Split(':');
+            player.Team = entry[0].Length > 1 ? int.Parse(entry[0].Substring(1)) : i / 2;
             if (char.ToUpperInvariant(entries[i][0]) == 'B')
             {
                 player.Setup = new BuilderSetup();
+            }
+            if (entry.Length > 1)
+            {
+                SetChoices(player.Setup, entry[1].Split('+'));
             }
             InputDevice device = InputSystem.AddDevice("Gamepad");
             VersusOfflineLobbyData.PlayerDatas.Add(player);
             VersusOfflineLobbyData.PlayerInputDatas.Add(new PlayerInputData(i, device.layout, new[] { device }));
         }
+    }
+
+    /// <summary>
+    /// A lineup entry's choices after ":": the fighter's special ability, or the builder's
+    /// platforms joined by "+" (e.g. "F1:Slow", "B0:Trap+Stun+Slow").
+    /// </summary>
+    private static void SetChoices(PlayerSetup setup, string[] choices)
+    {
+        if (setup is FighterSetup fighter)
+        {
+            fighter.SpecialAbility = Enum.Parse<SpecialAbilities.SpecialAbility>(choices[0]);
+            return;
+        }
+        BuilderSetup builder = (BuilderSetup)setup;
+        PlatformData.PlatformType[] platforms = Array.ConvertAll(choices, Enum.Parse<PlatformData.PlatformType>);
+        builder.PrimaryPlatform = platforms[0];
+        builder.SecondaryPlatform = platforms.Length > 1 ? platforms[1] : builder.SecondaryPlatform;
+        builder.TertiaryPlatform = platforms.Length > 2 ? platforms[2] : builder.TertiaryPlatform;
     }
 
     /// <summary>

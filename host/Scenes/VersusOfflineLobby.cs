@@ -37,6 +37,7 @@ public static partial class Scenes
             uiManager.PlayersUI[i] = LobbySlot(i + 1, canvas);
             uiManager.PlayersCharacterPreviews[i] = CharacterPreview(i + 1);
         }
+        Prefabs.MenuAudio(canvas);
     }
 
     /// <summary>
