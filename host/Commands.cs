@@ -116,14 +116,22 @@ public partial class Commands
 
     /// <summary>
     /// The active object of that name; where none has it, "PlayerN" is the object of the Input
-    /// System's player N (counted from 1, as in "input"), and "PlayerN/CHILD" an active object
-    /// of that name under it.
+    /// System's player N (counted from 1, as in "input"), "Fighter1", "Builder2"... the match's
+    /// player in that slot, and "PlayerN/CHILD" or "Fighter1/CHILD" an active object of that name
+    /// under it.
     /// </summary>
     public static GameObject Find(string name)
     {
         GameObject found = GameObject.Find(name);
         string[] parts = name.Split('/', 2);
-        if (found == null && parts[0].StartsWith("Player") && int.TryParse(parts[0].Substring(6), out int number))
+        VersusPlayerManager match = UnityEngine.Object.FindObjectOfType<VersusPlayerManager>();
+        System.Reflection.PropertyInfo slot = typeof(VersusPlayerManager).GetProperty(parts[0]);
+        if (found == null && match != null && slot?.PropertyType == typeof(GameObject))
+        {
+            found = (GameObject)slot.GetValue(match);
+            found = found != null && parts.Length > 1 ? UI.Find(found.transform, parts[1]) : found;
+        }
+        else if (found == null && parts[0].StartsWith("Player") && int.TryParse(parts[0].Substring(6), out int number))
         {
             found = UnityEngine.InputSystem.PlayerInput.GetPlayerByIndex(number - 1)?.gameObject;
             found = found != null && parts.Length > 1 ? UI.Find(found.transform, parts[1]) : found;

@@ -5,8 +5,8 @@ using UnityEngine.EventSystems;
 
 /// <summary>
 /// The pointer hover and submit a player gives a UI object, and `inspect NAME`, which prints what
-/// an object shows or sounds: where it is, its animator state and set bools, its audio, its image (colour
-/// and sprite) or renderer colour.
+/// an object shows or sounds: where it is, its animator state and set bools, its audio, its image
+/// (colour and sprite) or renderer colour.
 /// </summary>
 public partial class Commands
 {

@@ -55,6 +55,8 @@ public static class Program
         EngineHost.LoadScene(scene);
 
         Commands commands = new Commands();
+        // The first frame runs before any command, as a player sees the scene before giving input.
+        commands.Wait(0f);
         string line;
         while (!EngineHost.QuitRequested && (line = input.ReadLine()) != null)
         {

@@ -17,7 +17,7 @@ public static partial class Scenes
         // The network prototype scenes follow here; Game_Network first (Scenes.GameNetworkIndex).
         EngineHost.RegisterScene("Game_Network", Game_Network);
         EngineHost.RegisterScene("ConnectToServer", () => ConnectToServer("LobbyManager_Network"));
-        EngineHost.RegisterScene("LobbyManager_Network", LobbyManager_Network);
+        EngineHost.RegisterScene("LobbyManager_Network", () => LobbyManager_Network("VersusGame_Network"));
         EngineHost.RegisterScene("VersusGame_Network", VersusGame_Network);
         EngineHost.RegisterScene("Connect_RoomManager", () => ConnectToServer("RoomManager_Network"));
         EngineHost.RegisterScene("RoomManager_Network", RoomManager_Network);
@@ -26,9 +26,8 @@ public static partial class Scenes
         EngineHost.RegisterScene("Connect_PhotonRoom", () => ConnectToServer("PhotonRoom"));
         EngineHost.RegisterScene("PhotonRoom", PhotonRoom);
         EngineHost.RegisterScene("CharacterSandbox", CharacterSandbox);
-    }
-
-    public static void VersusOnlineGame()
-    {
+        EngineHost.RegisterScene("Connect_LockStep", () => ConnectToServer("LockStepLobby"));
+        EngineHost.RegisterScene("LockStepLobby", () => LobbyManager_Network("LockStep"));
+        EngineHost.RegisterScene("LockStep", LockStep);
     }
 }

@@ -11,7 +11,7 @@ public class MovementFrameObject : MonoBehaviour, IHasGameFrame
 
     public void GameFrameTurn(int gameFramesPerSecond)
     {
-        characterController.Move(direction * 7f * (gameFramesPerSecond / Time.deltaTime));
+        characterController.Move(direction * 7f / gameFramesPerSecond);
     }
 
     void Awake()

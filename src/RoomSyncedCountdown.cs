@@ -37,6 +37,13 @@ public class RoomSyncedCountdown : MonoBehaviourPunCallbacks
         UpdateText(string.Empty);
     }
 
+    public override void OnDisable()
+    {
+        base.OnDisable();
+        // A hidden countdown is cancelled, so showing it again waits for the next start time.
+        _isRunning = false;
+    }
+
     void Update()
     {
         if (!_isRunning)

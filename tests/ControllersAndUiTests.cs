@@ -70,8 +70,10 @@ public class ControllersAndUiTests
     public void JumpJumpsAndLands()
     {
         string output = Sandbox("input 1 Jump\nwait 0.3\ninspect Character\nwait 1.5\ninspect Character");
-        Assert.Contains(16f, Velocities(output));
-        AssertInOrder(output, "animator Jump isJumping", "Character: position (0.00, 0.00, 0.00); rotation (-0.00, 0.00, 0.00); animator Idle");
+        List<float> v = Velocities(output);
+        Assert.Contains(16f, v);
+        Assert.Equal(-0.05f, v.Last());
+        AssertInOrder(output, "animator Jump isJumping", "animator Idle");
     }
 
     [Fact]
@@ -94,7 +96,7 @@ public class ControllersAndUiTests
     public void AttackPunchesAndPushesWhatIsInRange()
     {
         string output = Sandbox(TurnLeft + "inspect Dummy\ninput 1 Attack 1\nwait 0.05\ninspect Character\nwait 0.3\ninspect Dummy");
-        AssertInOrder(output, "Dummy: position (-1.80, 0.00, 0.00)", "animator Punch", "Dummy: position (-1.15, 1.17, 0.00)");
+        AssertInOrder(output, "Dummy: position (-1.80, 0.00, 0.00)", "animator Punch", "Dummy: position (-1.30, 1.17, 0.00)");
     }
 
     [Theory]
@@ -162,7 +164,7 @@ public class ControllersAndUiTests
     public void LabelFacesTheCameraEveryFrame()
     {
         string output = Sandbox("wait 0.1\ninspect Character/Label\ninput 1 Move 1,0\nwait 7\ninspect Character/Label");
-        AssertInOrder(output, "Label: position (0.00, 2.00, 0.00); rotation (-0.00, 180.00, 0.00)", "Label: position (7.03, 2.00, 0.00); rotation (-0.00, 229.53, 0.00)");
+        AssertInOrder(output, "Label: position (0.00, 2.00, 0.00); rotation (-0.00, 180.00, 0.00)", "Label: position (7.00, 2.00, 0.00); rotation (-0.00, 229.40, 0.00)");
     }
 
     [Fact]

@@ -1,9 +1,8 @@
-using System;
 using System.Linq;
 using Xunit;
 
 /// <summary>
-/// The main menu as a player uses it through the host: pages, Versus Offline, Quit.
+/// The main menu as a player uses it through the host: pages, Quit, Versus Offline.
 /// </summary>
 public class MainMenuTests
 {
@@ -16,12 +15,12 @@ public class MainMenuTests
     }
 
     [Fact]
-    public void MainPageShowsFirst_HelpAndCreditsSwitchPages_BackReturnsToMainPage()
+    public void MainPageShowsFirst_HelpAndCreditsSwitchPages_BackReturns_QuitEndsTheProgram()
     {
-        var (code, output) = HostRun.Run(
-            "wait 0.1\nshow\nclick HelpButton\nshow\nclick HelpBackButton\nshow\n" +
-            "click CreditsButton\nshow\nclick CreditsBackButton\nshow\n");
+        var (code, output) = HostRun.Run("show\nclick HelpButton\nshow\nclick HelpBackButton\nshow\n" +
+            "click CreditsButton\nshow\nclick CreditsBackButton\nshow\nclick QuitButton\nshow\nwait 1\nshow\n");
 
+        // Quit stops the host at once, with exit code 0: the shows after it never run.
         Assert.Equal(0, code);
         string[] shows = Shows(output);
         Assert.Equal(5, shows.Length);
@@ -35,12 +34,13 @@ public class MainMenuTests
             Assert.Contains("  Title: " + titles[i] + "\n", shows[i]);
             Assert.Contains("  selected: " + selected[i] + "\n", shows[i]);
         }
+        Assert.DoesNotContain("Error", output);
     }
 
     [Fact]
     public void VersusOffline_RequestsTheOfflineLobby()
     {
-        var (code, output) = HostRun.Run("wait 0.1\nclick VersusOfflineButton\nshow\nwait 0.1\nshow\n");
+        var (code, output) = HostRun.Run("click VersusOfflineButton\nshow\nwait 0.1\nshow\n");
 
         Assert.Equal(0, code);
         Assert.Contains("Switching scene to: VersusOfflineLobby", output);
@@ -50,23 +50,13 @@ public class MainMenuTests
         Assert.StartsWith("VersusOfflineLobby\n", shows[1]);
     }
 
-    [Fact]
-    public void Quit_EndsTheProgramBeforeTheRestOfTheScript()
-    {
-        var (code, output) = HostRun.Run("wait 0.1\nclick QuitButton\nshow\nwait 1\nshow\n");
-
-        Assert.Equal(0, code);
-        Assert.Empty(Shows(output));
-        Assert.DoesNotContain("Error", output);
-    }
-
     [Theory]
     [InlineData("click NoSuchButton", "click: nothing to click at NoSuchButton")]
     // A hidden page's buttons cannot be clicked.
     [InlineData("click HelpBackButton", "click: nothing to click at HelpBackButton")]
     public void Click_OnMissingOrHiddenObject_IsRefused(string command, string message)
     {
-        var (code, output) = HostRun.Run("wait 0.1\n" + command + "\nshow\n");
+        var (code, output) = HostRun.Run(command + "\nshow\n");
 
         Assert.Equal(0, code);
         Assert.Contains(message, output);

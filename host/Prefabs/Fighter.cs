@@ -130,7 +130,7 @@ public static partial class Prefabs
         {
             c.AddState(state, 1f, whileBool: flag);
         }
-        foreach ((string attack, float length, string point) in new[] { ("RunAttack", 0.6f, "RightLegAttackPoint"), ("FrontAttack_Combo1", 0.4f, "RightArmAttackPoint"), ("FrontAttack_Combo2", 0.4f, "LeftArmAttackPoint"), ("FrontAttack_Combo3", 0.5f, "RightLegAttackPoint"), ("UppercutAttack", 0.5f, "LeftArmAttackPoint"), ("AirAttackDown_Combo1", 0.5f, "RightLegAttackPoint") })
+        foreach ((string attack, float length, string point) in new[] { ("RunAttack", 0.6f, "RightLegAttackPoint"), ("FrontAttack_Combo1", 0.25f, "RightArmAttackPoint"), ("FrontAttack_Combo2", 0.25f, "LeftArmAttackPoint"), ("FrontAttack_Combo3", 0.5f, "RightLegAttackPoint"), ("UppercutAttack", 0.5f, "LeftArmAttackPoint"), ("AirAttackDown_Combo1", 0.5f, "RightLegAttackPoint") })
         {
             c.AddState(attack, length, trigger: attack).Shows = new[] { point };
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using Photon.Pun;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.InputSystem;
@@ -63,12 +64,34 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// The offline match: the game manager with its spawner, spawn points and countdowns; a ground
-    /// under each team's point with a gap between them; a rising Arena (DeathArea below, the arena
-    /// limits and the respawn positions); the followed camera, the platform manager and the HUD
-    /// with the pause menu.
+    /// The offline match: the game manager with its spawner and countdowns in the match's arena
+    /// (MatchArena), and the HUD with the pause menu (MatchHud).
     /// </summary>
     public static void VersusOfflineGame()
+    {
+        GameObject game = UI.Object("GameManager");
+        VersusOfflinePlayerSpawner spawner = game.AddComponent<VersusOfflinePlayerSpawner>();
+        VersusOfflineGameManager manager = game.AddComponent<VersusOfflineGameManager>();
+        MatchArena(manager, spawner, false);
+        spawner.FighterMattiasPrefab = Prefabs.Fighter(FighterSetup.PlayerCharacter.Mattias, false);
+        spawner.FighterAtosPrefab = Prefabs.Fighter(FighterSetup.PlayerCharacter.Atos, false);
+        spawner.FighterLunaPrefab = Prefabs.Fighter(FighterSetup.PlayerCharacter.Luna, false);
+        spawner.FighterAetneaPrefab = Prefabs.Fighter(FighterSetup.PlayerCharacter.Aetna, false);
+        spawner.BuilderMagicBudPrefab = Prefabs.Builder(false);
+
+        Text[] texts = MatchHud<VersusOfflineGameUIManager>(manager, UI.Object("Canvas"));
+        manager.MatchStartCountdown = CountdownTo("MatchStartCountdown", game, texts[0]);
+        manager.MatchTimeCountdown = CountdownTo("MatchTimeCountdown", game, texts[1]);
+        manager.MatchEndingCountdown = CountdownTo("MatchEndingCountdown", game, texts[2]);
+    }
+
+    /// <summary>
+    /// The match's arena, offline and online: a ground under each team's point with a gap between
+    /// them; a rising Arena (DeathArea below, the arena limits and the respawn positions); the
+    /// followed camera and the platform manager (online with a PhotonView); the game manager's
+    /// settings and the spawner's points.
+    /// </summary>
+    private static void MatchArena(VersusGameManager manager, VersusPlayerSpawner spawner, bool online)
     {
         UI.Add<EventSystem>("EventSystem");
         GameObject camera = UI.Object("Main Camera", null, typeof(Camera));
@@ -92,11 +115,13 @@ public static partial class Scenes
         platforms.PlatformsInventory = Inventories.Platforms;
         platforms.PlatformNotBuildablePrefab = Prefabs.PlatformNotBuildable;
         platforms.PlacingCollisionLayerMask = 1 | 1 << Prefabs.PlatformLayer;
+        platforms.Online = online;
+        if (online)
+        {
+            platforms.gameObject.AddComponent<PhotonView>();
+        }
 
-        GameObject game = UI.Object("GameManager");
-        VersusOfflinePlayerSpawner spawner = game.AddComponent<VersusOfflinePlayerSpawner>();
-        VersusOfflineGameManager manager = game.AddComponent<VersusOfflineGameManager>();
-        game.GetComponent<VersusPointsManager>().PointsToWin = PointsToWin;
+        manager.GetComponent<VersusPointsManager>().PointsToWin = PointsToWin;
         manager.CameraFollowTargets = camera.AddComponent<CameraFollowTargets>();
         manager.MoveUpwards = arena.AddComponent<MoveUpwards>();
         manager.MoveUpwardsEnabled = true;
@@ -108,22 +133,24 @@ public static partial class Scenes
         spawner.SpawnPointTeam2 = SpawnPointAt("SpawnPointTeam2", 6f);
         spawner.RespawnPositionTeam1 = Point("RespawnPositionTeam1", arena, -6f, 4f);
         spawner.RespawnPositionTeam2 = Point("RespawnPositionTeam2", arena, 6f, 4f);
-        spawner.FighterMattiasPrefab = Prefabs.Fighter(FighterSetup.PlayerCharacter.Mattias, false);
-        spawner.FighterAtosPrefab = Prefabs.Fighter(FighterSetup.PlayerCharacter.Atos, false);
-        spawner.FighterLunaPrefab = Prefabs.Fighter(FighterSetup.PlayerCharacter.Luna, false);
-        spawner.FighterAetneaPrefab = Prefabs.Fighter(FighterSetup.PlayerCharacter.Aetna, false);
-        spawner.BuilderMagicBudPrefab = Prefabs.Builder(false);
+    }
 
-        GameObject canvas = UI.Object("Canvas");
-        manager.MatchStartCountdown = CountdownTo("MatchStartCountdown", game, UI.Text("CountdownText", UI.Object("GameCountdownUI", canvas)));
+    /// <summary>
+    /// The match HUD under canvas with its UI manager of type T: countdown, points, match time,
+    /// ending, the pause menu and the players' gauges. Returns the countdown texts: start, match
+    /// time and ending.
+    /// </summary>
+    private static Text[] MatchHud<T>(VersusGameManager manager, GameObject canvas) where T : VersusGameUIManager
+    {
+        Text countdown = UI.Text("CountdownText", UI.Object("GameCountdownUI", canvas));
         GameObject players = UI.Object("PlayersUI", canvas);
         GameObject points = UI.Object("PointsUI", canvas);
         UI.Text("Team1PointsText", points, "0");
         UI.Text("Team2PointsText", points, "0");
-        manager.MatchTimeCountdown = CountdownTo("MatchTimeCountdown", game, UI.Text("MatchTimeText", UI.Object("MatchTimeUI", canvas)));
+        Text matchTime = UI.Text("MatchTimeText", UI.Object("MatchTimeUI", canvas));
         GameObject ending = UI.Object("GameEndingUI", canvas);
         UI.Text("EndingTitle", ending, "FINISH");
-        manager.MatchEndingCountdown = CountdownTo("MatchEndingCountdown", game, UI.Text("MatchEndingText", ending));
+        Text endingText = UI.Text("MatchEndingText", ending);
 
         GameObject pause = UI.Object("PauseMenuContainer", canvas);
         UI.Text("PauseTitle", pause, "PAUSE");
@@ -135,7 +162,7 @@ public static partial class Scenes
         UI.Text("QuitLabel", pauseMenu.QuitButton.gameObject, "Quit");
         pause.SetActive(false);
 
-        VersusOfflineGameUIManager ui = UI.Add<VersusOfflineGameUIManager>("GameUIManager", canvas);
+        T ui = UI.Add<T>("GameUIManager", canvas);
         ui.GameManager = manager;
         for (int team = 1; team <= 2; team++)
         {
@@ -151,6 +178,7 @@ public static partial class Scenes
             typeof(VersusGameUIManager).GetField("Builder" + team + "PlatformControlUIs").SetValue(ui, controls);
         }
         UI.Fill(ui, canvas);
+        return new[] { countdown, matchTime, endingText };
     }
 
     private static Transform Point(string name, GameObject parent, float x, float y)

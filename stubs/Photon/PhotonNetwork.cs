@@ -246,6 +246,8 @@ namespace Photon.Pun
             {
                 object[] content = { prefabName, Wire.To(position), Wire.To(rotation), viewIds, Wire.To(data) };
                 _peer.RaiseEvent(InstantiateEvent, content, Peer.Others, true);
+                // The first state goes with the creation, so the others never show a view without one.
+                Array.ForEach(obj.GetComponentsInChildren<PhotonView>(true), SerializeView);
             }
             return obj;
         }
@@ -553,27 +555,32 @@ namespace Photon.Pun
         {
             foreach (PhotonView view in PhotonView.Registered)
             {
-                if (view == null || !view.IsMine || !view.gameObject.activeInHierarchy)
+                SerializeView(view);
+            }
+        }
+
+        private static void SerializeView(PhotonView view)
+        {
+            if (view == null || !view.IsMine || !view.gameObject.activeInHierarchy)
+            {
+                return;
+            }
+            var stream = new PhotonStream(true, null);
+            var info = new PhotonMessageInfo(LocalPlayer, ServerTimestamp, view);
+            try
+            {
+                foreach (IPunObservable observable in view.Observables())
                 {
-                    continue;
+                    observable.OnPhotonSerializeView(stream, info);
                 }
-                var stream = new PhotonStream(true, null);
-                var info = new PhotonMessageInfo(LocalPlayer, ServerTimestamp, view);
-                try
-                {
-                    foreach (IPunObservable observable in view.Observables())
-                    {
-                        observable.OnPhotonSerializeView(stream, info);
-                    }
-                }
-                catch (Exception exception)
-                {
-                    Debug.LogException(exception);
-                }
-                if (stream.Count > 0)
-                {
-                    _peer.RaiseEvent(SerializeEvent, new object[] { view.ViewID, Wire.To(stream.ToArray()) }, Peer.Others, false);
-                }
+            }
+            catch (Exception exception)
+            {
+                Debug.LogException(exception);
+            }
+            if (stream.Count > 0)
+            {
+                _peer.RaiseEvent(SerializeEvent, new object[] { view.ViewID, Wire.To(stream.ToArray()) }, Peer.Others, false);
             }
         }
 

@@ -87,30 +87,19 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>One frame: time, EarlyUpdate, Start, Update, coroutines, destruction, scene loads.</summary>
+        /// <summary>
+        /// One frame: time, Start, EarlyUpdate, Start of what it woke, Update, coroutines, destruction,
+        /// scene loads. As in the engine, what woke since the last frame starts before Photon's dispatch.
+        /// </summary>
         public static void Step(float deltaTime)
         {
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
             Time.frameCount++;
+            StartPending();
             EarlyUpdate?.Invoke();
 
-            List<Component> running = new List<Component>();
-            foreach (GameObject go in LiveObjects())
-            {
-                if (go.activeInHierarchy)
-                {
-                    running.AddRange(go._components);
-                }
-            }
-            foreach (Component c in running)
-            {
-                if (!c._started && IsRunning(c))
-                {
-                    c._started = true;
-                    Call(c, "Start");
-                }
-            }
+            List<Component> running = StartPending();
             foreach (Component c in running)
             {
                 if (c._started && IsRunning(c))
@@ -169,6 +158,28 @@ namespace UnityEngine
                 return State.Pending;
             }
             return State.Live;
+        }
+
+        // Starts the running components that have not started; gives every running component.
+        private static List<Component> StartPending()
+        {
+            List<Component> running = new List<Component>();
+            foreach (GameObject go in LiveObjects())
+            {
+                if (go.activeInHierarchy)
+                {
+                    running.AddRange(go._components);
+                }
+            }
+            foreach (Component c in running)
+            {
+                if (!c._started && IsRunning(c))
+                {
+                    c._started = true;
+                    Call(c, "Start");
+                }
+            }
+            return running;
         }
 
         internal static IEnumerable<GameObject> LiveObjects()
