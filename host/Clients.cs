@@ -21,16 +21,16 @@ public sealed class Client : AssemblyLoadContext
     private readonly Action _step;
     private readonly Func<bool> _quit;
 
-    public Client(int number, string scene) : base("Client " + number)
+    public Client(int number, string[] args) : base("Client " + number)
     {
         Type type = LoadFromAssemblyPath(typeof(Client).Assembly.Location).GetType(nameof(Client));
         _execute = type.GetMethod(nameof(Execute)).CreateDelegate<Action<string>>();
         _step = type.GetMethod(nameof(Step)).CreateDelegate<Action>();
         _quit = type.GetMethod(nameof(Quit)).CreateDelegate<Func<bool>>();
-        Action<string, string> begin = type.GetMethod(nameof(Begin)).CreateDelegate<Action<string, string>>();
+        Action<string, string[]> begin = type.GetMethod(nameof(Begin)).CreateDelegate<Action<string, string[]>>();
         using (EnterContextualReflection())
         {
-            begin("[" + number + "] ", scene);
+            begin("[" + number + "] ", args);
         }
     }
 
@@ -47,9 +47,9 @@ public sealed class Client : AssemblyLoadContext
     /// every client in turn each frame, then moves the cloud's clock on. Stops when the script
     /// ends or every client has quit.
     /// </summary>
-    public static void Run(int count, string scene, TextReader input)
+    public static void Run(int count, string[] args, TextReader input)
     {
-        List<Client> clients = Enumerable.Range(1, count).Select(number => new Client(number, scene)).ToList();
+        List<Client> clients = Enumerable.Range(1, count).Select(number => new Client(number, args)).ToList();
         string line;
         while (clients.Any(client => !client.HasQuit) && (line = input.ReadLine()) != null)
         {
@@ -97,11 +97,11 @@ public sealed class Client : AssemblyLoadContext
 
     // -- Inside the client's context --
 
-    public static void Begin(string logPrefix, string scene)
+    public static void Begin(string logPrefix, string[] args)
     {
         EngineHost.LogPrefix = logPrefix;
         Scenes.Register();
-        EngineHost.LoadScene(scene);
+        EngineHost.LoadScene(Program.Configure(args).Scene);
         _commands = new Commands();
     }
 

@@ -11,6 +11,33 @@ public static class Program
 {
     public static int Main(string[] args)
     {
+        (int clients, string scene, string script) = Configure(args);
+        TextReader input = script == null ? Console.In : File.OpenText(script);
+        if (clients > 1)
+        {
+            Client.Run(clients, args, input);
+            return 0;
+        }
+        Scenes.Register();
+        EngineHost.LoadScene(scene);
+
+        Commands commands = new Commands();
+        // The first frame runs before any command, as a player sees the scene before giving input.
+        commands.Wait(0f);
+        string line;
+        while (!EngineHost.QuitRequested && (line = input.ReadLine()) != null)
+        {
+            commands.Execute(line);
+        }
+        return 0;
+    }
+
+    /// <summary>
+    /// Applies the options (each client does it in its own context) and returns the number of
+    /// clients, the first scene and the script file.
+    /// </summary>
+    public static (int Clients, string Scene, string Script) Configure(string[] args)
+    {
         int clients = 1;
         string scene = "MainMenu";
         string script = null;
@@ -44,24 +71,6 @@ public static class Program
                     break;
             }
         }
-
-        TextReader input = script == null ? Console.In : File.OpenText(script);
-        if (clients > 1)
-        {
-            Client.Run(clients, scene, input);
-            return 0;
-        }
-        Scenes.Register();
-        EngineHost.LoadScene(scene);
-
-        Commands commands = new Commands();
-        // The first frame runs before any command, as a player sees the scene before giving input.
-        commands.Wait(0f);
-        string line;
-        while (!EngineHost.QuitRequested && (line = input.ReadLine()) != null)
-        {
-            commands.Execute(line);
-        }
-        return 0;
+        return (clients, scene, script);
     }
 }

@@ -5,15 +5,13 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
-/// The fighter in the offline match, driven by its player's input (`input`) and watched with
-/// `inspect`: moves, jumps, attacks and hits, block, endurance and special abilities. Fighter 1
+/// The fighter in the offline match, driven by `input` and watched with `inspect`. Fighter 1
 /// starts at x -6 and fighter 2 at x 6, on two grounds with a gap between -2 and 2.
 /// </summary>
 public class FighterTests
 {
     /// <summary>
-    /// After the countdown fighter 1 runs right, jumps the gap holding Jump and stops at x 4.7,
-    /// in reach of fighter 2, both facing right.
+    /// Fighter 1 runs right, jumps the gap holding Jump and stops at x 4.7, in fighter 2's reach.
     /// </summary>
     private const string Cross = "wait 3.5;input 1 Move 1,0;wait 0.5;input 1 Jump 1;wait 0.3;inspect Player1;wait 0.5;input 1 Jump 0;wait 0.25;input 1 Move 0,0;wait 0.1;";
 
@@ -66,7 +64,7 @@ public class FighterTests
         Assert.Matches(@"^Idle 4\.\d+ -?0\.00 90\.00$", seen[1]);
         Assert.InRange(At(seen[1], 1), 4.5f, 4.9f);
         Assert.Equal(new[] { "FrontAttack_Combo1", "Hit_Front", "FrontAttack_Combo2", "Hit_Front", "FrontAttack_Combo3", "KnockDown_Front" }, seen.Skip(2).Select(s => s.Split(' ')[0]));
-        // The first two hits hold fighter 2 in place, turned; the last knocks it away.
+        // The first two hits hold fighter 2 in place; the last knocks it away.
         Assert.Equal("Hit_Front 6.00 0.00 270.00", seen[5]);
         Assert.True(At(seen[7], 1) > 6.5f);
     }
@@ -198,15 +196,17 @@ public class FighterTests
         Assert.StartsWith("FrontAttack_Combo1 ", seen[^2]);
         Assert.StartsWith("Idle ", seen[^1]);
     }
+
     /// <summary>
-    /// Once the platforms cooled down, builder N (2 on fighter 1's team, 4 on the rival's) flies to x -7.5 and builds its primary
-    /// platform; fighter 1 jumps onto it.
+    /// Once the platforms cooled down, builder N (2 on fighter 1's team, 4 on the rival's) flies
+    /// to x -7.5 (the ally) or -4.5 (the rival, stopped by the ally), builds its primary platform,
+    /// and fighter 1 jumps onto it.
     /// </summary>
     private static string OnPlatform(string type, int builder, string then)
     {
         string lineup = "F0,B0:" + type + ",F1,B1:" + type;
-        return Run("wait 6.5;input " + builder + " Move -1,0;wait " + (builder == 2 ? "0.3" : "2.7") + ";input " + builder + " Move 0,0;" +
-            "input " + builder + " BuildPrimary;wait 1.2;input 1 Jump 1;wait 0.6;input 1 Move -1,0;wait 0.2;input 1 Move 0,0;input 1 Jump 0;" +
+        return Run("wait 6.5;input " + builder + " Move -1,0;wait " + (builder == 2 ? "0.3" : "2.1") + ";input " + builder + " Move 0,0;" +
+            "input " + builder + " BuildPrimary;wait 1.2;input 1 Jump 1;wait 0.6;input 1 Move " + (builder == 2 ? "-1,0;" : "1,0;") + "wait 0.2;input 1 Move 0,0;input 1 Jump 0;" +
             "wait 0.7;" + then, lineup);
     }
 

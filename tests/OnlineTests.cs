@@ -155,6 +155,15 @@ public class OnlineTests
         Assert.DoesNotContain("VersusOnlineGame", output);
     }
 
+    [Fact]
+    public void CountdownCancelledThenReadiedAgainCountsFromTheNewStart()
+    {
+        var (code, output) = HostRun.Run(QuickRoom(4) + Ready(4) + "wait 2\n@3 toggle ReadyToggle off\nwait 15\n@3 toggle ReadyToggle on\nwait 0.5\n@1 show\n", "--clients", "4");
+        Assert.Equal(0, code);
+        Assert.Contains("[1]   scene: OnlineMenu", output);
+        Assert.Contains("[1]   CountdownText: 15'", output);
+    }
+
     [Theory]
     [InlineData(false, "32765. Message: Game full")]
     [InlineData(true, "32764. Message: Game closed")]

@@ -96,6 +96,7 @@ public static partial class Prefabs
         if (online)
         {
             root.AddComponent<NetworkPlayer>();
+            root.AddComponent<PhotonAnimatorView>();
             root.AddComponent<StepDownPlatformController>();
             root.AddComponent<RPC_CombatCall>();
             root.AddComponent<NetworkPlayerInstantiateNotifier>();

@@ -44,6 +44,7 @@ namespace UnityEngine
         private static readonly List<KeyValuePair<int, AsyncOperation>> _loads = new List<KeyValuePair<int, AsyncOperation>>();
         private static readonly Dictionary<(Type, string), MethodInfo[]> _methods = new Dictionary<(Type, string), MethodInfo[]>();
         private static int _holdDepth;
+        private static bool _sceneLoaded;
         private static int _prefabDepth;
 
         // -- Hosting API --
@@ -88,15 +89,20 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// One frame: time, Start, EarlyUpdate, Start of what it woke, Update, coroutines, destruction,
-        /// scene loads. As in the engine, what woke since the last frame starts before Photon's dispatch.
+        /// One frame: time, EarlyUpdate, Start, Update, coroutines, destruction, scene loads. The first
+        /// frame of a scene starts its objects before EarlyUpdate, as the engine starts them before
+        /// FixedUpdate, where Photon dispatches what arrived while the scene loaded.
         /// </summary>
         public static void Step(float deltaTime)
         {
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
             Time.frameCount++;
-            StartPending();
+            if (_sceneLoaded)
+            {
+                _sceneLoaded = false;
+                StartPending();
+            }
             EarlyUpdate?.Invoke();
 
             List<Component> running = StartPending();
@@ -611,6 +617,7 @@ namespace UnityEngine
             {
                 Release();
             }
+            _sceneLoaded = true;
             SceneManager.RaiseLoaded(previous, ActiveScene);
         }
 
