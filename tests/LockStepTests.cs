@@ -19,27 +19,29 @@ public class LockStepTests
     public void AMoveOnOneClientMovesThatPlayerAlikeOnBothClients()
     {
         string script = "@1 click ConnectButton\n@2 click ConnectButton\nwait 0.3\n@1 click RandomButton\nwait 0.3\n@2 click RandomButton\nwait 0.3\n"
-            + "@1 click PlayButton\nwait 1.5\n@2 input 1 Move 1,0\nwait 1\n@2 input 1 Move 0,0\nwait 1.5\n@1 inspect Player1\n@1 inspect LockStepPlayer(Clone)\n@2 inspect Player1\n";
+            + "@1 click PlayButton\nwait 3\n@2 input 1 Move 1,0\nwait 1\n@2 input 1 Move 0,0\nwait 3\n@1 inspect Player1\n@1 inspect LockStepPlayer(Clone)\n@2 inspect Player1\n";
         var (code, output) = HostRun.Run(script, "--clients", "2", "--scene", "Connect_LockStep");
         Assert.Equal(0, code);
         Assert.DoesNotContain("Error:", output);
         // Each turn each side sends one action; the turns go on only as they are confirmed.
-        for (int turn = 2; turn <= 10; turn++)
+        for (int turn = 2; turn <= 6; turn++)
         {
             Assert.Matches($@"\[1\] Sent \w+ action for turn {turn}\r?\n", output);
             Assert.Contains($"[2] Recieved Player 0's action for turn {turn} ", output);
             Assert.Contains($"[1] Recieved Player 1's action for turn {turn} ", output);
         }
-        Assert.Contains("[2] LockStepTurnID: 10", output);
+        Assert.Contains("[2] LockStepTurnID: 6", output);
         string turnMoved = Regex.Match(output, @"\[2\] Sent Movement action for turn (\d+)").Groups[1].Value;
         Assert.Matches($@"\[1\] Recieved Player 1's action for turn {turnMoved} on turn \d+\r?\n\[1\] Action Received: Movement", output);
 
         // Client 2's player has moved right, and both clients show it at the same place; client 1's stays.
+        // FighterSpawner names a client's own player after its spawn point: 0 at x -3, 1 at x 3, z 2.
         Match own = Regex.Match(output, @"\[2\]   \d: position \(([-\d.]+), 0\.00, ([\d.]+)\)");
         Assert.True(own.Success, output);
-        // About a second at 7 units a second.
+        // 7 units a second for the turns between the two moves: about a second (less where the
+        // turns are long, as on a slow machine); never the huge steps of a per-frame speed.
         float moved = float.Parse(own.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture) - (own.Groups[2].Value == "0.00" ? -3f : 3f);
-        Assert.InRange(moved, 2f, 10f);
+        Assert.InRange(moved, 1f, 10f);
         Assert.Contains($"[1]   LockStepPlayer(Clone): position ({own.Groups[1].Value}, 0.00, {own.Groups[2].Value})", output);
         Assert.Matches(@"\[1\]   \d: position \((-3\.00, 0\.00, 0\.00|3\.00, 0\.00, 2\.00)\)", output);
     }

@@ -14,7 +14,7 @@ public class OnlineTests
     }
 
     /// <summary>Clients 1..n go online and take Quick Match in turn.</summary>
-    private static string QuickRoom(int n)
+    internal static string QuickRoom(int n)
     {
         return Online(n) + string.Concat(Enumerable.Range(1, n).Select(k => $"@{k} click QuickMatchButton\nwait 0.1\n")) + "wait 0.2\n";
     }
@@ -26,7 +26,7 @@ public class OnlineTests
             + $"@{k} click JoinMatchJoinButton\nwait 0.2\n";
     }
 
-    private static string Ready(int n, string onOff = "on")
+    internal static string Ready(int n, string onOff = "on")
     {
         return string.Concat(Enumerable.Range(1, n).Select(k => $"@{k} toggle ReadyToggle {onOff}\n")) + "wait 0.2\n";
     }
