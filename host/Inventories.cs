@@ -25,7 +25,7 @@ public static class Inventories
             if (_platforms == null)
             {
                 _platforms = ScriptableObject.CreateInstance<PlatformsInventorySO>();
-                _platforms.Platforms = Array.ConvertAll((PlatformData.PlatformType[])Enum.GetValues(typeof(PlatformData.PlatformType)), type => new PlatformData
+                _platforms.Platforms = Array.ConvertAll(Enum.GetValues<PlatformData.PlatformType>(), type => new PlatformData
                 {
                     Type = type,
                     DisplayName = DisplayName(type),
@@ -46,7 +46,7 @@ public static class Inventories
             if (_fighterAbilities == null)
             {
                 _fighterAbilities = ScriptableObject.CreateInstance<FighterSpecialAbilitiesInventorySO>();
-                _fighterAbilities.SpecialAbilities = Array.ConvertAll((SpecialAbilities.SpecialAbility[])Enum.GetValues(typeof(SpecialAbilities.SpecialAbility)), type => new FighterSpecialAbilityData
+                _fighterAbilities.SpecialAbilities = Array.ConvertAll(Enum.GetValues<SpecialAbilities.SpecialAbility>(), type => new FighterSpecialAbilityData
                 {
                     Type = type,
                     DisplayName = DisplayName(type),
@@ -64,7 +64,7 @@ public static class Inventories
             if (_builderAbilities == null)
             {
                 _builderAbilities = ScriptableObject.CreateInstance<BuilderSpecialAbilitiesInventorySO>();
-                _builderAbilities.SpecialAbilities = Array.ConvertAll((BuilderSpecialAbilities.SpecialAbility[])Enum.GetValues(typeof(BuilderSpecialAbilities.SpecialAbility)), type => new BuilderSpecialAbilityData
+                _builderAbilities.SpecialAbilities = Array.ConvertAll(Enum.GetValues<BuilderSpecialAbilities.SpecialAbility>(), type => new BuilderSpecialAbilityData
                 {
                     Type = type,
                     DisplayName = DisplayName(type),

@@ -46,20 +46,6 @@ public static class UI
         return Add<Button>(name, parent);
     }
 
-    public static Toggle Toggle(string name, GameObject parent, bool isOn = false)
-    {
-        Toggle t = Add<Toggle>(name, parent);
-        t.SetIsOnWithoutNotify(isOn);
-        return t;
-    }
-
-    public static InputField InputField(string name, GameObject parent, string text = "")
-    {
-        InputField field = Add<InputField>(name, parent);
-        field.text = text;
-        return field;
-    }
-
     public static Image Image(string name, GameObject parent)
     {
         Image image = Add<Image>(name, parent);
@@ -68,14 +54,34 @@ public static class UI
     }
 
     /// <summary>
-    /// A Page object; its FirstSelected is set when given, and it starts hidden unless active.
+    /// A Page object, hidden until its PageManager shows it.
     /// </summary>
-    public static Page Page(string name, GameObject parent, Selectable firstSelected = null, bool active = false)
+    public static Page Page(string name, GameObject parent)
     {
         Page page = Add<Page>(name, parent);
-        page.FirstSelected = firstSelected;
-        page.gameObject.SetActive(active);
+        page.gameObject.SetActive(false);
         return page;
+    }
+
+    /// <summary>
+    /// An empty object under parent at a local position.
+    /// </summary>
+    public static Transform Point(string name, GameObject parent, Vector3 position)
+    {
+        Transform point = Object(name, parent).transform;
+        point.localPosition = position;
+        return point;
+    }
+
+    /// <summary>
+    /// A solid box under parent, placed by its local centre.
+    /// </summary>
+    public static BoxCollider Box(string name, GameObject parent, Vector3 position, Vector3 size)
+    {
+        BoxCollider box = Add<BoxCollider>(name, parent);
+        box.transform.localPosition = position;
+        box.size = size;
+        return box;
     }
 
     /// <summary>

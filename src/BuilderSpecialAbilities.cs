@@ -13,7 +13,7 @@ public class BuilderSpecialAbilities : MonoBehaviour
 {
     public enum SpecialAbility { Obstruction, Demolition, SuperSpeed, Refuel }
 
-    public const float MaxCharge = 100f;
+    private const float MaxCharge = 100f;
 
     public BuilderSpecialAbilitiesInventorySO BuilderSpecialAbilitiesInventory;
 
@@ -53,7 +53,6 @@ public class BuilderSpecialAbilities : MonoBehaviour
     {
         if (Charge < MaxCharge)
         {
-            // 5 per second fills the charge in 20 seconds.
             Charge = Mathf.Min(Charge + ChargingSpeed * Time.deltaTime, MaxCharge);
             if (Charge >= MaxCharge && IsLocal)
             {

@@ -29,7 +29,7 @@ public class CameraFollowTargets : MonoBehaviour
         Vector3 max = Vector3.zero;
         foreach (Transform target in Targets)
         {
-            // Destroyed targets are skipped until the next list arrives.
+            // Destroyed targets are skipped.
             if (target == null)
             {
                 continue;

@@ -5,12 +5,12 @@ using UnityEngine;
 /// </summary>
 public static class CharacterControllerUtils
 {
-    public const float FallMultiplier = 2.0f;
-    public const float MaxFallSpeed = -50.0f;
+    private const float FallMultiplier = 2.0f;
+    private const float MaxFallSpeed = -50.0f;
 
     /// <summary>
-    /// Gravity as PlayerNoGroundedState applies it: doubled once the fighter stops rising or the
-    /// jump is released, and the applied fall speed kept no lower than MaxFallSpeed.
+    /// Gravity doubled once the fighter stops rising or the jump is released, with the applied fall
+    /// speed kept no lower than MaxFallSpeed.
     /// </summary>
     public static GravityVerlet HandleGravity(float currentMovementY, float appliedMovementY, float gravity, bool isJumpPressed)
     {
@@ -26,8 +26,8 @@ public static class CharacterControllerUtils
     }
 
     /// <summary>
-    /// One velocity Verlet step: the speed gains gravity over the frame and the applied speed is
-    /// the average of the old and new speeds, so an arc reaches the height it was set up for.
+    /// One Verlet step: the speed gains gravity over the frame and the applied speed is the average
+    /// of the old and new speeds.
     /// </summary>
     public static GravityVerlet HandleGravity(float currentMovementY, float appliedMovementY, float gravity)
     {
@@ -37,8 +37,7 @@ public static class CharacterControllerUtils
     }
 
     /// <summary>
-    /// A jump that rises height in half of time: gravity -2h/t² and launch speed 2h/t, with t
-    /// the time to the apex; for example time 0.75 and height 3 give about -42.7 and 16.
+    /// Gravity and launch speed for an arc that reaches height at half of time.
     /// </summary>
     public static void SetupJumpVariables(ref float gravity, ref float initialVelocity, float time, float height)
     {
@@ -65,8 +64,7 @@ public static class CharacterControllerUtils
     }
 
     /// <summary>
-    /// Absolute value rounded to a whole number, so float noise such as a facing of 1e-8 counts
-    /// as 0.
+    /// Absolute value rounded to a whole number.
     /// </summary>
     public static float RoundedAbs(float value)
     {

@@ -2,12 +2,10 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Shows current between minimum and maximum as the fill of an image; values outside the range
-/// show an empty or full bar.
+/// Shows current out of maximum as the fill of an image.
 /// </summary>
 public class ProgressBar : MonoBehaviour
 {
-    public int minimum = 0;
     public int maximum = 100;
     public int current;
 
@@ -17,9 +15,6 @@ public class ProgressBar : MonoBehaviour
 
     private void Update()
     {
-        float range = maximum - minimum;
-
-        // An empty range shows an empty bar instead of dividing by zero.
-        fill.fillAmount = range > 0 ? Mathf.Clamp((current - minimum) / range, 0f, 1f) : 0f;
+        fill.fillAmount = Mathf.Clamp((float)current / maximum, 0f, 1f);
     }
 }

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 {
-    protected static T _instance;
+    private static T _instance;
     private static bool _shuttingDown = false;
 
     public static T Instance

@@ -12,7 +12,7 @@ public class SpecialAbilities : MonoBehaviour
 {
     public enum SpecialAbility { Stun, Invulnerability, SuperPower, Agility, Slow, SuperSpeed, SuperJump, Recharge }
 
-    public const float MaxCharge = 100f;
+    private const float MaxCharge = 100f;
 
     public FighterSpecialAbilitiesInventorySO FighterSpecialAbilitiesInventory;
 
@@ -77,7 +77,6 @@ public class SpecialAbilities : MonoBehaviour
     {
         if (Charge < MaxCharge)
         {
-            // 5 per second fills the charge in 20 seconds.
             Charge = Mathf.Min(Charge + ChargingSpeed * Time.deltaTime, MaxCharge);
             if (Charge >= MaxCharge && IsLocal)
             {

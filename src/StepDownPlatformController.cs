@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Marks whether the fighter may step down through platforms; RPC_CombatCall only switches it on
-/// and off on the other clients, and nothing else reads it.
+/// Whether the fighter may step down through platforms, switched by enabled.
 /// </summary>
 public class StepDownPlatformController : MonoBehaviour
 {

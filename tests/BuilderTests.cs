@@ -28,21 +28,13 @@ public class BuilderTests
         return output;
     }
 
-    private static void AssertAll(string output, string[] expected)
-    {
-        foreach (string line in expected)
-        {
-            Assert.Contains(line, output);
-        }
-    }
-
     [Fact]
     public void BuilderInput_PlacesATeamPlatformThatGrowsIn_AndMovesTheBuilder()
     {
         string output = Run(Fight + "input 2 BuildPrimary;wait 0.1;inspect PlatformManager/PlatformNormal(Clone);" +
             "inspect PlatformNormal(Clone)/Flag;wait 1.1;inspect PlatformNormal(Clone);input 2 Move 1,0;wait 1;inspect Player2", Match);
 
-        AssertAll(output, new[]
+        HostRun.AssertSeen(output, new[]
         {
             // At the builder's place on the z = 0 plane, a tenth grown, flying team 0's blue.
             "PlatformNormal(Clone): position (-6.00, 2.00, 0.00); rotation (-0.00, 0.00, 0.00); scale (0.10, 0.10, 0.10)\n",
@@ -73,7 +65,7 @@ public class BuilderTests
         string[] parts = script.Split('|');
         string output = Run(parts.Length > 1 ? Lobby(parts[0]) + parts[1] : script, options);
 
-        AssertAll(output, expected);
+        HostRun.AssertSeen(output, expected);
         Assert.Contains("audio NoFuel playing at 0.0s", output);
     }
 
@@ -85,10 +77,10 @@ public class BuilderTests
         string[] shows = output.Split("  scene: ");
 
         // Heavy (25 fuel, 3 s) for builder 1, Barrier (25 fuel, 4 s) for builder 2, one second on.
-        AssertAll(shows[1], new[] { "Builder1SpecialAbilityBar: 21/100\n", "Builder1FuelBar: 80/100\n", "Builder1PlatformControl2Bar: 65/100\n",
+        HostRun.AssertSeen(shows[1], new[] { "Builder1SpecialAbilityBar: 21/100\n", "Builder1FuelBar: 80/100\n", "Builder1PlatformControl2Bar: 65/100\n",
             "Builder1PlatformControl3Bar: 0/100\n", "Builder2FuelBar: 80/100\n", "Builder2PlatformControl3Bar: 74/100\n" });
-        AssertAll(shows[2], new[] { "Builder1FuelBar: 90/100\n", "Builder1PlatformControl2Bar: 0/100\n", "Builder2PlatformControl3Bar: 24/100\n" });
-        AssertAll(output, new[]
+        HostRun.AssertSeen(shows[2], new[] { "Builder1FuelBar: 90/100\n", "Builder1PlatformControl2Bar: 0/100\n", "Builder2PlatformControl3Bar: 24/100\n" });
+        HostRun.AssertSeen(output, new[]
         {
             "  Builder1PlatformControl2Icon: position (0.00, 0.00, 0.00); rotation (-0.00, 0.00, 0.00); color RGBA(0.500, 0.500, 0.500, 1.000); sprite PlatformHeavyIcon\n" +
             "  Builder1SpecialAbilityIcon: position (0.00, 0.00, 0.00); rotation (-0.00, 0.00, 0.00); color RGBA(0.500, 0.500, 0.500, 1.000); sprite BuilderObstructionIcon\n",
@@ -117,7 +109,7 @@ public class BuilderTests
         string output = Run(Fight + "input 2 Move -1,0;input 2 Dash;input 2 Dash;input 2 Dash;input 2 Dash 1;wait 0.3;input 2 Dash 0;inspect Player2;" +
             "input 2 Dash 1;wait 0.3;input 2 Dash 0;inspect Player2;wait 1;input 2 Dash 1;wait 0.3;input 2 Dash 0;inspect Player2", Match);
 
-        AssertAll(output, new[] { ": position (-17.08, 2.00, 2.50)", ": position (-18.58, 2.00, 2.50)", ": position (-34.42, 2.00, 2.50)" });
+        HostRun.AssertSeen(output, new[] { ": position (-17.08, 2.00, 2.50)", ": position (-18.58, 2.00, 2.50)", ": position (-34.42, 2.00, 2.50)" });
     }
 
     [Theory]
@@ -147,6 +139,6 @@ public class BuilderTests
         Assert.Contains("audio SpecialAbilityAvailable ", output);
         Assert.Contains("  SpecialAbilityAvailableVFX: position", output);
         Assert.Contains("audio SpecialAbilityActivation", output);
-        AssertAll(output, expected);
+        HostRun.AssertSeen(output, expected);
     }
 }

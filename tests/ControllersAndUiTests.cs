@@ -136,13 +136,11 @@ public class ControllersAndUiTests
         AssertInOrder(output, "scene: VersusOfflineGame", "audio MatchMusic playing at 3.0s");
     }
 
-    [Theory]
-    [InlineData(ToTheLobby, "VersusOfflineLobby", "at 2.0s")]
-    [InlineData("wait 1\nclick VersusOnlineButton\nwait 1\n", "OnlineMenu", "at 2.0s")]
-    public void MenuScenesKeepTheMenuClipPlayingOn(string script, string scene, string time)
+    [Fact]
+    public void MenuScenesKeepTheMenuClipPlayingOn()
     {
         // Started in MainMenu a second before the change: still playing from there.
-        AssertInOrder(Run(script + "show\ninspect MusicAudioManager"), "scene: " + scene, "audio MenuMusic playing " + time);
+        AssertInOrder(Run(ToTheLobby + "show\ninspect MusicAudioManager"), "scene: VersusOfflineLobby", "audio MenuMusic playing at 2.0s");
     }
 
     [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Threading;
 
@@ -13,6 +14,25 @@ public static class HostRun
     public static (int ExitCode, string Output) Run(string script, params string[] args)
     {
         return Run(script, null, args);
+    }
+
+    /// <summary>
+    /// The `show` blocks of the output, one string each.
+    /// </summary>
+    public static string[] Shows(string output)
+    {
+        return output.Split("  scene: ").Skip(1).ToArray();
+    }
+
+    /// <summary>
+    /// Asserts that the output holds every expected part.
+    /// </summary>
+    public static void AssertSeen(string output, params string[] expected)
+    {
+        foreach (string seen in expected)
+        {
+            Xunit.Assert.Contains(seen, output);
+        }
     }
 
     /// <summary>

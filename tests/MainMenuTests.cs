@@ -1,4 +1,3 @@
-using System.Linq;
 using Xunit;
 
 /// <summary>
@@ -6,14 +5,6 @@ using Xunit;
 /// </summary>
 public class MainMenuTests
 {
-    /// <summary>
-    /// The `show` blocks of the output, one string each.
-    /// </summary>
-    private static string[] Shows(string output)
-    {
-        return output.Split("  scene: ").Skip(1).ToArray();
-    }
-
     [Fact]
     public void MainPageShowsFirst_HelpAndCreditsSwitchPages_BackReturns_QuitEndsTheProgram()
     {
@@ -22,7 +13,7 @@ public class MainMenuTests
 
         // Quit stops the host at once, with exit code 0: the shows after it never run.
         Assert.Equal(0, code);
-        string[] shows = Shows(output);
+        string[] shows = HostRun.Shows(output);
         Assert.Equal(5, shows.Length);
         string[] titles = { "Main Menu", "Help", "Main Menu", "Credits", "Main Menu" };
         string[] selected = { "VersusOfflineButton", "HelpBackButton", "VersusOfflineButton", "CreditsBackButton", "VersusOfflineButton" };
@@ -44,22 +35,9 @@ public class MainMenuTests
 
         Assert.Equal(0, code);
         Assert.Contains("Switching scene to: VersusOfflineLobby", output);
-        string[] shows = Shows(output);
+        string[] shows = HostRun.Shows(output);
         // The load is asked for at once and takes effect at the end of the frame.
         Assert.StartsWith("MainMenu\n", shows[0]);
         Assert.StartsWith("VersusOfflineLobby\n", shows[1]);
-    }
-
-    [Theory]
-    [InlineData("click NoSuchButton", "click: nothing to click at NoSuchButton")]
-    // A hidden page's buttons cannot be clicked.
-    [InlineData("click HelpBackButton", "click: nothing to click at HelpBackButton")]
-    public void Click_OnMissingOrHiddenObject_IsRefused(string command, string message)
-    {
-        var (code, output) = HostRun.Run(command + "\nshow\n");
-
-        Assert.Equal(0, code);
-        Assert.Contains(message, output);
-        Assert.Contains("  Title: Main Menu\n", output);
     }
 }

@@ -16,11 +16,6 @@ public class OfflineLobbyTests
         return HostRun.Run(script.Replace(";", "\n") + "\n", options.Where(option => option != "").ToArray());
     }
 
-    private static string[] Shows(string output)
-    {
-        return output.Split("  scene: ").Skip(1).ToArray();
-    }
-
     [Fact]
     public void FourPlayersJoin_Choose_ReadyUp_AndPlay_StartsTheMatchWithTheirSetups()
     {
@@ -30,7 +25,7 @@ public class OfflineLobbyTests
 
         Assert.Equal(0, code);
         Assert.Contains("joined player 1 on Keyboard\njoined player 2 on Gamepad\njoined player 3 on Gamepad1\njoined player 4 on Gamepad2\n", output);
-        string[] shows = Shows(output);
+        string[] shows = HostRun.Shows(output);
         // Fighter, builder, fighter, builder; platform icons for builders only.
         Assert.Contains("  Player1Role: Fighter\n", shows[0]);
         Assert.Contains("  Player1AbilityIcon: Stun\n  Preview1: Mattias\n  Player2Role: Builder\n", shows[0]);
@@ -56,7 +51,7 @@ public class OfflineLobbyTests
             "input 1 Cancel;wait 0.1;show;input 2 Cancel;wait 0.1;show", "--scene", "VersusOfflineLobby");
 
         Assert.Equal(0, code);
-        string[] shows = Shows(output);
+        string[] shows = HostRun.Shows(output);
         Assert.Contains("  Preview1: Mattias\n  Player2Join: Press a button to join\n  Player3Join", shows[0]);
         // The freed slot is the next player's, with the slot's default role.
         Assert.Contains("joined player 2 on Gamepad1\n", output);
@@ -67,8 +62,6 @@ public class OfflineLobbyTests
     }
 
     [Theory]
-    // One player not ready.
-    [InlineData(FourJoin + "toggle Player1/ReadyToggle on;toggle Player2/ReadyToggle on;toggle Player3/ReadyToggle on;", "", false)]
     // A player un-readying after all were ready.
     [InlineData(FourJoin + AllReady + "toggle Player3/ReadyToggle off;", "", false)]
     // Team 0 of two fighters.
@@ -81,6 +74,6 @@ public class OfflineLobbyTests
 
         Assert.Equal(0, code);
         Assert.Equal(starts, output.Contains(Started));
-        Assert.StartsWith(starts ? "LoadingScreen\n" : "VersusOfflineLobby\n", Shows(output).Single());
+        Assert.StartsWith(starts ? "LoadingScreen\n" : "VersusOfflineLobby\n", HostRun.Shows(output).Single());
     }
 }

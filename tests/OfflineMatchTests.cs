@@ -15,14 +15,6 @@ public class OfflineMatchTests
         return HostRun.Run(script.Replace(";", "\n") + "\n", options.Split(' '));
     }
 
-    /// <summary>
-    /// The `show` blocks of the output, one string each.
-    /// </summary>
-    private static string[] Shows(string output)
-    {
-        return output.Split("  scene: ").Skip(1).ToArray();
-    }
-
     [Fact]
     public void Match_SpawnsCountsDownScoresDeathsPausesAndEndsOnTheResults()
     {
@@ -46,7 +38,7 @@ public class OfflineMatchTests
         // Paused, the fighter's input is locked.
         Assert.Equal(at[5], at[7]);
         Assert.Contains("inspect: no active object SpawnPoint(Clone)", output);
-        string[] shows = Shows(output);
+        string[] shows = HostRun.Shows(output);
         Assert.Equal(8, shows.Length);
         Assert.Contains("  CountdownText: 2'\n", shows[0]);
         Assert.DoesNotContain("PointsText", shows[0]);
@@ -77,7 +69,7 @@ public class OfflineMatchTests
 
         Assert.Equal(0, code);
         Assert.Matches(respawn, output);
-        string results = Shows(output).Last();
+        string results = HostRun.Shows(output).Last();
         Assert.Contains($"  WinnerTeamText: {winner}\n  Team1PointsText: {team1}\n  Team2PointsText: {team2}\n", results);
     }
 
@@ -88,7 +80,7 @@ public class OfflineMatchTests
         var (code, output) = Run("wait 3.2;input 2 Move 1,0;wait 1.5;show;wait 5;show", "--scene VersusOfflineGame --lineup F0,F2 --points 1");
 
         Assert.Equal(0, code);
-        string results = Shows(output).Last();
+        string results = HostRun.Shows(output).Last();
         Assert.Contains("  WinnerTeamText: TEAM 1\n  Team1PointsText: 1\n  Team2PointsText: 0\n", results);
         // Team 1 has no builder: its preview stays hidden.
         Assert.Contains("  Preview1: Mattias\n  selected", results);
@@ -101,7 +93,7 @@ public class OfflineMatchTests
 
         Assert.Equal(0, code);
         Assert.Contains("Switching scene to: MainMenu\n", output);
-        Assert.StartsWith("MainMenu\n", Shows(output).Single());
+        Assert.StartsWith("MainMenu\n", HostRun.Shows(output).Single());
     }
 
     [Theory]
@@ -116,6 +108,6 @@ public class OfflineMatchTests
         Assert.Equal(0, code);
         Assert.Contains(warning + "\n", output);
         Assert.Contains("Error: Wrong player line-up\n", output);
-        Assert.Equal("VersusOfflineGame\n  selected: none\n", Shows(output).Single());
+        Assert.Equal("VersusOfflineGame\n  selected: none\n", HostRun.Shows(output).Single());
     }
 }

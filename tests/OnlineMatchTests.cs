@@ -27,14 +27,6 @@ public class OnlineMatchTests
         return output;
     }
 
-    private static void AssertSeen(string output, params string[] expected)
-    {
-        foreach (string seen in expected)
-        {
-            Assert.Contains(seen, output);
-        }
-    }
-
     /// <summary>The positions the `inspect` lines of client k printed for the players.</summary>
     private static string[] Positions(string output, int k)
     {
@@ -88,7 +80,7 @@ public class OnlineMatchTests
     {
         string output = Run("wait 3.8;" + before + string.Concat(Enumerable.Repeat("@1 input 1 Attack;wait 0.12;@1 input 1 Attack;wait 0.47;", jabs)) + after);
 
-        AssertSeen(output, expected);
+        HostRun.AssertSeen(output, expected);
         string[] knocked = Positions(output, 1);
         if (knocked.Length == 2)
         {
@@ -104,7 +96,7 @@ public class OnlineMatchTests
 
         // The leaver is back at once; its builder is gone on the others, which show the quitting
         // screen alone and leave after QuittingDelay (5 s).
-        AssertSeen(output, "[4]   scene: OnlineMenu\n", "[1] Remote player left. Id: 3", "[1] NetworkPlayerInstantiateNotifier - OnDestroy. Player id: 3,",
+        HostRun.AssertSeen(output, "[4]   scene: OnlineMenu\n", "[1] Remote player left. Id: 3", "[1] NetworkPlayerInstantiateNotifier - OnDestroy. Player id: 3,",
             "[1]   scene: VersusOnlineGame\n[1]   QuittingText: A player left the match\n[1]   selected: none\n", "inspect: no active object Builder2",
             "[3]   scene: VersusOnlineGame\n[3]   QuittingText: A player left the match\n", "[3]   scene: OnlineMenu\n");
     }

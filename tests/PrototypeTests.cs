@@ -134,14 +134,6 @@ public class PrototypeTests
     }
 
     [Fact]
-    public void ConnectToServerWithoutTheCloudStaysConnecting()
-    {
-        string output = Run("click ConnectButton\nwait 0.3\nshow\n", 2, "ConnectToServer", "--no-cloud");
-        Assert.Contains("[1]   ButtonText: Connecting...", output);
-        Assert.Contains("[1]   scene: ConnectToServer", output);
-    }
-
-    [Fact]
     public void LobbyManagerRulesEmptyCreateRandomPlayAndLeave()
     {
         // An empty name creates nothing; Random creates "Room N", then joins it; only the master

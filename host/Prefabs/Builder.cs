@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Photon.Pun;
 using UnityEngine;
-using UnityEngine.InputSystem;
 
 /// <summary>
 /// The builder (MagicBud) prefab, offline and online, the platform prefabs, one per type, and the
@@ -26,11 +25,8 @@ public static partial class Prefabs
         int i = online ? 1 : 0;
         if (_builders[i] == null)
         {
-            _builders[i] = EngineHost.BuildPrefab("MagicBud", root => BuildBuilder(root, online));
-            if (online)
-            {
-                EngineHost.RegisterResource(_builders[i].name, _builders[i]);
-            }
+            GameObject prefab = EngineHost.BuildPrefab("MagicBud", root => BuildBuilder(root, online));
+            _builders[i] = online ? Resource(prefab) : prefab;
         }
         return _builders[i];
     }
@@ -45,21 +41,11 @@ public static partial class Prefabs
         return prefab;
     }
 
-    public static GameObject PlatformNotBuildable
+    public static GameObject PlatformNotBuildable => _platformNotBuildable ??= EngineHost.BuildPrefab("PlatformNotBuildable", root =>
     {
-        get
-        {
-            if (_platformNotBuildable == null)
-            {
-                _platformNotBuildable = EngineHost.BuildPrefab("PlatformNotBuildable", root =>
-                {
-                    root.AddComponent<PlatformNotBuildable>();
-                    root.AddComponent<SpriteRenderer>().color = new Color(1f, 0f, 0f, 0.5f);
-                });
-            }
-            return _platformNotBuildable;
-        }
-    }
+        root.AddComponent<PlatformNotBuildable>();
+        root.AddComponent<SpriteRenderer>().color = new Color(1f, 0f, 0f, 0.5f);
+    });
 
     private static void BuildBuilder(GameObject root, bool online)
     {
@@ -67,16 +53,7 @@ public static partial class Prefabs
         controller.radius = 0.5f;
         controller.height = 1f;
 
-        InputActionAsset actions = ScriptableObject.CreateInstance<InputActionAsset>();
-        InputActionMap map = actions.AddActionMap("Builder");
-        // Move and Dash read their release, so they are Value actions; the others act on a press.
-        map.AddAction("Move");
-        map.AddAction("Dash");
-        foreach (string button in new[] { "BuildPrimary", "BuildSecondary", "BuildTertiary", "SpecialAbility", "Pause" })
-        {
-            map.AddAction(button, InputActionType.Button);
-        }
-        root.AddComponent<PlayerInput>().actions = actions;
+        Actions(root, "Builder", new[] { "Move", "Dash" }, "BuildPrimary", "BuildSecondary", "BuildTertiary", "SpecialAbility", "Pause");
 
         RuntimeAnimatorController animations = new RuntimeAnimatorController();
         animations.AddState("Idle", 1f);
@@ -89,10 +66,7 @@ public static partial class Prefabs
         root.GetComponent<BuilderSpecialAbilities>().BuilderSpecialAbilitiesInventory = Inventories.BuilderAbilities;
         root.AddComponent<BuilderAnimationController>();
 
-        foreach (string vfx in new[] { "StunVFX", "DestructionVFX", "SuperSpeedVFX", "RefuelVFX", "SpecialAbilityAvailableVFX", "SpecialAbilityActivationVFX", "DestroyPlatformVFX" })
-        {
-            UI.Object(vfx, root).SetActive(false);
-        }
+        Hidden(root, "StunVFX", "DestructionVFX", "SuperSpeedVFX", "RefuelVFX", "SpecialAbilityAvailableVFX", "SpecialAbilityActivationVFX", "DestroyPlatformVFX");
         UI.Fill(root.GetComponent<BuilderEffectsManager>(), root);
 
         BuilderAudioManager audio = root.GetComponent<BuilderAudioManager>();
@@ -102,9 +76,7 @@ public static partial class Prefabs
         audio.SpecialAbilityActivationClip = UI.Clip("SpecialAbilityActivation");
         audio.SpecialAbilityAvailableClip = UI.Clip("SpecialAbilityAvailable");
 
-        TeamTagManager tag = root.GetComponent<TeamTagManager>();
-        tag.TeamTag = UI.Add<SpriteRenderer>("TeamTag", root);
-        tag.ObjectToFollow = root.transform;
+        TeamTag(root.GetComponent<TeamTagManager>(), 2f);
 
         if (online)
         {
@@ -130,10 +102,8 @@ public static partial class Prefabs
         platform.UpCollider = PlatformTrigger("UpCollider", root, width, 0.3f);
         platform.DownCollider = PlatformTrigger("DownCollider", root, width, -0.3f);
         platform.SpawnEffect = UI.Object("SpawnEffect", root);
-        platform.DestroyEffect = UI.Object("DestroyEffect", root);
-        platform.DestroyEffect.SetActive(false);
-        platform.AbilityActivationEffect = UI.Object("AbilityActivationEffect", root);
-        platform.AbilityActivationEffect.SetActive(false);
+        Hidden(root, "DestroyEffect", "AbilityActivationEffect");
+        UI.Fill(platform, root);
     }
 
     private static ColliderEventHandler PlatformTrigger(string name, GameObject root, float width, float y)

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.InputSystem;
 
 /// <summary>
 /// The earlier character: PlayerMovementController, PlayerAnimationController, PlayerJumpController
@@ -31,21 +30,10 @@ public static partial class Prefabs
         root.AddComponent<PlayerAnimationController>();
         root.AddComponent<PlayerJumpController>();
         PlayerCombatController combat = root.AddComponent<PlayerCombatController>();
-        combat._attackPoint = UI.Object("AttackPoint", root).transform;
-        combat._attackPoint.localPosition = new Vector3(0f, 1f, 1f);
+        combat._attackPoint = UI.Point("AttackPoint", root, new Vector3(0f, 1f, 1f));
         combat.enemyLayers = 1 << EnemyLayer;
-
-        InputActionAsset actions = ScriptableObject.CreateInstance<InputActionAsset>();
-        InputActionMap map = actions.AddActionMap("Player");
-        map.AddAction("Move");
-        map.AddAction("Jump");
-        root.AddComponent<PlayerInput>().actions = actions;
-
-        TeamTagManager tag = root.AddComponent<TeamTagManager>();
-        tag.TeamTag = UI.Add<SpriteRenderer>("TeamTag", root);
-        tag.ObjectToFollow = root.transform;
-        tag.TagHeight = 2.5f;
-
+        Actions(root, "Player", new[] { "Move", "Jump" });
+        TeamTag(root.AddComponent<TeamTagManager>(), 2.5f);
         UI.Object("Label", root, typeof(LookAtCamera)).transform.localPosition = new Vector3(0f, 2f, 0f);
     });
 }

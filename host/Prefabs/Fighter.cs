@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Photon.Pun;
 using UnityEngine;
-using UnityEngine.InputSystem;
 using UnityEngine.VFX;
 
 /// <summary>
@@ -28,11 +27,7 @@ public static partial class Prefabs
         if (!_fighters.TryGetValue((character, online), out GameObject prefab))
         {
             prefab = EngineHost.BuildPrefab("Fighter" + character, root => BuildFighter(root, online));
-            _fighters[(character, online)] = prefab;
-            if (online)
-            {
-                EngineHost.RegisterResource(prefab.name, prefab);
-            }
+            _fighters[(character, online)] = online ? Resource(prefab) : prefab;
         }
         return prefab;
     }
@@ -44,24 +39,16 @@ public static partial class Prefabs
         root.AddComponent<CharacterController>().center = new Vector3(0f, 1f, 0f);
         root.AddComponent<PhotonView>();
 
-        InputActionAsset actions = ScriptableObject.CreateInstance<InputActionAsset>();
-        InputActionMap map = actions.AddActionMap("Player");
-        // Actions whose release the code reads are Value actions: only theirs reach the messages.
-        foreach (string value in new[] { "Move", "Jump", "Dash", "Attack", "Block" })
-        {
-            map.AddAction(value);
-        }
-        map.AddAction("SpecialAbility", InputActionType.Button);
-        map.AddAction("Pause", InputActionType.Button);
-        root.AddComponent<PlayerInput>().actions = actions;
+        Actions(root, "Player", new[] { "Move", "Jump", "Dash", "Attack", "Block" }, "SpecialAbility", "Pause");
 
         PlayerStateMachine player = root.AddComponent<PlayerStateMachine>();
         player.Online = online;
         player.EnemyLayers = 1 << FighterLayer;
-        player.rightLegAttackPoint = AttackPoint("RightLegAttackPoint", root, 0.3f, 0.6f);
-        player.leftLegAttackPoint = AttackPoint("LeftLegAttackPoint", root, 0.3f, 0.6f);
-        player.rightArmAttackPoint = AttackPoint("RightArmAttackPoint", root, 1.3f, 0.6f);
-        player.leftArmAttackPoint = AttackPoint("LeftArmAttackPoint", root, 1.3f, 0.6f);
+        // Ahead of the fighter (local z is its facing), at leg and at arm height.
+        player.rightLegAttackPoint = UI.Point("RightLegAttackPoint", root, new Vector3(0f, 0.3f, 0.6f));
+        player.leftLegAttackPoint = UI.Point("LeftLegAttackPoint", root, new Vector3(0f, 0.3f, 0.6f));
+        player.rightArmAttackPoint = UI.Point("RightArmAttackPoint", root, new Vector3(0f, 1.3f, 0.6f));
+        player.leftArmAttackPoint = UI.Point("LeftArmAttackPoint", root, new Vector3(0f, 1.3f, 0.6f));
 
         foreach (System.Type logic in new[] { typeof(MovementLogic), typeof(JumpLogic), typeof(BlockAttackLogic), typeof(EnduranceLogic), typeof(HitLogic), typeof(RunAttackLogic), typeof(IdleAttackLogic), typeof(AirAttackLogic), typeof(UppercutAttackLogic), typeof(DeathLogic), typeof(TransitionStateController), typeof(PlayerInfo), typeof(PlayerAnimationTriggerController), typeof(PlayerAnimationControllerState) })
         {
@@ -71,10 +58,7 @@ public static partial class Prefabs
 
         UI.Add<VisualEffect>("HitVFX", root);
         UI.Add<ParticleSystem>("DustJumpVFX", root);
-        foreach (string vfx in new[] { "ShieldVFX", "StunVFX", "BarrierVFX", "AgilityVFX", "StrengthLeftVFX", "StrengthRightVFX", "SlowVFX", "SpecialAbilityAvailableVFX", "SpecialAbilityActivationVFX" })
-        {
-            UI.Object(vfx, root).SetActive(false);
-        }
+        Hidden(root, "ShieldVFX", "StunVFX", "BarrierVFX", "AgilityVFX", "StrengthLeftVFX", "StrengthRightVFX", "SlowVFX", "SpecialAbilityAvailableVFX", "SpecialAbilityActivationVFX");
         UI.Fill(root.AddComponent<FighterEffectsManager>(), root);
 
         FighterAudioManager audio = root.AddComponent<FighterAudioManager>();
@@ -88,10 +72,7 @@ public static partial class Prefabs
         audio.SpecialAbilityActivationClip = UI.Clip("SpecialAbilityActivation");
         audio.SpecialAbilityAvailableClip = UI.Clip("SpecialAbilityAvailable");
 
-        TeamTagManager tag = root.AddComponent<TeamTagManager>();
-        tag.TeamTag = UI.Add<SpriteRenderer>("TeamTag", root);
-        tag.ObjectToFollow = root.transform;
-        tag.TagHeight = 2.5f;
+        TeamTag(root.AddComponent<TeamTagManager>(), 2.5f);
 
         if (online)
         {
@@ -106,16 +87,6 @@ public static partial class Prefabs
         // the scripts' Update.
         player.animator = root.AddComponent<Animator>();
         player.animator.runtimeAnimatorController = _fighterAnimations ??= FighterAnimations();
-    }
-
-    /// <summary>
-    /// A point ahead of the fighter (local z is its facing) at the given height.
-    /// </summary>
-    private static Transform AttackPoint(string name, GameObject root, float height, float reach)
-    {
-        Transform point = UI.Object(name, root).transform;
-        point.localPosition = new Vector3(0f, height, reach);
-        return point;
     }
 
     /// <summary>

@@ -1,6 +1,5 @@
 using Photon.Pun;
 using UnityEngine;
-using UnityEngine.InputSystem;
 
 public static partial class Prefabs
 {
@@ -11,25 +10,12 @@ public static partial class Prefabs
     /// actions and MovementFrameObject moves its CharacterController. Registered in Resources under
     /// its name, as FighterSpawner instantiates it.
     /// </summary>
-    public static GameObject LockStepPlayer
+    public static GameObject LockStepPlayer => _lockStepPlayer ??= Resource(EngineHost.BuildPrefab("LockStepPlayer", root =>
     {
-        get
-        {
-            if (_lockStepPlayer == null)
-            {
-                _lockStepPlayer = EngineHost.BuildPrefab("LockStepPlayer", root =>
-                {
-                    root.AddComponent<PhotonView>();
-                    root.AddComponent<CharacterController>();
-                    root.AddComponent<MovementFrameObject>();
-                    root.AddComponent<PlayerMovement>();
-                    InputActionAsset actions = ScriptableObject.CreateInstance<InputActionAsset>();
-                    actions.AddActionMap("Player").AddAction("Move");
-                    root.AddComponent<PlayerInput>().actions = actions;
-                });
-                EngineHost.RegisterResource(_lockStepPlayer.name, _lockStepPlayer);
-            }
-            return _lockStepPlayer;
-        }
-    }
+        root.AddComponent<PhotonView>();
+        root.AddComponent<CharacterController>();
+        root.AddComponent<MovementFrameObject>();
+        root.AddComponent<PlayerMovement>();
+        Actions(root, "Player", new[] { "Move" });
+    }));
 }

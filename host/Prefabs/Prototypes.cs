@@ -13,85 +13,44 @@ public static partial class Prefabs
     private static GameObject _playerListing;
     private static GameObject[] _playerFighterPrefabs;
 
-    public static RoomItem RoomItemPrefab
+    public static RoomItem RoomItemPrefab => _roomItem ??= EngineHost.BuildPrefab("RoomItem", root =>
     {
-        get
-        {
-            if (_roomItem == null)
-            {
-                _roomItem = EngineHost.BuildPrefab("RoomItem", root =>
-                {
-                    RoomItem item = root.AddComponent<RoomItem>();
-                    root.AddComponent<Button>();
-                    ClickCall.Add(root, item, nameof(RoomItem.OnClickItem));
-                    UI.Text("RoomNameText", root);
-                    UI.Text("RoomSizeText", root);
-                    UI.Fill(item, root);
-                }).GetComponent<RoomItem>();
-            }
-            return _roomItem;
-        }
-    }
+        RoomItem item = root.AddComponent<RoomItem>();
+        root.AddComponent<Button>();
+        ClickCall.Add(root, item, nameof(RoomItem.OnClickItem));
+        UI.Text("RoomNameText", root);
+        UI.Text("RoomSizeText", root);
+        UI.Fill(item, root);
+    }).GetComponent<RoomItem>();
 
     /// <summary>
     /// Its arrows show for every row (nothing calls ApplyLocalChanges) and it holds one avatar
     /// object per fighter prefab.
     /// </summary>
-    public static PlayerItem PlayerItemPrefab
+    public static PlayerItem PlayerItemPrefab => _playerItem ??= EngineHost.BuildPrefab("PlayerItem", root =>
     {
-        get
-        {
-            if (_playerItem == null)
-            {
-                _playerItem = EngineHost.BuildPrefab("PlayerItem", root =>
-                {
-                    PlayerItem item = root.AddComponent<PlayerItem>();
-                    UI.Text("PlayerName", root);
-                    UI.Image("PlayerAvatar", root);
-                    ClickCall.Add(UI.Button("LeftArrowButton", root).gameObject, item, nameof(PlayerItem.OnClickLeftArrow));
-                    ClickCall.Add(UI.Button("RightArrowButton", root).gameObject, item, nameof(PlayerItem.OnClickRightArrow));
-                    GameObject avatars = UI.Object("Avatars", root);
-                    item.Avatars = System.Array.ConvertAll(PlayerFighterPrefabs, fighter => UI.Object(fighter.name, avatars));
-                    item.HighlightColor = new Color(1f, 0.9f, 0.2f);
-                    UI.Fill(item, root);
-                }).GetComponent<PlayerItem>();
-            }
-            return _playerItem;
-        }
-    }
+        PlayerItem item = root.AddComponent<PlayerItem>();
+        UI.Text("PlayerName", root);
+        UI.Image("PlayerAvatar", root);
+        ClickCall.Add(UI.Button("LeftArrowButton", root).gameObject, item, nameof(PlayerItem.OnClickLeftArrow));
+        ClickCall.Add(UI.Button("RightArrowButton", root).gameObject, item, nameof(PlayerItem.OnClickRightArrow));
+        GameObject avatars = UI.Object("Avatars", root);
+        item.Avatars = System.Array.ConvertAll(PlayerFighterPrefabs, fighter => UI.Object(fighter.name, avatars));
+        item.HighlightColor = new Color(1f, 0.9f, 0.2f);
+        UI.Fill(item, root);
+    }).GetComponent<PlayerItem>();
 
     /// <summary>
     /// The room drivers' player row: its first child is the name text.
     /// </summary>
-    public static GameObject PlayerListing
-    {
-        get
-        {
-            if (_playerListing == null)
-            {
-                _playerListing = EngineHost.BuildPrefab("PlayerListing", root => UI.Text("PlayerName", root));
-            }
-            return _playerListing;
-        }
-    }
+    public static GameObject PlayerListing => _playerListing ??= EngineHost.BuildPrefab("PlayerListing", root => UI.Text("PlayerName", root));
 
     /// <summary>
     /// One avatar per fighter character, registered in Resources under its name, as FighterSpawner
     /// instantiates them by name.
     /// </summary>
-    public static GameObject[] PlayerFighterPrefabs
-    {
-        get
-        {
-            if (_playerFighterPrefabs == null)
-            {
-                _playerFighterPrefabs = System.Array.ConvertAll(
-                    (FighterSetup.PlayerCharacter[])System.Enum.GetValues(typeof(FighterSetup.PlayerCharacter)),
-                    character => NetworkAvatar(character.ToString()));
-            }
-            return _playerFighterPrefabs;
-        }
-    }
+    public static GameObject[] PlayerFighterPrefabs => _playerFighterPrefabs ??= System.Array.ConvertAll(
+        System.Enum.GetValues<FighterSetup.PlayerCharacter>(), character => NetworkAvatar(character.ToString()));
 
     /// <summary>
     /// Registers the PhotonPrefabs the room drivers and PhotonPlayer instantiate: the per-player
@@ -116,14 +75,12 @@ public static partial class Prefabs
     /// </summary>
     private static GameObject NetworkAvatar(string name)
     {
-        GameObject avatar = EngineHost.BuildPrefab(name, root =>
+        return Resource(EngineHost.BuildPrefab(name, root =>
         {
             root.AddComponent<PhotonView>();
             root.AddComponent<Text>();
             root.AddComponent<PositionLabel>();
-        });
-        EngineHost.RegisterResource(name, avatar);
-        return avatar;
+        }));
     }
 }
 

@@ -1,6 +1,5 @@
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.InputSystem;
 using UnityEngine.InputSystem.UI;
 
 /// <summary>
@@ -14,28 +13,16 @@ public static partial class Prefabs
     /// PlayerInput (a "UI" map whose Cancel makes the player leave), UIPlayer, MultiplayerEventSystem
     /// and InputSystemUIInputModule on one object.
     /// </summary>
-    public static GameObject LobbyUIPlayer
+    public static GameObject LobbyUIPlayer => _uiPlayer ??= EngineHost.BuildPrefab("UIPlayer", root =>
     {
-        get
+        Actions(root, "UI", new string[0], "Cancel");
+        root.AddComponent<MultiplayerEventSystem>();
+        root.AddComponent<InputSystemUIInputModule>();
+        UIPlayer uiPlayer = root.AddComponent<UIPlayer>();
+        // Its private fields each take the component of their type on this object.
+        foreach (FieldInfo member in typeof(UIPlayer).GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
         {
-            if (_uiPlayer == null)
-            {
-                _uiPlayer = EngineHost.BuildPrefab("UIPlayer", root =>
-                {
-                    InputActionAsset actions = ScriptableObject.CreateInstance<InputActionAsset>();
-                    actions.AddActionMap("UI").AddAction("Cancel", InputActionType.Button);
-                    root.AddComponent<PlayerInput>().actions = actions;
-                    root.AddComponent<MultiplayerEventSystem>();
-                    root.AddComponent<InputSystemUIInputModule>();
-                    UIPlayer uiPlayer = root.AddComponent<UIPlayer>();
-                    // Its private fields each take the component of their type on this object.
-                    foreach (FieldInfo member in typeof(UIPlayer).GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
-                    {
-                        member.SetValue(uiPlayer, root.GetComponent(member.FieldType));
-                    }
-                });
-            }
-            return _uiPlayer;
+            member.SetValue(uiPlayer, root.GetComponent(member.FieldType));
         }
-    }
+    });
 }

@@ -26,7 +26,7 @@ public static partial class Scenes
     {
         GameObject canvas = UI.Object("Canvas");
         GameObject lobby = UI.Object("LobbyPanel", canvas);
-        UI.InputField("RoomInputField", lobby);
+        UI.Add<InputField>("RoomInputField", lobby);
         UI.Button("CreateButton", lobby);
         UI.Button("RandomButton", lobby);
         UI.Object("ContentObject", lobby);

@@ -20,8 +20,7 @@ public static partial class Scenes
         Transform[] points = new Transform[positions.Length];
         for (int i = 0; i < points.Length; i++)
         {
-            points[i] = UI.Object(name + i, parent).transform;
-            points[i].position = positions[i];
+            points[i] = UI.Point(name + i, parent, positions[i]);
         }
         return points;
     }

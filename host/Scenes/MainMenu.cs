@@ -21,7 +21,6 @@ public static partial class Scenes
             "VersusOfflineButton", "VersusOnlineButton", "HelpButton", "CreditsButton", "QuitButton");
         Page settings = MenuPage("SettingsPage", pages, "Settings", "SettingsBackButton");
         Page help = MenuPage("HelpPage", pages, "Help", "HelpBackButton");
-        UI.Text("Body", help.gameObject, "Two teams of two: a fighter knocks the rivals off the arena, a builder places platforms for the fighter.");
         Page credits = MenuPage("CreditsPage", pages, "Credits", "CreditsBackButton");
         // The online page has no first selected: Page.Show selects the first selectable it finds.
         Page online = UI.Page("OnlinePage", pages);

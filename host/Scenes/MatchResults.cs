@@ -15,7 +15,7 @@ public static partial class Scenes
         UI.Text("WinnerTeamText", UI.Image("WinnerTeamImage", canvas).gameObject);
         UI.Text("Team1PointsText", UI.Image("Team1PointsImage", canvas).gameObject);
         UI.Text("Team2PointsText", UI.Image("Team2PointsImage", canvas).gameObject);
-        UI.Text("BackToMenuLabel", UI.Button("BackToMenuButton", canvas).gameObject, "Back to Menu");
+        UI.Button("BackToMenuButton", canvas);
 
         MatchResultsUIManager ui = UI.Add<MatchResultsUIManager>("MatchResultsUIManager", canvas);
         ui.MatchResultsManager = UI.Add<MatchResultsManager>("MatchResultsManager");

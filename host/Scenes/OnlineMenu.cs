@@ -21,16 +21,7 @@ public static partial class Scenes
         GameObject pages = UI.Object("PageManager", canvas);
         Page main = MenuPage("MainPage", pages, "Online", "QuickMatchButton", "PrivateMatchButton", "JoinMatchButton", "BackButton");
         Page join = MenuPage("JoinMatchPage", pages, "Join Match", "JoinMatchJoinButton", "JoinMatchBackButton");
-        InputField matchName = UI.InputField("MatchNameInput", join.gameObject);
-        matchName.textComponent = UI.Text("MatchNameText", matchName.gameObject);
-        NumericKeypad keypad = UI.Add<NumericKeypad>("NumericKeypad", matchName.gameObject);
-        keypad.TargetInputField = matchName;
-        keypad.NumberButtons = new Button[10];
-        for (int i = 0; i < 10; i++)
-        {
-            keypad.NumberButtons[i] = UI.Button("Key" + i, keypad.gameObject);
-        }
-        keypad.DeleteButton = UI.Button("DeleteButton", keypad.gameObject);
+        Keypad("MatchName", join.gameObject, "Key", 10);
 
         Page lobbyPage = UI.Page("LobbyPage", pages);
         GameObject lobby = lobbyPage.gameObject;
@@ -50,7 +41,7 @@ public static partial class Scenes
             UI.Fill(rows[i], rows[i].gameObject);
         }
         lobbyPage.FirstSelected = PlayerSettings(UI.Object("PlayerSettingsManager", lobby), "Local").RoleSelector;
-        UI.Toggle("ReadyToggle", lobby);
+        UI.Add<Toggle>("ReadyToggle", lobby);
         UI.Button("BackButton", lobby);
 
         OnlineLobbyManager lobbyManager = UI.Fill(UI.Add<OnlineLobbyManager>("OnlineLobbyManager", lobby), lobby);
@@ -72,5 +63,23 @@ public static partial class Scenes
         menuUI.OnlineMenuManager = manager;
         UI.Fill(menuUI, canvas);
         Prefabs.MenuAudio(canvas);
+    }
+
+    /// <summary>
+    /// The input field NAMEInput showing its text in NAMEText, and its NumericKeypad with the
+    /// digit buttons keyPrefix0, keyPrefix1... (as many as given) and the DeleteButton.
+    /// </summary>
+    private static void Keypad(string name, GameObject parent, string keyPrefix, int keys)
+    {
+        InputField field = UI.Add<InputField>(name + "Input", parent);
+        field.textComponent = UI.Text(name + "Text", field.gameObject);
+        NumericKeypad keypad = UI.Add<NumericKeypad>("NumericKeypad", field.gameObject);
+        keypad.TargetInputField = field;
+        keypad.NumberButtons = new Button[keys];
+        for (int i = 0; i < keys; i++)
+        {
+            keypad.NumberButtons[i] = UI.Button(keyPrefix + i, keypad.gameObject);
+        }
+        keypad.DeleteButton = UI.Button("DeleteButton", keypad.gameObject);
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using Photon.Pun;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -94,22 +93,20 @@ public static partial class Scenes
     private static void MatchArena(VersusGameManager manager, VersusPlayerSpawner spawner, bool online)
     {
         UI.Add<EventSystem>("EventSystem");
-        GameObject camera = UI.Object("Main Camera", null, typeof(Camera));
-        camera.tag = "MainCamera";
-        camera.transform.position = new Vector3(0f, 4f, -15f);
+        GameObject camera = MainCamera(new Vector3(0f, 4f, -15f));
 
-        Prefabs.Box("GroundTeam1", null, new Vector3(-6f, -1f, 0f), new Vector3(8f, 2f, 3f));
-        Prefabs.Box("GroundTeam2", null, new Vector3(6f, -1f, 0f), new Vector3(8f, 2f, 3f));
+        UI.Box("GroundTeam1", null, new Vector3(-6f, -1f, 0f), new Vector3(8f, 2f, 3f));
+        UI.Box("GroundTeam2", null, new Vector3(6f, -1f, 0f), new Vector3(8f, 2f, 3f));
         GameObject arena = UI.Object("Arena");
-        BoxCollider deathArea = Prefabs.Box("DeathArea", arena, new Vector3(0f, -8f, 0f), new Vector3(60f, 4f, 10f));
+        BoxCollider deathArea = UI.Box("DeathArea", arena, new Vector3(0f, -8f, 0f), new Vector3(60f, 4f, 10f));
         deathArea.isTrigger = true;
         // Ignore Raycast: the DeathArea never stops a platform from being placed.
         deathArea.gameObject.layer = 2;
         ArenaLimitManager limits = UI.Add<ArenaLimitManager>("ArenaLimits", arena);
-        limits.UpLimit = Point("UpLimit", limits.gameObject, 0f, 20f);
-        limits.DownLimit = Point("DownLimit", limits.gameObject, 0f, -4f);
-        limits.LeftLimit = Point("LeftLimit", limits.gameObject, -14f, 0f);
-        limits.RightLimit = Point("RightLimit", limits.gameObject, 14f, 0f);
+        limits.UpLimit = UI.Point("UpLimit", limits.gameObject, new Vector3(0f, 20f, 0f));
+        limits.DownLimit = UI.Point("DownLimit", limits.gameObject, new Vector3(0f, -4f, 0f));
+        limits.LeftLimit = UI.Point("LeftLimit", limits.gameObject, new Vector3(-14f, 0f, 0f));
+        limits.RightLimit = UI.Point("RightLimit", limits.gameObject, new Vector3(14f, 0f, 0f));
 
         PlatformManager platforms = UI.Add<PlatformManager>("PlatformManager");
         platforms.PlatformsInventory = Inventories.Platforms;
@@ -131,8 +128,8 @@ public static partial class Scenes
         spawner.SpawnPointPrefab = Prefabs.SpawnPoint;
         spawner.SpawnPointTeam1 = SpawnPointAt("SpawnPointTeam1", -6f);
         spawner.SpawnPointTeam2 = SpawnPointAt("SpawnPointTeam2", 6f);
-        spawner.RespawnPositionTeam1 = Point("RespawnPositionTeam1", arena, -6f, 4f);
-        spawner.RespawnPositionTeam2 = Point("RespawnPositionTeam2", arena, 6f, 4f);
+        spawner.RespawnPositionTeam1 = UI.Point("RespawnPositionTeam1", arena, new Vector3(-6f, 4f, 0f));
+        spawner.RespawnPositionTeam2 = UI.Point("RespawnPositionTeam2", arena, new Vector3(6f, 4f, 0f));
     }
 
     /// <summary>
@@ -157,9 +154,7 @@ public static partial class Scenes
         PauseMenuManager pauseMenu = pause.AddComponent<PauseMenuManager>();
         pauseMenu.PauseMenu = pause;
         pauseMenu.ResumeButton = UI.Button("PauseResumeButton", pause);
-        UI.Text("ResumeLabel", pauseMenu.ResumeButton.gameObject, "Resume");
         pauseMenu.QuitButton = UI.Button("PauseQuitButton", pause);
-        UI.Text("QuitLabel", pauseMenu.QuitButton.gameObject, "Quit");
         pause.SetActive(false);
 
         T ui = UI.Add<T>("GameUIManager", canvas);
@@ -181,11 +176,15 @@ public static partial class Scenes
         return new[] { countdown, matchTime, endingText };
     }
 
-    private static Transform Point(string name, GameObject parent, float x, float y)
+    /// <summary>
+    /// The main camera, tagged MainCamera, at a position.
+    /// </summary>
+    private static GameObject MainCamera(Vector3 position)
     {
-        Transform point = UI.Object(name, parent).transform;
-        point.localPosition = new Vector3(x, y, 0f);
-        return point;
+        GameObject camera = UI.Object("Main Camera", null, typeof(Camera));
+        camera.tag = "MainCamera";
+        camera.transform.position = position;
+        return camera;
     }
 
     private static SpawnPoint SpawnPointAt(string name, float x)

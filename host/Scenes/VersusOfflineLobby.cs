@@ -52,7 +52,7 @@ public static partial class Scenes
         GameObject connected = UI.Object(player);
         UI.Image("ColorImage", connected);
         PlayerSettingsManager settings = PlayerSettings(connected, player);
-        UI.Toggle("ReadyToggle", connected).transform.localPosition = new Vector3(0f, -_lobbyChoices.Length, 0f);
+        UI.Add<Toggle>("ReadyToggle", connected).transform.localPosition = new Vector3(0f, -_lobbyChoices.Length, 0f);
         UI.Button("PlayButton", connected).transform.localPosition = new Vector3(0f, -_lobbyChoices.Length - 1, 0f);
 
         GameObject slot = UI.Object("Slot" + number, canvas);

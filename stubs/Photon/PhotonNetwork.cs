@@ -41,7 +41,6 @@ namespace Photon.Pun
         private static readonly Dictionary<Type, MethodInfo[]> _rpcMethods = new Dictionary<Type, MethodInfo[]>();
         private static Peer _peer;
         private static ClientState _state;
-        private static bool _isMessageQueueRunning = true;
         private static bool _loadingLevel;
         private static float _nextSerializationTime;
         private static int _lastViewSubId;
@@ -95,7 +94,7 @@ namespace Photon.Pun
             return true;
         }
 
-        public static bool CreateRoom(string roomName, RoomOptions roomOptions = null, TypedLobby typedLobby = null, string[] expectedUsers = null)
+        public static bool CreateRoom(string roomName, RoomOptions roomOptions = null)
         {
             if (!OnMasterServer("CreateRoom"))
             {
@@ -106,7 +105,7 @@ namespace Photon.Pun
             return true;
         }
 
-        public static bool JoinRoom(string roomName, string[] expectedUsers = null)
+        public static bool JoinRoom(string roomName)
         {
             if (!OnMasterServer("JoinRoom"))
             {
@@ -124,7 +123,7 @@ namespace Photon.Pun
                 return false;
             }
             _state = ClientState.Joining;
-            _peer.JoinRandomRoom(0, null, Wire.ToTable(LocalPlayer.PropertiesForJoin()));
+            _peer.JoinRandomRoom(0, Wire.ToTable(LocalPlayer.PropertiesForJoin()));
             return true;
         }
 
@@ -137,8 +136,7 @@ namespace Photon.Pun
                 return false;
             }
             _state = ClientState.Joining;
-            Dictionary<object, object> expected = expectedCustomRoomProperties == null ? null : Wire.ToTable(expectedCustomRoomProperties);
-            _peer.JoinRandomRoom(expectedMaxPlayers, expected, Wire.ToTable(LocalPlayer.PropertiesForJoin()), roomName, RoomProperties(roomOptions));
+            _peer.JoinRandomRoom(expectedMaxPlayers, Wire.ToTable(LocalPlayer.PropertiesForJoin()), roomName, RoomProperties(roomOptions));
             return true;
         }
 
@@ -197,17 +195,12 @@ namespace Photon.Pun
             {
                 SendProperties(CurrentRoom, 0, new Hashtable { { CurrentSceneProperty, level } }, false);
             }
-            _isMessageQueueRunning = false;
             _loadingLevel = true;
         }
 
         private static void OnSceneLoaded(Scene scene, LoadSceneMode mode)
         {
-            if (_loadingLevel)
-            {
-                _loadingLevel = false;
-                _isMessageQueueRunning = true;
-            }
+            _loadingLevel = false;
         }
 
         private static void LoadLevelIfSynced()
@@ -281,7 +274,7 @@ namespace Photon.Pun
             _instantiated.Add((obj, creator));
             obj.SetActive(wasActive);
 
-            var info = new PhotonMessageInfo(FindPlayer(creator), timestamp, views.Length > 0 ? views[0] : null);
+            var info = new PhotonMessageInfo(timestamp, views.Length > 0 ? views[0] : null);
             foreach (MonoBehaviour behaviour in obj.GetComponents<MonoBehaviour>())
             {
                 if (behaviour is IPunInstantiateMagicCallback callback)
@@ -322,13 +315,12 @@ namespace Photon.Pun
             bool toLocalMaster = target == RpcTarget.MasterClient && IsMasterClient;
             if (!toLocalMaster)
             {
-                bool buffered = target == RpcTarget.AllBuffered || target == RpcTarget.OthersBuffered;
                 object[] content = { view.ViewID, methodName, Wire.To(parameters) };
-                _peer.RaiseEvent(RpcEvent, content, target == RpcTarget.MasterClient ? Peer.MasterClient : Peer.Others, buffered);
+                _peer.RaiseEvent(RpcEvent, content, target == RpcTarget.MasterClient ? Peer.MasterClient : Peer.Others, target == RpcTarget.OthersBuffered);
             }
-            if (toLocalMaster || target == RpcTarget.All || target == RpcTarget.AllBuffered)
+            if (toLocalMaster || target == RpcTarget.All)
             {
-                ExecuteRpc(view, methodName, parameters, LocalPlayer, ServerTimestamp);
+                ExecuteRpc(view, methodName, parameters);
             }
         }
 
@@ -365,7 +357,7 @@ namespace Photon.Pun
         private static void Dispatch()
         {
             Peer peer = _peer;
-            for (int count = peer == null ? 0 : peer.Inbox.Count; count > 0 && _isMessageQueueRunning && peer == _peer; count--)
+            for (int count = peer == null ? 0 : peer.Inbox.Count; count > 0 && !_loadingLevel && peer == _peer; count--)
             {
                 Message message = peer.Inbox.Dequeue();
                 try
@@ -377,7 +369,7 @@ namespace Photon.Pun
                     Debug.LogException(exception);
                 }
             }
-            if (InRoom && _isMessageQueueRunning && Time.time >= _nextSerializationTime)
+            if (InRoom && !_loadingLevel && Time.time >= _nextSerializationTime)
             {
                 _nextSerializationTime = Time.time + SerializationInterval;
                 SerializeViews();
@@ -471,7 +463,7 @@ namespace Photon.Pun
                     }
                     break;
                 case MessageType.Event:
-                    OnEvent(message, player);
+                    OnEvent(message);
                     break;
             }
         }
@@ -513,7 +505,7 @@ namespace Photon.Pun
             Callback<IMatchmakingCallbacks>(target => target.OnLeftRoom());
         }
 
-        private static void OnEvent(Message message, Player sender)
+        private static void OnEvent(Message message)
         {
             var content = (object[])message.Data;
             PhotonView view = content[0] is int viewId ? PhotonView.Find(viewId) : null;
@@ -525,13 +517,13 @@ namespace Photon.Pun
                         Debug.LogWarning("Received RPC \"" + content[1] + "\" for viewID " + content[0] + " but this PhotonView does not exist!");
                         return;
                     }
-                    ExecuteRpc(view, (string)content[1], (object[])Wire.From(content[2]), sender, message.Timestamp);
+                    ExecuteRpc(view, (string)content[1], (object[])Wire.From(content[2]));
                     break;
                 case SerializeEvent:
                     if (view != null && !view.IsMine)
                     {
                         var stream = new PhotonStream(false, (object[])Wire.From(content[1]));
-                        var info = new PhotonMessageInfo(sender, message.Timestamp, view);
+                        var info = new PhotonMessageInfo(message.Timestamp, view);
                         foreach (IPunObservable observable in view.Observables())
                         {
                             observable.OnPhotonSerializeView(stream, info);
@@ -566,7 +558,7 @@ namespace Photon.Pun
                 return;
             }
             var stream = new PhotonStream(true, null);
-            var info = new PhotonMessageInfo(LocalPlayer, ServerTimestamp, view);
+            var info = new PhotonMessageInfo(ServerTimestamp, view);
             try
             {
                 foreach (IPunObservable observable in view.Observables())
@@ -586,17 +578,16 @@ namespace Photon.Pun
 
         /// <summary>
         /// Calls the [PunRPC] method of that name, private and inherited ones included, on every
-        /// component of the view's object whose parameters fit (an optional last PhotonMessageInfo).
+        /// component of the view's object whose parameters fit.
         /// </summary>
-        private static void ExecuteRpc(PhotonView view, string methodName, object[] parameters, Player sender, int timestamp)
+        private static void ExecuteRpc(PhotonView view, string methodName, object[] parameters)
         {
             bool found = false;
-            var info = new PhotonMessageInfo(sender, timestamp, view);
             foreach (MonoBehaviour behaviour in view.GetComponents<MonoBehaviour>())
             {
                 foreach (MethodInfo method in RpcMethods(behaviour.GetType()).Where(method => method.Name == methodName))
                 {
-                    object[] arguments = MatchArguments(method.GetParameters(), parameters, info);
+                    object[] arguments = MatchArguments(method.GetParameters(), parameters);
                     if (arguments == null)
                     {
                         continue;
@@ -636,10 +627,9 @@ namespace Photon.Pun
         }
 
         /// <summary> Enums may arrive as their number, as Photon's wire gives them. </summary>
-        private static object[] MatchArguments(ParameterInfo[] parameterInfos, object[] parameters, PhotonMessageInfo info)
+        private static object[] MatchArguments(ParameterInfo[] parameterInfos, object[] parameters)
         {
-            bool withInfo = parameterInfos.Length == parameters.Length + 1 && parameterInfos[parameters.Length].ParameterType == typeof(PhotonMessageInfo);
-            if (parameterInfos.Length != parameters.Length && !withInfo)
+            if (parameterInfos.Length != parameters.Length)
             {
                 return null;
             }
@@ -657,10 +647,6 @@ namespace Photon.Pun
                     return null;
                 }
                 arguments[i] = argument;
-            }
-            if (withInfo)
-            {
-                arguments[parameters.Length] = info;
             }
             return arguments;
         }

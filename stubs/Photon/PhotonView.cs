@@ -1,7 +1,6 @@
 // Stand-in for PUN 2's Photon.Pun.PhotonView (plain replacement for this project).
 using System.Collections.Generic;
 using System.Linq;
-using Photon.Realtime;
 using UnityEngine;
 
 namespace Photon.Pun
@@ -14,9 +13,6 @@ namespace Photon.Pun
     public class PhotonView : MonoBehaviour
     {
         private const int MaxSceneViewIds = 1000;
-
-        /// <summary> The IPunObservable components to serialize; when empty, all of them on this object. </summary>
-        public List<Component> ObservedComponents = new List<Component>();
 
         private static readonly Dictionary<int, PhotonView> _views = new Dictionary<int, PhotonView>();
         private int _viewId;
@@ -44,20 +40,6 @@ namespace Photon.Pun
         }
 
         public bool IsMine => OwnerActorNr == 0 ? PhotonNetwork.IsMasterClient : OwnerActorNr == PhotonNetwork.LocalPlayer.ActorNumber;
-
-        public Player Owner
-        {
-            get
-            {
-                Room room = PhotonNetwork.CurrentRoom;
-                if (room == null)
-                {
-                    return null;
-                }
-                room.Players.TryGetValue(OwnerActorNr == 0 ? room.MasterClientId : OwnerActorNr, out Player owner);
-                return owner;
-            }
-        }
 
         // -- Monobehaviour Functions --
 
@@ -105,15 +87,7 @@ namespace Photon.Pun
 
         internal IPunObservable[] Observables()
         {
-            var observables = new List<IPunObservable>();
-            foreach (Component component in ObservedComponents.Count > 0 ? ObservedComponents.ToArray() : GetComponents<Component>())
-            {
-                if (component != null && component is IPunObservable observable)
-                {
-                    observables.Add(observable);
-                }
-            }
-            return observables.ToArray();
+            return GetComponents<Component>().OfType<IPunObservable>().ToArray();
         }
 
         /// <summary> Scene view ids come from the object's path, from 1 to 999, the next free one on a clash. </summary>

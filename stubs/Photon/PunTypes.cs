@@ -1,7 +1,6 @@
 // Stand-in for PUN 2's small Photon.Pun types: PunRPC, RpcTarget, IPunObservable, PhotonStream, PhotonMessageInfo.
 using System;
 using System.Collections.Generic;
-using Photon.Realtime;
 
 namespace Photon.Pun
 {
@@ -16,7 +15,6 @@ namespace Photon.Pun
         All = 0,
         Others = 1,
         MasterClient = 2,
-        AllBuffered = 3,
         OthersBuffered = 4
     }
 
@@ -66,18 +64,16 @@ namespace Photon.Pun
         }
     }
 
-    /// <summary> Who sent a message, when by the server clock, and for which PhotonView. </summary>
+    /// <summary> When a message was sent by the server clock, and for which PhotonView. </summary>
     public struct PhotonMessageInfo
     {
         private readonly int _timeInt;
-        public readonly Player Sender;
         public readonly PhotonView photonView;
 
         public double SentServerTime => (uint)_timeInt / 1000.0;
 
-        public PhotonMessageInfo(Player player, int timestamp, PhotonView view)
+        public PhotonMessageInfo(int timestamp, PhotonView view)
         {
-            Sender = player;
             _timeInt = timestamp;
             photonView = view;
         }

@@ -8,7 +8,6 @@ namespace Photon.Realtime
 {
     public enum DisconnectCause
     {
-        None = 0,
         ExceptionOnConnect = 1
     }
 
@@ -40,7 +39,7 @@ namespace Photon.Realtime
         protected byte _maxPlayers;
         protected int _playerCount;
 
-        public string Name { get; protected set; }
+        public string Name { get; }
         public Hashtable CustomProperties { get; } = new Hashtable();
         public bool IsOpen => _isOpen;
         public bool IsVisible => _isVisible;
@@ -127,8 +126,6 @@ namespace Photon.Realtime
     {
         private const byte NickNameKey = 255;
 
-        private string _nickName = string.Empty;
-
         public int ActorNumber { get; internal set; }
         public bool IsLocal { get; }
         public Hashtable CustomProperties { get; } = new Hashtable();
@@ -136,22 +133,7 @@ namespace Photon.Realtime
 
         public bool IsMasterClient => RoomReference != null && RoomReference.MasterClientId == ActorNumber;
 
-        public string NickName
-        {
-            get { return _nickName; }
-            set
-            {
-                if (_nickName == value)
-                {
-                    return;
-                }
-                _nickName = value;
-                if (IsLocal && RoomReference != null)
-                {
-                    PhotonNetwork.SendProperties(RoomReference, ActorNumber, new Hashtable { { NickNameKey, value } }, false);
-                }
-            }
-        }
+        public string NickName { get; set; } = string.Empty;
 
         internal Player(int actorNumber, bool isLocal)
         {
@@ -189,7 +171,7 @@ namespace Photon.Realtime
             {
                 if (pair.Key is byte key && key == NickNameKey)
                 {
-                    _nickName = (string)pair.Value;
+                    NickName = (string)pair.Value;
                 }
                 else if (pair.Key is string name)
                 {
@@ -203,11 +185,6 @@ namespace Photon.Realtime
                     }
                 }
             }
-        }
-
-        public override string ToString()
-        {
-            return $"#{ActorNumber:00} '{NickName}'";
         }
     }
 }

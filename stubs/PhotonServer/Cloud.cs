@@ -34,15 +34,6 @@ namespace PhotonServer
             _clockMs += seconds * 1000.0;
         }
 
-        /// <summary> Drops every room and peer and restarts the clock. </summary>
-        public static void Reset()
-        {
-            Available = true;
-            _clockMs = 0;
-            Rooms.Clear();
-            Peers.Clear();
-        }
-
         /// <summary>
         /// Opens a connection; its first message is ConnectedToMaster, or Disconnected with cause 1
         /// (ExceptionOnConnect) when the cloud is not available.

@@ -83,17 +83,15 @@ namespace PhotonServer
         }
 
         /// <summary>
-        /// Joins the fullest open, visible room with space that matches the filter (FillRoom).
+        /// Joins the fullest open, visible room with space and the expected size (FillRoom).
         /// Without one it creates a room when createProperties are given, or fails with 32760.
         /// </summary>
-        public void JoinRandomRoom(int expectedMaxPlayers, Dictionary<object, object> expectedProperties, Dictionary<object, object> actorProperties,
+        public void JoinRandomRoom(int expectedMaxPlayers, Dictionary<object, object> actorProperties,
             string createName = null, Dictionary<object, object> createProperties = null)
         {
             CloudRoom room = Cloud.Rooms
                 .Where(candidate => candidate.IsOpen && candidate.IsVisible && !candidate.IsFull)
                 .Where(candidate => expectedMaxPlayers == 0 || candidate.MaxPlayers == expectedMaxPlayers)
-                .Where(candidate => expectedProperties == null || expectedProperties.All(pair =>
-                    candidate.Properties.TryGetValue(pair.Key, out object value) && Equals(value, pair.Value)))
                 .OrderByDescending(candidate => candidate.Actors.Count)
                 .FirstOrDefault();
             if (room != null)

@@ -19,8 +19,6 @@ namespace UnityEngine
         public string Bool;
         public string After;
         public string[] Shows;
-
-        public int NameHash => Animator.StringToHash(Name);
     }
 
     /// <summary>
@@ -37,11 +35,6 @@ namespace UnityEngine
             States.Add(state);
             return state;
         }
-
-        internal AnimatorControllerState Find(string name)
-        {
-            return States.Find(s => s.Name == name);
-        }
     }
 
     /// <summary>
@@ -51,11 +44,8 @@ namespace UnityEngine
     {
         internal string m_Name;
         internal float m_NormalizedTime;
-        internal float m_Length;
 
-        public int shortNameHash => Animator.StringToHash(m_Name);
         public float normalizedTime => m_NormalizedTime;
-        public float length => m_Length;
 
         public bool IsName(string name)
         {
@@ -148,7 +138,6 @@ namespace UnityEngine
             return new AnimatorStateInfo
             {
                 m_Name = m_State.Name,
-                m_Length = m_State.Length,
                 m_NormalizedTime = m_State.Length > 0f ? m_StateTime / m_State.Length : 1f
             };
         }

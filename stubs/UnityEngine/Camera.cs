@@ -6,14 +6,8 @@ namespace UnityEngine
     /// </summary>
     public static class Screen
     {
-        public static int width { get; private set; } = 1920;
-        public static int height { get; private set; } = 1080;
-
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            Screen.width = width;
-            Screen.height = height;
-        }
+        public static int width => 1920;
+        public static int height => 1080;
     }
 
     /// <summary>
@@ -22,7 +16,7 @@ namespace UnityEngine
     /// </summary>
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60f;
+        private const float FieldOfView = 60f;
 
         /// <summary>
         /// The first enabled camera tagged "MainCamera".
@@ -33,7 +27,7 @@ namespace UnityEngine
             {
                 foreach (Camera camera in FindObjectsOfType<Camera>())
                 {
-                    if (camera.enabled && camera.CompareTag("MainCamera"))
+                    if (camera.enabled && camera.gameObject.tag == "MainCamera")
                     {
                         return camera;
                     }
@@ -42,13 +36,11 @@ namespace UnityEngine
             }
         }
 
-        public float aspect => (float)Screen.width / Screen.height;
-
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
             Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-            float halfHeight = local.z * System.MathF.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-            float halfWidth = halfHeight * aspect;
+            float halfHeight = local.z * System.MathF.Tan(FieldOfView * 0.5f * Mathf.Deg2Rad);
+            float halfWidth = halfHeight * Screen.width / Screen.height;
             return new Vector3(
                 (local.x / halfWidth + 1f) * 0.5f * Screen.width,
                 (local.y / halfHeight + 1f) * 0.5f * Screen.height,
@@ -57,8 +49,8 @@ namespace UnityEngine
 
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
-            float halfHeight = position.z * System.MathF.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-            float halfWidth = halfHeight * aspect;
+            float halfHeight = position.z * System.MathF.Tan(FieldOfView * 0.5f * Mathf.Deg2Rad);
+            float halfWidth = halfHeight * Screen.width / Screen.height;
             Vector3 local = new Vector3(
                 (position.x / Screen.width * 2f - 1f) * halfWidth,
                 (position.y / Screen.height * 2f - 1f) * halfHeight,

@@ -17,10 +17,5 @@ namespace UnityEngine
         {
             m_Playing = true;
         }
-
-        public void Stop()
-        {
-            m_Playing = false;
-        }
     }
 }

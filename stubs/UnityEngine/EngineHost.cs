@@ -39,7 +39,6 @@ namespace UnityEngine
         private static readonly List<GameObject> _world = new List<GameObject>();
         private static readonly List<GameObject> _held = new List<GameObject>();
         private static readonly List<Object> _toDestroy = new List<Object>();
-        private static readonly List<KeyValuePair<Object, float>> _timedDestroys = new List<KeyValuePair<Object, float>>();
         private static readonly List<Coroutine> _coroutines = new List<Coroutine>();
         private static readonly List<KeyValuePair<int, AsyncOperation>> _loads = new List<KeyValuePair<int, AsyncOperation>>();
         private static readonly Dictionary<(Type, string), MethodInfo[]> _methods = new Dictionary<(Type, string), MethodInfo[]>();
@@ -123,14 +122,6 @@ namespace UnityEngine
             }
             _coroutines.RemoveAll(co => co._stopped);
 
-            foreach (KeyValuePair<Object, float> timed in _timedDestroys.ToArray())
-            {
-                if (Time.time >= timed.Value)
-                {
-                    _timedDestroys.Remove(timed);
-                    Destroy(timed.Key, 0f);
-                }
-            }
             FlushDestroys();
 
             foreach (KeyValuePair<int, AsyncOperation> load in _loads.ToArray())
@@ -278,17 +269,9 @@ namespace UnityEngine
             }
         }
 
-        internal static void Destroy(Object obj, float delay)
+        internal static void Destroy(Object obj)
         {
-            if (Object.IsNull(obj))
-            {
-                return;
-            }
-            if (delay > 0f)
-            {
-                _timedDestroys.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
-            }
-            else if (!_toDestroy.Contains(obj))
+            if (!Object.IsNull(obj) && !_toDestroy.Contains(obj))
             {
                 _toDestroy.Add(obj);
             }
@@ -360,20 +343,13 @@ namespace UnityEngine
             return false;
         }
 
-        internal static Object Clone(Object original, Transform parent, bool worldSpace, Vector3 position, Quaternion rotation)
+        internal static Object Clone(Object original, Transform parent)
         {
             if (Object.IsNull(original))
             {
                 throw new ArgumentException("The Object you want to instantiate is null.");
             }
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-            if (original is ScriptableObject)
-            {
-                Object copy = (Object)Activator.CreateInstance(original.GetType(), true);
-                CopyFields(original, copy, original.GetType(), map);
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
             GameObject source = original as GameObject ?? ((Component)original).gameObject;
             GameObject clone = null;
             _holdDepth++;
@@ -389,12 +365,7 @@ namespace UnityEngine
                 }
                 clone.name = source.name + "(Clone)";
                 clone.transform.SetParent(parent, false);
-                if (worldSpace)
-                {
-                    clone.transform.position = position;
-                    clone.transform.rotation = rotation;
-                }
-                else if (parent == null)
+                if (parent == null)
                 {
                     clone.transform.position = source.transform.position;
                     clone.transform.rotation = source.transform.rotation;
@@ -603,7 +574,7 @@ namespace UnityEngine
             {
                 if (go.transform.parent == null && !go._dontDestroyOnLoad && !go._destroyed)
                 {
-                    Destroy(go, 0f);
+                    Destroy(go);
                 }
             }
             FlushDestroys();

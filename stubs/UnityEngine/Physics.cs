@@ -4,22 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum QueryTriggerInteraction
-    {
-        UseGlobal,
-        Ignore,
-        Collide
-    }
-
-    [Flags]
-    public enum CollisionFlags
-    {
-        None = 0,
-        Sides = 1,
-        Above = 2,
-        Below = 4
-    }
-
     /// <summary>
     /// A box in the world, solid or a trigger. Only enabled colliders on active live objects count.
     /// </summary>
@@ -41,31 +25,33 @@ namespace UnityEngine
         }
 
         /// <summary>The world-space box around the collider.</summary>
-        public Bounds bounds => WorldBounds(LocalCenter, LocalSize);
+        public Bounds bounds
+        {
+            get
+            {
+                Vector3 center = LocalCenter;
+                Vector3 extents = LocalSize * 0.5f;
+                Vector3 first = transform.TransformPoint(center - extents);
+                Vector3 min = first;
+                Vector3 max = first;
+                for (int i = 1; i < 8; i++)
+                {
+                    Vector3 corner = new Vector3(
+                        (i & 1) == 0 ? -extents.x : extents.x,
+                        (i & 2) == 0 ? -extents.y : extents.y,
+                        (i & 4) == 0 ? -extents.z : extents.z);
+                    Vector3 point = transform.TransformPoint(center + corner);
+                    min = Vector3.Min(min, point);
+                    max = Vector3.Max(max, point);
+                }
+                return new Bounds((min + max) * 0.5f, max - min);
+            }
+        }
 
         internal abstract Vector3 LocalCenter { get; }
         internal abstract Vector3 LocalSize { get; }
 
         internal bool IsActive => m_Enabled && !_destroyed && gameObject.activeInHierarchy;
-
-        internal Bounds WorldBounds(Vector3 center, Vector3 size)
-        {
-            Vector3 extents = size * 0.5f;
-            Vector3 first = transform.TransformPoint(center - extents);
-            Vector3 min = first;
-            Vector3 max = first;
-            for (int i = 1; i < 8; i++)
-            {
-                Vector3 corner = new Vector3(
-                    (i & 1) == 0 ? -extents.x : extents.x,
-                    (i & 2) == 0 ? -extents.y : extents.y,
-                    (i & 4) == 0 ? -extents.z : extents.z);
-                Vector3 point = transform.TransformPoint(center + corner);
-                min = Vector3.Min(min, point);
-                max = Vector3.Max(max, point);
-            }
-            return new Bounds((min + max) * 0.5f, max - min);
-        }
 
         /// <summary>Whether the two belong to one object or one is inside the other's hierarchy.</summary>
         internal bool SameBody(Collider other)
@@ -101,21 +87,18 @@ namespace UnityEngine
 
         [NonSerialized]
         private bool m_IsGrounded;
-        [NonSerialized]
-        private Vector3 m_Velocity;
 
         public bool isGrounded => m_IsGrounded;
-        public Vector3 velocity => m_Velocity;
 
         internal override Vector3 LocalCenter => center;
         internal override Vector3 LocalSize => new Vector3(radius * 2f, Mathf.Max(height, radius * 2f), radius * 2f);
 
-        public CollisionFlags Move(Vector3 motion)
+        public void Move(Vector3 motion)
         {
             if (!IsActive)
             {
                 Debug.LogError("CharacterController.Move called on inactive controller");
-                return CollisionFlags.None;
+                return;
             }
 
             List<Collider> solids = new List<Collider>();
@@ -130,8 +113,7 @@ namespace UnityEngine
             Vector3 start = transform.position;
             Bounds box = bounds;
             Vector3 moved = Vector3.zero;
-            CollisionFlags flags = CollisionFlags.None;
-            bool resting = false;
+            bool grounded = false;
             for (int axis = 0; axis < 3; axis++)
             {
                 float delta = motion[axis];
@@ -155,22 +137,17 @@ namespace UnityEngine
                     }
                     if (axis == 1 && delta <= 0f && gapBehind >= -ContactOffset && gapBehind <= ContactOffset)
                     {
-                        resting = true;
+                        grounded = true;
                     }
                 }
-                if (allowed != delta)
-                {
-                    flags |= axis == 1 ? (delta < 0f ? CollisionFlags.Below : CollisionFlags.Above) : CollisionFlags.Sides;
-                }
+                grounded |= axis == 1 && delta < 0f && allowed != delta;
                 moved[axis] = allowed;
                 box.center += AxisVector(axis, allowed);
             }
 
             transform.position = start + moved;
-            m_IsGrounded = (flags & CollisionFlags.Below) != 0 || resting;
-            m_Velocity = Time.deltaTime > 0f ? moved / Time.deltaTime : Vector3.zero;
+            m_IsGrounded = grounded;
             Physics.UpdateTriggers(this);
-            return flags;
         }
 
         private static bool OverlapsOnOtherAxes(Bounds a, Bounds b, int axis)
@@ -200,16 +177,13 @@ namespace UnityEngine
     /// </summary>
     public static class Physics
     {
-        public const int AllLayers = -1;
-        public const int DefaultRaycastLayers = -5;
-
         private static readonly HashSet<(Collider, Collider)> s_TriggerPairs = new HashSet<(Collider, Collider)>();
         private static bool s_Hooked;
 
-        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
         {
             List<Collider> found = new List<Collider>();
-            foreach (Collider collider in Query(layerMask, queryTriggerInteraction))
+            foreach (Collider collider in Query(layerMask))
             {
                 if ((collider.bounds.ClosestPoint(position) - position).sqrMagnitude <= radius * radius)
                 {
@@ -219,7 +193,7 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents, Quaternion orientation, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+        public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents, Quaternion orientation, int layerMask)
         {
             Vector3 extents = Vector3.zero;
             for (int i = 0; i < 8; i++)
@@ -232,7 +206,7 @@ namespace UnityEngine
             }
             Bounds box = new Bounds(center, extents * 2f);
             List<Collider> found = new List<Collider>();
-            foreach (Collider collider in Query(layerMask, queryTriggerInteraction))
+            foreach (Collider collider in Query(layerMask))
             {
                 if (collider.bounds.Intersects(box))
                 {
@@ -255,19 +229,14 @@ namespace UnityEngine
             return colliders;
         }
 
-        private static IEnumerable<Collider> Query(int layerMask, QueryTriggerInteraction queryTriggerInteraction)
+        private static IEnumerable<Collider> Query(int layerMask)
         {
             foreach (Collider collider in ActiveColliders())
             {
-                if ((layerMask & (1 << collider.gameObject.layer)) == 0)
+                if ((layerMask & (1 << collider.gameObject.layer)) != 0)
                 {
-                    continue;
+                    yield return collider;
                 }
-                if (collider.isTrigger && queryTriggerInteraction == QueryTriggerInteraction.Ignore)
-                {
-                    continue;
-                }
-                yield return collider;
             }
         }
 

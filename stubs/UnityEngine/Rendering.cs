@@ -9,46 +9,16 @@ namespace UnityEngine
     public class Material : Object
     {
         public Color color = Color.white;
-
-        public Material()
-        {
-        }
-
-        public Material(Material source)
-        {
-            name = source.name;
-            color = source.color;
-        }
     }
 
     /// <summary>
-    /// Draws its object (here nothing). Reading material gives this renderer its own copy of the
-    /// shared material, as the engine does.
+    /// Draws its object (here nothing). Reading material gives this renderer its own material, as
+    /// the engine does.
     /// </summary>
     public class Renderer : Component
     {
-        [SerializeField]
-        private bool m_Enabled = true;
-        [SerializeField]
-        private Material m_SharedMaterial;
         [NonSerialized]
         private Material m_Material;
-
-        public bool enabled
-        {
-            get { return m_Enabled; }
-            set { m_Enabled = value; }
-        }
-
-        public Material sharedMaterial
-        {
-            get { return m_Material ?? m_SharedMaterial; }
-            set
-            {
-                m_SharedMaterial = value;
-                m_Material = null;
-            }
-        }
 
         public Material material
         {
@@ -56,11 +26,10 @@ namespace UnityEngine
             {
                 if (m_Material == null)
                 {
-                    m_Material = m_SharedMaterial != null ? new Material(m_SharedMaterial) : new Material();
+                    m_Material = new Material();
                 }
                 return m_Material;
             }
-            set { m_Material = value; }
         }
     }
 
@@ -69,7 +38,6 @@ namespace UnityEngine
     /// </summary>
     public class SpriteRenderer : Renderer
     {
-        public Sprite sprite;
         public Color color = Color.white;
     }
 }

@@ -26,8 +26,7 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode
     {
-        Single,
-        Additive
+        Single
     }
 
     /// <summary>
@@ -38,7 +37,6 @@ namespace UnityEngine.SceneManagement
         public string name { get; internal set; }
 
         public int buildIndex { get; internal set; }
-
     }
 
     /// <summary>
@@ -68,11 +66,6 @@ namespace UnityEngine.SceneManagement
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             return EngineHost.RequestLoad(EngineHost.SceneNames.IndexOf(sceneName), sceneName, new AsyncOperation());
-        }
-
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
-        {
-            return EngineHost.RequestLoad(sceneBuildIndex, "#" + sceneBuildIndex, new AsyncOperation());
         }
 
         internal static void RaiseLoaded(Scene previous, Scene scene)

@@ -50,29 +50,18 @@ namespace UnityEngine
         public Quaternion rotation
         {
             get { return _parent == null ? _localRotation : _parent.rotation * _localRotation; }
-            set { _localRotation = _parent == null ? value : Inverse(_parent.rotation) * value; }
+            set { _localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
         }
 
         public Vector3 eulerAngles
         {
             get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
         }
 
         public Vector3 forward
         {
             get { return rotation * new Vector3(0f, 0f, 1f); }
             set { rotation = Quaternion.LookRotation(value); }
-        }
-
-        public Vector3 up
-        {
-            get { return rotation * new Vector3(0f, 1f, 0f); }
-        }
-
-        public Vector3 right
-        {
-            get { return rotation * new Vector3(1f, 0f, 0f); }
         }
 
         public Transform parent
@@ -136,20 +125,12 @@ namespace UnityEngine
 
         public Vector3 InverseTransformPoint(Vector3 point)
         {
-            return Divide(Inverse(rotation) * (point - position), lossyScale);
+            return Divide(Quaternion.Inverse(rotation) * (point - position), lossyScale);
         }
 
         public void Rotate(Vector3 axis, float angle)
         {
-            float length = System.MathF.Sqrt(axis.x * axis.x + axis.y * axis.y + axis.z * axis.z);
-            float half = angle * System.MathF.PI / 360f;
-            float s = length > 0f ? System.MathF.Sin(half) / length : 0f;
-            _localRotation = _localRotation * new Quaternion(axis.x * s, axis.y * s, axis.z * s, System.MathF.Cos(half));
-        }
-
-        private static Quaternion Inverse(Quaternion q)
-        {
-            return new Quaternion(-q.x, -q.y, -q.z, q.w);
+            _localRotation = _localRotation * Quaternion.AngleAxis(angle, axis);
         }
 
         private static Vector3 Scale(Vector3 a, Vector3 b)

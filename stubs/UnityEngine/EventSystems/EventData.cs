@@ -11,21 +11,12 @@ namespace UnityEngine.EventSystems
     }
 
     /// <summary>
-    /// What a UI event carries: the event system it runs in.
+    /// What a UI event carries; made for the event system it runs in.
     /// </summary>
     public class BaseEventData
     {
-        private readonly EventSystem m_EventSystem;
-
         public BaseEventData(EventSystem eventSystem)
         {
-            m_EventSystem = eventSystem;
-        }
-
-        public GameObject selectedObject
-        {
-            get { return m_EventSystem != null ? m_EventSystem.currentSelectedGameObject : null; }
-            set { m_EventSystem?.SetSelectedGameObject(value); }
         }
     }
 
@@ -46,15 +37,6 @@ namespace UnityEngine.EventSystems
     /// </summary>
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton
-        {
-            Left,
-            Right,
-            Middle
-        }
-
-        public InputButton button;
-
         public PointerEventData(EventSystem eventSystem) : base(eventSystem)
         {
         }

@@ -16,19 +16,10 @@ namespace UnityEngine.EventSystems
         private GameObject m_FirstSelected;
         [NonSerialized]
         private GameObject m_CurrentSelected;
-        [NonSerialized]
-        private bool m_SelectionGuard;
 
         public static EventSystem current
         {
             get { return m_EventSystems.Count > 0 ? m_EventSystems[0] : null; }
-            set
-            {
-                if (m_EventSystems.Remove(value))
-                {
-                    m_EventSystems.Insert(0, value);
-                }
-            }
         }
 
         public GameObject firstSelectedGameObject
@@ -42,21 +33,9 @@ namespace UnityEngine.EventSystems
             get { return m_CurrentSelected; }
         }
 
-        public bool alreadySelecting
-        {
-            get { return m_SelectionGuard; }
-        }
-
         public void SetSelectedGameObject(GameObject selected)
         {
-            if (m_SelectionGuard)
-            {
-                Debug.LogError("Attempting to select " + selected + " while already selecting an object.");
-                return;
-            }
-            m_SelectionGuard = true;
             m_CurrentSelected = selected;
-            m_SelectionGuard = false;
         }
 
         /// <summary>

@@ -27,11 +27,6 @@ namespace UnityEngine.Events
         {
             return _listeners.ToArray();
         }
-
-        public void RemoveAllListeners()
-        {
-            _listeners.Clear();
-        }
     }
 
     /// <summary>

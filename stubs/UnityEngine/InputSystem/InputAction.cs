@@ -6,8 +6,7 @@ namespace UnityEngine.InputSystem
     public enum InputActionType
     {
         Value,
-        Button,
-        PassThrough
+        Button
     }
 
     public enum InputActionPhase
@@ -46,7 +45,6 @@ namespace UnityEngine.InputSystem
         public string name => m_Name;
         public InputActionType type => m_Type;
         public InputActionMap actionMap { get; internal set; }
-        public InputActionPhase phase => m_Phase;
         public bool enabled => m_Phase != InputActionPhase.Disabled;
         public bool inProgress => m_Phase == InputActionPhase.Started || m_Phase == InputActionPhase.Performed;
 
@@ -109,16 +107,6 @@ namespace UnityEngine.InputSystem
             }
         }
 
-        public TValue ReadValue<TValue>() where TValue : struct
-        {
-            return Convert<TValue>(m_Value);
-        }
-
-        public object ReadValueAsObject()
-        {
-            return m_Value;
-        }
-
         public override string ToString()
         {
             return actionMap != null ? actionMap.name + "/" + m_Name : m_Name;
@@ -141,16 +129,8 @@ namespace UnityEngine.InputSystem
             {
                 case float f:
                     return Mathf.Abs(f);
-                case int i:
-                    return Math.Abs(i);
-                case double d:
-                    return (float)Math.Abs(d);
-                case bool b:
-                    return b ? 1f : 0f;
                 case Vector2 v:
                     return v.magnitude;
-                case Vector3 v3:
-                    return v3.magnitude;
                 default:
                     return 0f;
             }
@@ -169,11 +149,7 @@ namespace UnityEngine.InputSystem
             object converted;
             if (typeof(TValue) == typeof(float))
             {
-                converted = value is int i ? i : value is double d ? (float)d : Magnitude(value);
-            }
-            else if (typeof(TValue) == typeof(bool))
-            {
-                converted = Magnitude(value) >= 0.5f;
+                converted = Magnitude(value);
             }
             else if (typeof(TValue) == typeof(Vector2) && value is float x)
             {
@@ -191,25 +167,18 @@ namespace UnityEngine.InputSystem
         /// </summary>
         public readonly struct CallbackContext
         {
+            private readonly InputActionPhase m_Phase;
             private readonly object m_Value;
 
             internal CallbackContext(InputAction action, InputActionPhase phase, object value)
             {
                 this.action = action;
-                this.phase = phase;
+                m_Phase = phase;
                 m_Value = value;
             }
 
             public InputAction action { get; }
-            public InputActionPhase phase { get; }
-            public bool started => phase == InputActionPhase.Started;
-            public bool performed => phase == InputActionPhase.Performed;
-            public bool canceled => phase == InputActionPhase.Canceled;
-
-            public TValue ReadValue<TValue>() where TValue : struct
-            {
-                return Convert<TValue>(m_Value);
-            }
+            public bool canceled => m_Phase == InputActionPhase.Canceled;
 
             public object ReadValueAsObject()
             {

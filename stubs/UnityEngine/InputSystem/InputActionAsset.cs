@@ -13,11 +13,6 @@ namespace UnityEngine.InputSystem
 
         public ReadOnlyArray<InputActionMap> actionMaps => new ReadOnlyArray<InputActionMap>(m_ActionMaps.ToArray());
 
-        /// <summary>
-        /// An action by "Map/Action" or by its name in any map.
-        /// </summary>
-        public InputAction this[string actionNameOrId] => FindAction(actionNameOrId, true);
-
         public InputActionMap AddActionMap(string name)
         {
             InputActionMap map = new InputActionMap(name) { asset = this };
@@ -25,40 +20,20 @@ namespace UnityEngine.InputSystem
             return map;
         }
 
-        public InputActionMap FindActionMap(string nameOrId, bool throwIfNotFound = false)
+        /// <summary>
+        /// An action by its name in any map; null when there is none.
+        /// </summary>
+        public InputAction FindAction(string actionNameOrId)
         {
-            InputActionMap found = m_ActionMaps.Find(m => string.Equals(m.name, nameOrId, StringComparison.OrdinalIgnoreCase));
-            if (found == null && throwIfNotFound)
+            foreach (InputActionMap map in m_ActionMaps)
             {
-                throw new ArgumentException("Cannot find action map '" + nameOrId + "' in '" + name + "'");
-            }
-            return found;
-        }
-
-        public InputAction FindAction(string actionNameOrId, bool throwIfNotFound = false)
-        {
-            int slash = actionNameOrId.IndexOf('/');
-            InputAction found = null;
-            if (slash >= 0)
-            {
-                found = FindActionMap(actionNameOrId.Substring(0, slash))?.FindAction(actionNameOrId.Substring(slash + 1));
-            }
-            else
-            {
-                foreach (InputActionMap map in m_ActionMaps)
+                InputAction found = map.FindAction(actionNameOrId);
+                if (found != null)
                 {
-                    found = map.FindAction(actionNameOrId);
-                    if (found != null)
-                    {
-                        break;
-                    }
+                    return found;
                 }
             }
-            if (found == null && throwIfNotFound)
-            {
-                throw new ArgumentException("No action '" + actionNameOrId + "' in '" + name + "'");
-            }
-            return found;
+            return null;
         }
 
         public void Enable()

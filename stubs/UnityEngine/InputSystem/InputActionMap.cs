@@ -20,29 +20,17 @@ namespace UnityEngine.InputSystem
         public string name => m_Name;
         public InputActionAsset asset { get; internal set; }
         public ReadOnlyArray<InputAction> actions => new ReadOnlyArray<InputAction>(m_Actions.ToArray());
-        public bool enabled => m_Actions.Exists(a => a.enabled);
-
-        public InputAction this[string actionNameOrId] => FindAction(actionNameOrId, true);
 
         public InputAction AddAction(string name, InputActionType type = InputActionType.Value)
         {
-            if (FindAction(name) != null)
-            {
-                throw new InvalidOperationException("Cannot add action with duplicate name '" + name + "' to set '" + m_Name + "'");
-            }
             InputAction action = new InputAction(name, type) { actionMap = this };
             m_Actions.Add(action);
             return action;
         }
 
-        public InputAction FindAction(string actionNameOrId, bool throwIfNotFound = false)
+        public InputAction FindAction(string actionNameOrId)
         {
-            InputAction found = m_Actions.Find(a => string.Equals(a.name, actionNameOrId, StringComparison.OrdinalIgnoreCase));
-            if (found == null && throwIfNotFound)
-            {
-                throw new ArgumentException("No action '" + actionNameOrId + "' in '" + m_Name + "'");
-            }
-            return found;
+            return m_Actions.Find(a => string.Equals(a.name, actionNameOrId, StringComparison.OrdinalIgnoreCase));
         }
 
         public void Enable()

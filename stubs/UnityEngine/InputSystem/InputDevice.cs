@@ -10,12 +10,6 @@ namespace UnityEngine.InputSystem
     {
         public string name { get; internal set; }
         public string layout { get; internal set; }
-        public int deviceId { get; internal set; }
-
-        public override string ToString()
-        {
-            return layout + ":/" + name;
-        }
     }
 
     /// <summary>
@@ -25,8 +19,6 @@ namespace UnityEngine.InputSystem
     {
         private static readonly List<InputDevice> s_Devices = new List<InputDevice>();
         internal static readonly List<InputAction> s_EnabledActions = new List<InputAction>();
-
-        public static ReadOnlyArray<InputDevice> devices => new ReadOnlyArray<InputDevice>(s_Devices.ToArray());
 
         /// <summary>
         /// Every enabled action, those of PlayerInputs and of generated input classes alike.
@@ -39,15 +31,14 @@ namespace UnityEngine.InputSystem
         /// <summary>
         /// Adds a device of the layout ("Keyboard", "Gamepad"); its name gets a number when taken.
         /// </summary>
-        public static InputDevice AddDevice(string layout, string name = null)
+        public static InputDevice AddDevice(string layout)
         {
-            string baseName = name ?? layout;
-            string uniqueName = baseName;
+            string uniqueName = layout;
             for (int i = 1; s_Devices.Exists(d => d.name == uniqueName); i++)
             {
-                uniqueName = baseName + i;
+                uniqueName = layout + i;
             }
-            InputDevice device = new InputDevice { layout = layout, name = uniqueName, deviceId = s_Devices.Count + 1 };
+            InputDevice device = new InputDevice { layout = layout, name = uniqueName };
             s_Devices.Add(device);
             return device;
         }

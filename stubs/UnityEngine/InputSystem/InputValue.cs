@@ -17,13 +17,6 @@ namespace UnityEngine.InputSystem
             m_Value = value;
         }
 
-        public bool isPressed => Get<float>() >= 0.5f;
-
-        public object Get()
-        {
-            return m_Value;
-        }
-
         public TValue Get<TValue>() where TValue : struct
         {
             return InputAction.Convert<TValue>(m_Value);

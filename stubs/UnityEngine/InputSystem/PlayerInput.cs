@@ -24,8 +24,6 @@ namespace UnityEngine.InputSystem
         [SerializeField]
         private InputActionAsset m_Actions;
         [SerializeField]
-        private string m_DefaultControlScheme;
-        [SerializeField]
         private InputSystemUIInputModule m_UIInputModule;
 
         [NonSerialized]
@@ -54,35 +52,15 @@ namespace UnityEngine.InputSystem
             }
             set
             {
-                bool active = m_HookedActions.Count > 0;
-                if (active)
-                {
-                    DeactivateInput();
-                }
                 m_Actions = value;
                 m_ActionsCopied = true;
-                if (active)
-                {
-                    ActivateInput();
-                }
             }
-        }
-
-        public string defaultControlScheme
-        {
-            get { return m_DefaultControlScheme; }
-            set { m_DefaultControlScheme = value; }
         }
 
         public InputSystemUIInputModule uiInputModule
         {
             get { return m_UIInputModule; }
             set { m_UIInputModule = value; }
-        }
-
-        public static PlayerInput Instantiate(GameObject prefab, int playerIndex = -1, string controlScheme = null, int splitScreenIndex = -1, InputDevice pairWithDevice = null)
-        {
-            return Instantiate(prefab, playerIndex, controlScheme, splitScreenIndex, pairWithDevice == null ? null : new[] { pairWithDevice });
         }
 
         public static PlayerInput Instantiate(GameObject prefab, int playerIndex = -1, string controlScheme = null, int splitScreenIndex = -1, params InputDevice[] pairWithDevices)
@@ -96,7 +74,7 @@ namespace UnityEngine.InputSystem
             s_InitPairWithDevices = pairWithDevices;
             try
             {
-                GameObject instance = (GameObject)Object.Instantiate((Object)prefab);
+                GameObject instance = Object.Instantiate(prefab);
                 return instance.GetComponentInChildren<PlayerInput>(true);
             }
             finally
@@ -110,11 +88,6 @@ namespace UnityEngine.InputSystem
         public static PlayerInput GetPlayerByIndex(int playerIndex)
         {
             return s_AllActivePlayers.Find(p => p.m_PlayerIndex == playerIndex);
-        }
-
-        public static PlayerInput FindFirstPairedToDevice(InputDevice device)
-        {
-            return s_AllActivePlayers.Find(p => Array.IndexOf(p.m_PairedDevices, device) >= 0);
         }
 
         public void ActivateInput()
@@ -164,7 +137,7 @@ namespace UnityEngine.InputSystem
             {
                 return;
             }
-            SendMessage("On" + context.action.name, new InputValue(context.ReadValueAsObject()), SendMessageOptions.DontRequireReceiver);
+            gameObject.SendMessage("On" + context.action.name, new InputValue(context.ReadValueAsObject()), SendMessageOptions.DontRequireReceiver);
         }
 
         private void AssignPlayerIndex()
@@ -190,7 +163,7 @@ namespace UnityEngine.InputSystem
             {
                 m_PairedDevices = (InputDevice[])s_InitPairWithDevices.Clone();
             }
-            m_CurrentControlScheme = s_InitControlScheme ?? m_CurrentControlScheme ?? m_DefaultControlScheme;
+            m_CurrentControlScheme = s_InitControlScheme ?? m_CurrentControlScheme;
             if (m_CurrentControlScheme == null && m_PairedDevices.Length > 0)
             {
                 m_CurrentControlScheme = m_PairedDevices[0].layout;

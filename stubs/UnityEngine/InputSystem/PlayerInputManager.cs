@@ -20,7 +20,6 @@ namespace UnityEngine.InputSystem
             set { m_PlayerPrefab = value; }
         }
 
-        public int maxPlayerCount => m_MaxPlayerCount;
         public int playerCount => PlayerInput.all.Count;
 
         public void SetMaximumPlayerCount(int count)
@@ -37,17 +36,17 @@ namespace UnityEngine.InputSystem
             {
                 return null;
             }
-            return PlayerInput.Instantiate(m_PlayerPrefab, playerIndex, controlScheme, splitScreenIndex, pairWithDevice);
+            return PlayerInput.Instantiate(m_PlayerPrefab, playerIndex, controlScheme, splitScreenIndex, pairWithDevice == null ? null : new[] { pairWithDevice });
         }
 
         internal void NotifyPlayerJoined(PlayerInput player)
         {
-            SendMessage("OnPlayerJoined", player, SendMessageOptions.DontRequireReceiver);
+            gameObject.SendMessage("OnPlayerJoined", player, SendMessageOptions.DontRequireReceiver);
         }
 
         internal void NotifyPlayerLeft(PlayerInput player)
         {
-            SendMessage("OnPlayerLeft", player, SendMessageOptions.DontRequireReceiver);
+            gameObject.SendMessage("OnPlayerLeft", player, SendMessageOptions.DontRequireReceiver);
         }
 
         // -- Monobehaviour Functions --

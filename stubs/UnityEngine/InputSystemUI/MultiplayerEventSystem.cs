@@ -19,18 +19,7 @@ namespace UnityEngine.InputSystem.UI
 
         internal override bool HoldsInRoot(GameObject target)
         {
-            if (m_PlayerRoot == null || target == null)
-            {
-                return false;
-            }
-            for (Transform t = target.transform; t != null; t = t.parent)
-            {
-                if (t.gameObject == m_PlayerRoot)
-                {
-                    return true;
-                }
-            }
-            return false;
+            return m_PlayerRoot != null && target != null && target.transform.IsChildOf(m_PlayerRoot.transform);
         }
     }
 }

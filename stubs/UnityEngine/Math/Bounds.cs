@@ -18,12 +18,6 @@ namespace UnityEngine
             extents = size * 0.5f;
         }
 
-        public Vector3 size
-        {
-            get => extents * 2f;
-            set => extents = value * 0.5f;
-        }
-
         public Vector3 min => center - extents;
         public Vector3 max => center + extents;
 
@@ -33,14 +27,6 @@ namespace UnityEngine
             return aMin.x <= bMax.x && aMax.x >= bMin.x
                 && aMin.y <= bMax.y && aMax.y >= bMin.y
                 && aMin.z <= bMax.z && aMax.z >= bMin.z;
-        }
-
-        public bool Contains(Vector3 point)
-        {
-            Vector3 aMin = min, aMax = max;
-            return point.x >= aMin.x && point.x <= aMax.x
-                && point.y >= aMin.y && point.y <= aMax.y
-                && point.z >= aMin.z && point.z <= aMax.z;
         }
 
         public Vector3 ClosestPoint(Vector3 point)

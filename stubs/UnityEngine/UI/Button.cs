@@ -21,12 +21,11 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick
         {
             get { return m_OnClick; }
-            set { m_OnClick = value; }
         }
 
         private void Press()
         {
-            if (!IsActive() || !IsInteractable())
+            if (!IsActive() || !interactable)
             {
                 return;
             }
@@ -35,10 +34,6 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (eventData.button != PointerEventData.InputButton.Left)
-            {
-                return;
-            }
             Press();
         }
 

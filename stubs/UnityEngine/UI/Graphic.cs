@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.UI graphics: Graphic, MaskableGraphic, Text, Image (plain engine replacement for this project).
+// Stand-in for Unity's UnityEngine.UI graphics: Graphic, Text, Image (plain engine replacement for this project).
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -11,7 +11,7 @@ namespace UnityEngine.UI
         [SerializeField]
         private Color m_Color = Color.white;
 
-        public virtual Color color
+        public Color color
         {
             get { return m_Color; }
             set { m_Color = value; }
@@ -19,21 +19,14 @@ namespace UnityEngine.UI
     }
 
     /// <summary>
-    /// A graphic that masks can clip.
-    /// </summary>
-    public abstract class MaskableGraphic : Graphic
-    {
-    }
-
-    /// <summary>
     /// A UI label.
     /// </summary>
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         [SerializeField]
         private string m_Text = "";
 
-        public virtual string text
+        public string text
         {
             get { return m_Text; }
             set { m_Text = value ?? ""; }
@@ -43,7 +36,7 @@ namespace UnityEngine.UI
     /// <summary>
     /// A UI image: a sprite, a tint and the filled part (0..1).
     /// </summary>
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         [SerializeField]
         private Sprite m_Sprite;

@@ -15,15 +15,10 @@ namespace UnityEngine.UI
             None = 0,
             Horizontal = 1,
             Vertical = 2,
-            Automatic = 3,
-            Explicit = 4
+            Automatic = 3
         }
 
         public Mode mode;
-        public Selectable selectOnUp;
-        public Selectable selectOnDown;
-        public Selectable selectOnLeft;
-        public Selectable selectOnRight;
 
         public static Navigation defaultNavigation => new Navigation { mode = Mode.Automatic };
     }

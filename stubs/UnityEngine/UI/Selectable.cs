@@ -7,8 +7,7 @@ namespace UnityEngine.UI
     /// <summary>
     /// A UI element that can be selected and navigated from. With automatic (or horizontal/vertical)
     /// navigation a move goes to the nearest enabled, interactable selectable in that direction (by
-    /// world position), kept inside the player root of a MultiplayerEventSystem; with explicit
-    /// navigation to the neighbour set for that direction.
+    /// world position), kept inside the player root of a MultiplayerEventSystem.
     /// </summary>
     public class Selectable : UIBehaviour, IMoveHandler
     {
@@ -31,22 +30,13 @@ namespace UnityEngine.UI
             set { m_Interactable = value; }
         }
 
-        public virtual bool IsInteractable()
-        {
-            return m_Interactable;
-        }
-
         /// <summary>
         /// Makes this the selected object of its event system.
         /// </summary>
         public virtual void Select()
         {
             EventSystem eventSystem = EventSystem.ForObject(gameObject);
-            if (eventSystem == null || eventSystem.alreadySelecting)
-            {
-                return;
-            }
-            eventSystem.SetSelectedGameObject(gameObject);
+            eventSystem?.SetSelectedGameObject(gameObject);
         }
 
         public virtual void OnMove(AxisEventData eventData)
@@ -54,26 +44,22 @@ namespace UnityEngine.UI
             switch (eventData.moveDir)
             {
                 case MoveDirection.Left:
-                    Navigate(FindSelectableOn(Vector3.left, Navigation.Mode.Horizontal, m_Navigation.selectOnLeft));
+                    Navigate(FindSelectableOn(Vector3.left, Navigation.Mode.Horizontal));
                     break;
                 case MoveDirection.Right:
-                    Navigate(FindSelectableOn(Vector3.right, Navigation.Mode.Horizontal, m_Navigation.selectOnRight));
+                    Navigate(FindSelectableOn(Vector3.right, Navigation.Mode.Horizontal));
                     break;
                 case MoveDirection.Up:
-                    Navigate(FindSelectableOn(Vector3.up, Navigation.Mode.Vertical, m_Navigation.selectOnUp));
+                    Navigate(FindSelectableOn(Vector3.up, Navigation.Mode.Vertical));
                     break;
                 case MoveDirection.Down:
-                    Navigate(FindSelectableOn(Vector3.down, Navigation.Mode.Vertical, m_Navigation.selectOnDown));
+                    Navigate(FindSelectableOn(Vector3.down, Navigation.Mode.Vertical));
                     break;
             }
         }
 
-        private Selectable FindSelectableOn(Vector3 dir, Navigation.Mode axisMode, Selectable explicitTarget)
+        private Selectable FindSelectableOn(Vector3 dir, Navigation.Mode axisMode)
         {
-            if (m_Navigation.mode == Navigation.Mode.Explicit)
-            {
-                return explicitTarget;
-            }
             return (m_Navigation.mode & axisMode) != 0 ? FindSelectable(dir) : null;
         }
 
@@ -86,7 +72,7 @@ namespace UnityEngine.UI
             Selectable best = null;
             foreach (Selectable selectable in s_Selectables)
             {
-                if (selectable == this || !selectable.IsInteractable() || !selectable.IsActive() || selectable.m_Navigation.mode == Navigation.Mode.None)
+                if (selectable == this || !selectable.m_Interactable || !selectable.IsActive() || selectable.m_Navigation.mode == Navigation.Mode.None)
                 {
                     continue;
                 }

@@ -47,7 +47,7 @@ namespace UnityEngine.UI
 
         private void InternalToggle()
         {
-            if (!IsActive() || !IsInteractable())
+            if (!IsActive() || !interactable)
             {
                 return;
             }
@@ -56,10 +56,6 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (eventData.button != PointerEventData.InputButton.Left)
-            {
-                return;
-            }
             InternalToggle();
         }
 
