@@ -76,8 +76,9 @@ public class BuilderTests
             "inspect Builder1PlatformControl2Icon;inspect Builder1SpecialAbilityIcon;wait 2;show;inspect Builder1PlatformControl2Icon", Match);
         string[] shows = output.Split("  scene: ");
 
-        // Heavy (25 fuel, 3 s) for builder 1, Barrier (25 fuel, 4 s) for builder 2, one second on.
-        HostRun.AssertSeen(shows[1], new[] { "Builder1SpecialAbilityBar: 21/100\n", "Builder1FuelBar: 80/100\n", "Builder1PlatformControl2Bar: 65/100\n",
+        // Heavy (25 fuel, 3 s) for builder 1, Barrier (25 fuel, 4 s) for builder 2, one second on;
+        // the fighters' charges show beside the builders'.
+        HostRun.AssertSeen(shows[1], new[] { "Builder1SpecialAbilityBar: 21/100\n", "Fighter2SpecialAbilityBar: 21/100\n", "Builder1FuelBar: 80/100\n", "Builder1PlatformControl2Bar: 65/100\n",
             "Builder1PlatformControl3Bar: 0/100\n", "Builder2FuelBar: 80/100\n", "Builder2PlatformControl3Bar: 74/100\n" });
         HostRun.AssertSeen(shows[2], new[] { "Builder1FuelBar: 90/100\n", "Builder1PlatformControl2Bar: 0/100\n", "Builder2PlatformControl3Bar: 24/100\n" });
         HostRun.AssertSeen(output, new[]

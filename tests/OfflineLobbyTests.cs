@@ -19,7 +19,7 @@ public class OfflineLobbyTests
     [Fact]
     public void FourPlayersJoin_Choose_ReadyUp_AndPlay_StartsTheMatchWithTheirSetups()
     {
-        var (code, output) = Run("wait 0.1;click VersusOfflineButton;" + FourJoin + "show;" +
+        var (code, output) = Run("wait 0.1;click VersusOfflineButton;" + FourJoin + "show;inspect Player2/ColorImage;inspect Player3/ColorImage;inspect Player2/PlayButton;" +
             "move Player1/CharacterSelector right;move Player3/SpecialAbilitySelector left;move Player4/PrimaryPlatformSelector right;show;" +
             AllReady + "click Player1/PlayButton;wait 0.1;show;wait 6;inspect Player1;inspect Player4");
 
@@ -32,6 +32,9 @@ public class OfflineLobbyTests
         Assert.Contains("  Player2AbilityIcon: Obstruction\n  Player2Platform1AbilityIcon: Normal\n  Player2Platform2AbilityIcon: Heavy\n  Player2Platform3AbilityIcon: Barrier\n  Preview2: MagicBud\n", shows[0]);
         Assert.Contains("  Player3AbilityIcon: Stun\n  Preview3: Mattias\n  Player4Role: Builder\n", shows[0]);
         Assert.DoesNotContain("Join: Press a button to join", shows[0]);
+        // Team colours: players 1 and 2 blue, 3 and 4 red; only player 1's slot has the Play button.
+        HostRun.AssertSeen(output, "ColorImage: position (20.00, 0.00, 0.00); rotation (-0.00, 0.00, 0.00); color RGBA(0.200, 0.400, 1.000, 1.000)",
+            "ColorImage: position (30.00, 0.00, 0.00); rotation (-0.00, 0.00, 0.00); color RGBA(1.000, 0.250, 0.200, 1.000)", "inspect: no active object Player2/PlayButton");
         // The arrows change the choice, and the preview and icons follow.
         Assert.Contains("  Player1Character: Atos\n", shows[1]);
         Assert.Contains("  Preview1: Atos\n", shows[1]);

@@ -68,14 +68,20 @@ public class OnlineTests
     }
 
     [Fact]
-    public void QuickMatchGathersPlayersInOneNewRoom()
+    public void QuickMatchGathersPlayersInOneNewRoomThenFillsTheFullestOpenRoom()
     {
-        var (code, output) = HostRun.Run(QuickRoom(3) + "@3 show\n", "--clients", "3");
+        // Client 5 finds the first room full and makes a second, which client 6 joins; once three
+        // have left the first, client 3's new Quick Match takes the fuller second room.
+        var (code, output) = HostRun.Run(QuickRoom(6) + "@1 click LobbyPage/BackButton\n@3 click LobbyPage/BackButton\n@4 click LobbyPage/BackButton\n"
+            + "wait 0.2\n@3 click QuickMatchButton\nwait 0.2\n@3 show\n", "--clients", "6");
         Assert.Equal(0, code);
         string room = Regex.Match(output, @"\[1\] Room created\. Name: (\d{5})").Groups[1].Value;
+        string second = Regex.Match(output, @"\[5\] Room created\. Name: (\d{5})").Groups[1].Value;
         Assert.NotEmpty(room);
+        Assert.NotEmpty(second);
         Assert.Matches(@"\[2\] Local player joined\. Id: 1 - Name: Player \d+ - Room: " + room, output);
         Assert.Matches(@"\[3\] Local player joined\. Id: 2 - Name: Player \d+ - Room: " + room, output);
+        Assert.Matches(@"\[3\] Local player joined\. Id: 2 - Name: Player \d+ - Room: " + second, output);
         Assert.DoesNotContain("[2] Room created", output);
         Assert.Contains("[3]   LobbyModeText: Quick Match", output);
         Assert.Contains("[3]   Row4Name: Waiting for player...", output);
