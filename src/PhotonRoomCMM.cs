@@ -114,8 +114,8 @@ public class PhotonRoomCMM : Singleton_Network<PhotonRoomCMM>
             foreach (Player player in PhotonNetwork.PlayerList)
             {
                 GameObject tempListing = Instantiate(PlayerListingPrefab, PlayersPanel);
-                // The text component is fetched but no name is written into it.
                 Text tempText = tempListing.transform.GetChild(0).GetComponent<Text>();
+                tempText.text = player.NickName;
             }
         }
     }

@@ -30,6 +30,7 @@ public class PlayerItem : MonoBehaviourPunCallbacks
     public void SetPlayerInfo(Player player)
     {
         _player = player;
+        PlayerName.text = player.NickName;
 
         UpdatePlayerItem(player);
     }

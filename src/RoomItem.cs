@@ -27,10 +27,18 @@ public class RoomItem : MonoBehaviour
     }
 
     /// <summary>
-    /// Manager is only found in Start, so this requires Start to have run.
+    /// Manager is only found in Start, so this requires Start to have run; scenes without a
+    /// LobbyManager_Network join through PhotonLobbyCMM.
     /// </summary>
     public void OnClickItem()
     {
-        Manager.JoinRoom(RoomNameText.text);
+        if (Manager)
+        {
+            Manager.JoinRoom(RoomNameText.text);
+        }
+        else
+        {
+            PhotonLobbyCMM.PhotoLobby.JoinRoom(RoomNameText.text);
+        }
     }
 }

@@ -102,7 +102,8 @@ public class PrototypeTests
     [Fact]
     public void PhotonRoomCMMStartsTheGameAndCreatesEveryPlayerOnceAllHaveLoaded()
     {
-        string output = Run(Connect(2) + Random(1, 2) + "click StartButton\nwait 1\n@2 show\n", 2, "Connect_PhotonRoomCMM");
+        string output = Run(Connect(2) + "wait 1.5\ntype RoomInputField Arena\nclick CreateButton\nwait 0.3\n@2 click RoomItem(Clone)\nwait 0.3\n"
+            + "click StartButton\nwait 1\n@2 show\n", 2, "Connect_PhotonRoomCMM");
         Assert.Contains("[2] Current Scene - Status: Connected", output);
         Assert.Contains("[2] Player has joined into the Main Lobby", output);
         Assert.Contains("[1] Start Button Active", output);
@@ -137,9 +138,10 @@ public class PrototypeTests
     public void LobbyManagerRulesEmptyCreateRandomPlayAndLeave()
     {
         // An empty name creates nothing; Random creates "Room N", then joins it; only the master
-        // of a full room may Play; Leave goes back to the lobby, which is joined again.
-        string output = Run(Connect(2) + "click CreateButton\nwait 0.3\n" + Random(1, 2) + "@2 click PlayButton\n@2 click LeaveButton\nwait 0.3\n@2 show\n",
-            2, "ConnectToServer");
+        // of a full room may Play; Leave goes back to the lobby, which is joined again, and the
+        // name given back on the master shows in the row once client 2 joins again.
+        string output = Run(Connect(2) + "click CreateButton\nwait 0.3\n" + Random(1, 2) + "@2 click PlayButton\n@2 click LeaveButton\nwait 0.3\n@2 show\n"
+            + Random(2) + "show\n", 2, "ConnectToServer");
         Assert.Equal(1, Count(output, @"\[1\] Created Room: Room \d+\n"));
         Assert.Contains("[1] Failed to join a random room", output);
         Assert.Matches(@"\[2\] Player has joined into the Room : Room \d+", output);
@@ -147,6 +149,7 @@ public class PrototypeTests
         Assert.Contains("click: nothing to click at PlayButton", output);
         Assert.DoesNotContain("RoomName:", Shows(output, 2)[0]);
         Assert.Equal(2, Count(output, @"\[2\] Player has joined into the Lobby"));
+        Assert.Equal(1, Count(Shows(output, 1)[0], @"PlayerName: Player \d+\n"));
     }
 
     [Fact]
