@@ -303,11 +303,12 @@ public class OnlineLobbyManager : MonoBehaviour
 
     private void RemotePlayerLeft(Player player)
     {
-        // GetPlayerDataFromTeams returns null for a player that was never added, and
-        // RemovePlayerDataFromTeams would then throw.
+        // GetPlayerDataFromTeams returns null for a player that was never added, who has nothing
+        // to remove.
         PlayerData playerData = GetPlayerDataFromTeams(player.ActorNumber - 1);
 
-        RemovePlayerDataFromTeams(playerData);
+        if (playerData != null)
+            RemovePlayerDataFromTeams(playerData);
 
         if (onTeamsUpdated != null)
         {
@@ -362,7 +363,8 @@ public class OnlineLobbyManager : MonoBehaviour
 
         foreach (var playerData in room.Players.Values)
         {
-            if (playerData != localPlayer)
+            // A player who has not published a team yet is added when their properties arrive.
+            if (playerData != localPlayer && playerData.CustomProperties.ContainsKey("team"))
             {
                 PlayerData playerDataInRoom = OnlineLobbyEventsManager.GetPlayerDataFromPlayer(playerData);
                 AddPlayerDataToTeam(playerDataInRoom, playerDataInRoom.Team);

@@ -162,7 +162,9 @@ public class OnlineLobbyUIManager : MonoBehaviour
         }
 
         PlayerData localPlayerData = OnlineLobbyManager.LocalPlayerData;
-        // Requires the local player to have joined, since LocalPlayerData is null before that.
+        // Before the local player joins, LocalPlayerData is null and there is no team to preview.
+        if (teams == null || localPlayerData == null || localPlayerData.Team >= teams.Count)
+            return;
         List<PlayerData> localPlayerTeam = teams[localPlayerData.Team];
 
         if(localPlayerTeam.Count == 1)

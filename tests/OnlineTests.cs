@@ -161,6 +161,20 @@ public class OnlineTests
         Assert.DoesNotContain("VersusOnlineGame", output);
     }
 
+    [Theory]
+    // Two take Quick Match at once: the second joins before the first has published a team.
+    [InlineData("@1 click QuickMatchButton\n@2 click QuickMatchButton\nwait 0.3\n@1 show\n", "[1]   Row2Name: Player ")]
+    // One goes back while searching and searches again: teams arrive before the local player joins.
+    [InlineData("@1 click QuickMatchButton\n@1 click LobbyPage/BackButton\nwait 0.2\n@1 click QuickMatchButton\nwait 0.2\n@2 click QuickMatchButton\nwait 0.3\n@2 show\n",
+        "[2]   Row1Name: Player ")]
+    public void QuickMatchTakenAtOnceOrSearchedAgainSetsUpTheLobby(string script, string expected)
+    {
+        var (code, output) = HostRun.Run(Online(2) + script, "--clients", "2");
+        Assert.Equal(0, code);
+        Assert.Contains(expected, output);
+        Assert.DoesNotContain("Exception", output);
+    }
+
     [Fact]
     public void CountdownCancelledThenReadiedAgainCountsFromTheNewStart()
     {
