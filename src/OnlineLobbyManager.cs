@@ -85,11 +85,7 @@ public class OnlineLobbyManager : MonoBehaviour
 
         OnlineLobbyEventsManager.onRemotePlayerDataChanged += RemotePlayerDataChanged;
 
-        // This lambda is never removed in OnDisable, so each enable adds another handler.
-        OnlineLobbyEventsManager.onReadyChanged += (int id, bool isReady) =>
-        {
-            CheckMatchReady();
-        };
+        OnlineLobbyEventsManager.onReadyChanged += ReadyChanged;
 
         Countdown.onCountdownExpired += StartGame;
 
@@ -100,9 +96,7 @@ public class OnlineLobbyManager : MonoBehaviour
 
         // Any change to the teams re-evaluates readiness, so joins, leaves and setup edits can
         // start or cancel the countdown.
-        onTeamsUpdated += (List<List<PlayerData>> teams) => {
-            CheckMatchReady();
-        };
+        onTeamsUpdated += TeamsUpdated;
 
         _localPlayerData = null;
         _teams = new List<List<PlayerData>>() { new List<PlayerData>(), new List<PlayerData>() };
@@ -115,6 +109,8 @@ public class OnlineLobbyManager : MonoBehaviour
 
         OnlineLobbyEventsManager.onRemotePlayerDataChanged -= RemotePlayerDataChanged;
 
+        OnlineLobbyEventsManager.onReadyChanged -= ReadyChanged;
+
         Countdown.onCountdownExpired -= StartGame;
 
         OnlineLobbyEventsManager.onLocalPlayerJoined -= LocalPlayerJoined;
@@ -122,12 +118,7 @@ public class OnlineLobbyManager : MonoBehaviour
         OnlineLobbyEventsManager.onRemotePlayerLeft -= RemotePlayerLeft;
         OnlineLobbyEventsManager.onLocalPlayerLeft -= LocalPlayerLeft;
 
-        // A new lambda instance is not the one added in OnEnable, so this removal leaves the
-        // earlier handler subscribed.
-        onTeamsUpdated -= (List<List<PlayerData>> teams) =>
-        {
-            CheckMatchReady();
-        };
+        onTeamsUpdated -= TeamsUpdated;
     }
     #endregion
 
@@ -351,6 +342,16 @@ public class OnlineLobbyManager : MonoBehaviour
     private void LocalPlayerLeft(Player player)
     {
         PageManager.SwitchPage("MainPage");
+    }
+
+    private void ReadyChanged(int id, bool isReady)
+    {
+        CheckMatchReady();
+    }
+
+    private void TeamsUpdated(List<List<PlayerData>> teams)
+    {
+        CheckMatchReady();
     }
     #endregion
 

@@ -23,7 +23,6 @@ public class OnlineLobbyUIManager : MonoBehaviour
 
     private void OnEnable()
     {
-        // This listener is not removed in OnDisable, so it is added again on each enable.
         ReadyToggle.onValueChanged.AddListener(OnlineLobbyManager.SetReady);
         // Resets the toggle without raising onValueChanged, so no ready flag is sent.
         ReadyToggle.SetIsOnWithoutNotify(false);
@@ -41,17 +40,17 @@ public class OnlineLobbyUIManager : MonoBehaviour
     }
     private void OnDisable()
     {
+        ReadyToggle.onValueChanged.RemoveListener(OnlineLobbyManager.SetReady);
         BackButton.onClick.RemoveListener(OnlineLobbyManager.LeaveMatch);
 
         OnlineLobbyManager.onLobbyModeChanged -= SetLobbyMode;
         OnlineLobbyManager.onLobbyStatusChanged -= SetLobbyStatus;
-        // onRoomCodeChanged is not unsubscribed here, unlike the other handlers.
+        OnlineLobbyManager.onRoomCodeChanged -= SetRoomCode;
         OnlineLobbyManager.onTeamsUpdated -= UpdateTeams;
         OnlineLobbyManager.onMatchReady -= MatchReady;
         OnlineLobbyManager.onMatchNotReady -= MatchNotReady;
 
-        // The loop starts at 1, so preview 0 is left showing.
-        for(int i = 1; i < PlayerCharacterPreviews.Length; i++)
+        for(int i = 0; i < PlayerCharacterPreviews.Length; i++)
         {
             if(PlayerCharacterPreviews[i] != null)
                 PlayerCharacterPreviews[i].HideCharacter();
