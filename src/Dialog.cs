@@ -15,7 +15,8 @@ public class Dialog : MonoBehaviour
     {
         TitleText.text = title;
         ContentText.text = message;
-        // Added listeners are never removed here, so repeated Show calls with a callback pile up.
+        // The previous show's callback is removed, so one close calls only this one.
+        CloseButton.onClick.RemoveAllListeners();
         CloseButton.onClick.AddListener(onButtonClick);
 
         Show();

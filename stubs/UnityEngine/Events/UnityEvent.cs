@@ -23,6 +23,14 @@ namespace UnityEngine.Events
             _listeners.Remove(listener);
         }
 
+        /// <summary>
+        /// Removes the runtime listeners (the editor's persistent calls stay in the engine).
+        /// </summary>
+        public void RemoveAllListeners()
+        {
+            _listeners.Clear();
+        }
+
         protected Delegate[] Snapshot()
         {
             return _listeners.ToArray();
