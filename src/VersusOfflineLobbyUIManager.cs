@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.Events;
 
 /// <summary>
 /// Wires lobby manager events to the per-slot panels and character previews, indexed by
@@ -10,8 +11,11 @@ public class VersusOfflineLobbyUIManager : MonoBehaviour
     public PlayerInLobbyUI[] PlayersUI;
     public PlayerCharacterPreview[] PlayersCharacterPreviews;
 
+    private UnityAction<PlayerSetup>[] _previewUpdates;
+
     void Awake()
     {
+        _previewUpdates = new UnityAction<PlayerSetup>[PlayersUI.Length];
         LobbyManager.onPlayerJoined += OnPlayerJoined;
         LobbyManager.onPlayerLeft += OnPlayerLeft;
         LobbyManager.onGameReady += OnGameReady;
@@ -45,12 +49,13 @@ public class VersusOfflineLobbyUIManager : MonoBehaviour
             LobbyManager.StartGame();
         };
 
-        // Added on the settings manager, not the panel, so Reset does not clear it; each join of
-        // this slot adds one more.
-        playerUI.PlayerSettingsManager.onValueChanged += (PlayerSetup setup) =>
+        // Added on the settings manager, not the panel, so Reset does not clear it; OnPlayerLeft
+        // removes it.
+        _previewUpdates[playerIndex] = (PlayerSetup setup) =>
         {
             SetCharacterPreview(setup, playerIndex);
         };
+        playerUI.PlayerSettingsManager.onValueChanged += _previewUpdates[playerIndex];
 
         // Set initial player character preview.
         SetCharacterPreview(playerData.Setup, playerIndex);
@@ -60,6 +65,7 @@ public class VersusOfflineLobbyUIManager : MonoBehaviour
     {
         PlayerInLobbyUI playerUI = PlayersUI[playerIndex];
         playerUI.Reset();
+        playerUI.PlayerSettingsManager.onValueChanged -= _previewUpdates[playerIndex];
 
         // Reset Character preview
         ResetCharacterPreview(playerIndex);
