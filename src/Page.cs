@@ -14,7 +14,7 @@ public class Page :MonoBehaviour
         if (FirstSelected != null)
             FirstSelected.Select();
         else
-            FindObjectOfType<Selectable>().Select();
+            gameObject.GetComponentInChildren<Selectable>()?.Select();
     }
 
     public void Hide()
