@@ -77,8 +77,8 @@ public class HitByIdleAttackState : PlayerBaseState
         // A standing hit stops all horizontal movement.
         _ctx.CurrentMovementX = 0;
 
-        // Faces against the incoming hit: any nonzero x turns the fighter to 270 degrees.
-        if (CharacterControllerUtils.RoundedAbs(_ctx.HitLogic.HitDirection.x) > 0)
+        // Faces the attacker: a hit towards +x turns the fighter to 270 degrees, one towards -x to 90.
+        if (Mathf.Round(_ctx.HitLogic.HitDirection.x) > 0)
         {
             _ctx.transform.rotation = Quaternion.Euler(new Vector3(0f, 270f, 0f));
         }

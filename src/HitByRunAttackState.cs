@@ -7,8 +7,7 @@ public class HitByRunAttackState : PlayerBaseState
     private bool _isRecovered;
 
     /// <summary>
-    /// Stays 2 after a stunned hit until the state object is reused without reset, so later hits
-    /// keep double knockback.
+    /// 2 for a hit taken while stunned; reset on entry, as the factory hands back the same state.
     /// </summary>
     private int multiplier = 1;
     private bool _isStunned = true;
@@ -49,6 +48,7 @@ public class HitByRunAttackState : PlayerBaseState
         // Reset on entry because the factory may hand back the same state object.
         _isRecovered = false;
         _isStunned = true;
+        multiplier = 1;
 
         // Play sound && VFX
         _ctx.AudioManager.PlaySoundEffect(FighterAudioManager.AudioEffects.Hit);
@@ -96,7 +96,8 @@ public class HitByRunAttackState : PlayerBaseState
         // Knockback: direction x times HitVelocity, times 2 on a stunned hit, times HitMulitplier.
         _ctx.CurrentMovementX = _ctx.HitLogic.HitDirection.x * _ctx.RunAttackLogic.HitVelocity * multiplier * _ctx.HitLogic.HitMulitplier;
 
-        if (CharacterControllerUtils.RoundedAbs(_ctx.HitLogic.HitDirection.x) > 0)
+        // Faces the attacker: a push towards +x turns the fighter to 270 degrees, one towards -x to 90.
+        if (Mathf.Round(_ctx.HitLogic.HitDirection.x) > 0)
         {
             _ctx.transform.rotation = Quaternion.Euler(new Vector3(0f, 270f, 0f));
         }

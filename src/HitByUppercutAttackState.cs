@@ -103,6 +103,7 @@ public class HitByUppercutAttackState : PlayerBaseState
 
     private void HandleJump()
     {
+        multiplier = 1;
         if (CharacterControllerUtils.IsPlaying(_ctx.animator, _ctx.AnimatorTriggerController.StunHit))
         {
             multiplier = 2;

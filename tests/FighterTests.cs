@@ -154,6 +154,40 @@ public class FighterTests
         Assert.InRange((At(seen[^2], 1) - At(seen[^1], 1)) / 0.1f, 19f, 23f);
     }
 
+    /// <summary>
+    /// Fighter 1, in reach, breaks fighter 2's block into a stun.
+    /// </summary>
+    private const string Stunned = "input 2 Block 1;wait 1.3;input 1 Attack;wait 0.1;input 1 Attack;wait 0.3;input 2 Block 0;wait 0.3;";
+
+    private const string Uppercut = "input 1 Move 0.1,1;input 1 Attack;wait 0.05;input 1 Move 0,0;wait 0.25;inspect Player2;";
+
+    [Fact]
+    public void Stun_DoublesTheUppercutThatHitsIt_NotTheNextOne()
+    {
+        // Fighter 2 lands at x 8.8 and runs back into reach.
+        List<string> seen = Seen(Run(Cross + Stunned + Uppercut + "wait 2.5;input 2 Move -1,0;wait 0.4;input 2 Move 0,0;wait 0.2;" + Uppercut)).Skip(1).ToList();
+
+        Assert.Equal(new[] { "KnockDown_High", "KnockDown_High" }, seen.Select(s => s.Split(' ')[0]));
+        Assert.InRange(At(seen[0], 2), 7.5f, 8.5f);
+        Assert.InRange(At(seen[1], 2), 3f, 3.6f);
+    }
+
+    [Fact]
+    public void HitsFromTheRight_TurnTheFighterToTheAttacker_AndTheStunDoublesOnlyItsOwnKnockDown()
+    {
+        // The stunned knock-down throws fighter 2 off its ground; it respawns and drops at x 6.36,
+        // while fighter 1 has stepped right to x 7.67 and turned left; then a combo from the right.
+        List<string> seen = Seen(Run(Cross + Stunned + "input 1 Jump;wait 0.1;input 1 Attack;wait 0.1;inspect Player2;wait 0.1;inspect Player2;" +
+            "wait 0.8;input 1 Move 0.3,0;wait 0.4;input 1 Move -0.3,0;wait 0.05;input 1 Move 0,0;wait 5;inspect Player2;" +
+            "input 1 Attack;wait 0.1;inspect Player2;input 1 Attack;wait 0.3;input 1 Attack;wait 0.3;inspect Player2;wait 0.1;inspect Player2")).Skip(1).ToList();
+
+        Assert.InRange((At(seen[1], 1) - At(seen[0], 1)) / 0.1f, 19f, 23f);
+        Assert.Equal(new[] { "Hit_Front 6.36 0.00 90.00", "KnockDown_Front" }, new[] { seen[3], seen[4].Split(' ')[0] });
+        Assert.EndsWith(" 90.00", seen[4]);
+        // A plain knock-down, 10.7 a second, to the left.
+        Assert.InRange((At(seen[4], 1) - At(seen[5], 1)) / 0.1f, 9f, 12.5f);
+    }
+
     [Theory]
     [InlineData("F0:Invulnerability,F1", "Player1/BarrierVFX")]
     [InlineData("F0:SuperPower,F1", "Player1/StrengthLeftVFX")]
