@@ -133,6 +133,7 @@ public class PlayerAirAttack_Combo1_State : PlayerBaseState
                     }
 
                     AttackEnemy();
+                    break;
                 }
             }
         }

@@ -133,6 +133,7 @@ public class PlayerIdleAttack_Combo1_State : PlayerBaseState
                     }
 
                     AttackEnemy();
+                    break;
                 }
             }
         }

@@ -132,6 +132,7 @@ public class PlayerIdleAttack_Combo2_State : PlayerBaseState
                     }
 
                     AttackEnemy();
+                    break;
                 }
             }
         }

@@ -117,6 +117,7 @@ public class PlayerIdleAttack_Combo3_State : PlayerBaseState
                     }
 
                     AttackEnemy();
+                    break;
                 }
             }
         }

@@ -121,6 +121,7 @@ public class PlayerIdleAttack_Uppercut1_State : PlayerBaseState
                     }
 
                     AttackEnemy();
+                    break;
                 }
             }
         }

@@ -126,6 +126,7 @@ public class PlayerRunAttackState : PlayerBaseState
                     }
 
                     AttackEnemy();
+                    break;
                 }
             }
         }
