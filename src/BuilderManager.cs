@@ -31,7 +31,8 @@ public class BuilderManager : MonoBehaviourPun
     public int Team;
 
     /// <summary>
-    /// Movement and dash input are ignored while this is false; Lock and Unlock toggle it.
+    /// Movement and dash input, but for a released stick, are ignored and the builder stands while
+    /// this is false; Lock and Unlock toggle it.
     /// </summary>
     public bool CanInteract;
 

@@ -68,7 +68,8 @@ public class BuilderMovementController : MonoBehaviourPun
 
     private void OnMove(InputValue value)
     {
-        if (!BuilderManager.CanInteract) return;
+        // While locked only a release counts, so the builder does not move on after the lock.
+        if (!BuilderManager.CanInteract && value.Get<Vector2>().magnitude > 0) return;
 
         _currentMovementInput = value.Get<Vector2>();
 
@@ -83,7 +84,7 @@ public class BuilderMovementController : MonoBehaviourPun
 
     private void handlePosition()
     {
-        if (IsMovementPressed)
+        if (IsMovementPressed && BuilderManager.CanInteract)
         {
             _characterController.Move(_currentMovement * Time.deltaTime);
         }

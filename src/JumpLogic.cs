@@ -40,7 +40,8 @@ public class JumpLogic : MonoBehaviour
     private void OnJump(InputValue value)
     {
         
-        if(!_playerController.CanInteract) return;
+        // While locked only a release counts, so the jump is not left held after the lock.
+        if(!_playerController.CanInteract && value.Get<float>() == 1.0f) return;
         
         // Released input sets false; RequireNewJumpPress is cleared on press so a held button can
         // be told apart from a new one.

@@ -84,7 +84,8 @@ public class MovementLogic : MonoBehaviour
     }
     private void OnMove(InputValue value = null)
     {
-        if(!_playerController.CanInteract) return;
+        // While locked only a release counts, so the fighter does not run on after the lock.
+        if(!_playerController.CanInteract && value.Get<Vector2>().magnitude > 0) return;
         CurrentMovementInput = value.Get<Vector2>();
         // Dead zone: below 0.2 counts as no movement and above 0.5 counts as a run, so 0.2 to 0.5
         // is a walk.

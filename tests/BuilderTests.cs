@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
@@ -101,6 +103,19 @@ public class BuilderTests
         Assert.Contains(": position (-6.00, -3.98, 2.50)", output);
         Assert.Contains("  PlatformNormal(Clone): position (-6.00, -3.98, 0.00)", output);
         Assert.EndsWith("inspect: no active object PlatformManager/PlatformNormal(Clone)\n", output);
+    }
+
+    [Fact]
+    public void Pause_StopsTheBuilders_AStickLetGoMeanwhileStaysLetGo_AndAHeldOneMovesOnAfter()
+    {
+        // Builder 2 and fighter 1 let go of the stick during the pause; builder 4 holds it.
+        string output = Run(Fight + "input 2 Move 1,0;input 4 Move -1,0;input 1 Move 1,0;wait 0.5;input 2 Pause;inspect Player2;inspect Player4;" +
+            "input 2 Move 0,0;input 1 Move 0,0;wait 0.5;inspect Player2;inspect Player4;inspect Player1;click PauseResumeButton;wait 0.5;" +
+            "inspect Player2;inspect Player4;inspect Player1", Match);
+        string[] x = Regex.Matches(output, @": position \(([-\d.]+), ").Select(m => m.Groups[1].Value).ToArray();
+
+        Assert.Equal(new[] { "-3.50", "3.50", "-3.50", "3.50", "-3.50", "1.00" }, new[] { x[0], x[1], x[2], x[3], x[5], x[6] });
+        Assert.Equal(x[4], x[7]);
     }
 
     [Fact]
