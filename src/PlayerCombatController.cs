@@ -82,10 +82,10 @@ public class PlayerCombatController : MonoBehaviour
         requireNewPunchPressed = true;
 
         // Take hit control
+        _attackDirection = transform.forward;
         if (_hitTime <= 0)
         {
             _hitTime = _startHitTime;
-            _attackDirection = transform.forward;
         }
     }
 
@@ -99,7 +99,7 @@ public class PlayerCombatController : MonoBehaviour
             {
                 // Every collider in enemyLayers must carry a CharacterController, or GetComponent
                 // returns null here.
-                enemy.GetComponent<CharacterController>().Move(new Vector3(1, 1) * _hitSpeed * Time.deltaTime);
+                enemy.GetComponent<CharacterController>().Move(new Vector3(Normalization(_attackDirection.x), 1) * _hitSpeed * Time.deltaTime);
             }
         }
     }

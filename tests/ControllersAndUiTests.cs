@@ -95,8 +95,9 @@ public class ControllersAndUiTests
     [Fact]
     public void AttackPunchesAndPushesWhatIsInRange()
     {
+        // Facing left, the Character pushes the Dummy up and to the left, away from itself.
         string output = Sandbox(TurnLeft + "inspect Dummy\ninput 1 Attack 1\nwait 0.05\ninspect Character\nwait 0.3\ninspect Dummy");
-        AssertInOrder(output, "Dummy: position (-1.80, 0.00, 0.00)", "animator Punch", "Dummy: position (-1.30, 1.17, 0.00)");
+        AssertInOrder(output, "Dummy: position (-1.80, 0.00, 0.00)", "animator Punch", "Dummy: position (-2.97, 1.17, 0.00)");
     }
 
     [Theory]
