@@ -269,7 +269,7 @@ public class LockStepManager : Singleton_Network<LockStepManager>
         GameFramesPerLockstepTurn = LockstepTurnLength / GameFrameTurnLength;
         if(LockstepTurnLength % GameFrameTurnLength > 0 )
         {
-            GameFrameTurnLength++;
+            GameFramesPerLockstepTurn++;
             LockstepTurnLength = GameFramesPerLockstepTurn * GameFrameTurnLength;
         }
 
