@@ -18,7 +18,7 @@ public class PlayerDoubleJumpState: PlayerBaseState{
         else if(_ctx.IsAttackPressed && !_ctx.RequireNewAttackPressed && _ctx.Trans.DoubleJumpToAirCombo1Attack){
             SwitchState(_factory.AirCombo1Attack());
 
-        }else if(_ctx.MovementLogic.IsDashPressed && !_ctx.MovementLogic.RequireNewDashPress && _ctx.CurrentMovementX != 0 && _ctx.Trans.GroundedToDash) {
+        }else if(_ctx.MovementLogic.IsDashPressed && !_ctx.MovementLogic.RequireNewDashPress && _ctx.CurrentMovementX != 0 && _ctx.Trans.DoubleJumpToDash) {
             SwitchState(_factory.Dash());
         }
     }

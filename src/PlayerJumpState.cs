@@ -23,7 +23,7 @@ public class PlayerJumpState: PlayerBaseState
         else if(_ctx.IsAttackPressed && !_ctx.RequireNewAttackPressed && _ctx.Trans.JumpToAirCombo1Attack){
             SwitchState(_factory.AirCombo1Attack());
 
-        }else if(_ctx.MovementLogic.IsDashPressed && !_ctx.MovementLogic.RequireNewDashPress && _ctx.CurrentMovementX != 0 && _ctx.Trans.GroundedToDash) {
+        }else if(_ctx.MovementLogic.IsDashPressed && !_ctx.MovementLogic.RequireNewDashPress && _ctx.CurrentMovementX != 0 && _ctx.Trans.JumpToDash) {
             SwitchState(_factory.Dash());
         }
         

@@ -28,11 +28,13 @@ public class TransitionStateController : MonoBehaviour
     public bool JumpToDoubleJump = true;
     public bool JumpToClimbing = true;
     public bool JumpToAirCombo1Attack = true;
+    public bool JumpToDash = true;
 
     // Double jump
     public bool DoubleJumpToGrounded = true;
     public bool DoubleJumpToClimbing = true;
     public bool DoubleJumpToAirCombo1Attack = true;
+    public bool DoubleJumpToDash = true;
 
     // Falling
     public bool FallingToJump = true;
