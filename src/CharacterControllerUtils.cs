@@ -62,12 +62,4 @@ public static class CharacterControllerUtils
     {
         return animator.GetCurrentAnimatorStateInfo(0).normalizedTime > normalizedTime;
     }
-
-    /// <summary>
-    /// Absolute value rounded to a whole number.
-    /// </summary>
-    public static float RoundedAbs(float value)
-    {
-        return Mathf.Round(Mathf.Abs(value));
-    }
 }
