@@ -17,6 +17,8 @@ public class LobbyManager_Network : MonoBehaviourPunCallbacks
     public GameObject RoomPanel;
     public Text RoomName;
     private float _nextUpdateTime;
+    private Dictionary<string, RoomInfo> _cachedRoomList = new Dictionary<string, RoomInfo>();
+    private bool _roomListPending;
 
     public RoomItem RoomItemPrefab;
     List<RoomItem> _roomItemsList = new List<RoomItem>();
@@ -63,6 +65,11 @@ public class LobbyManager_Network : MonoBehaviourPunCallbacks
             PlayButton.SetActive(false);
         }
 
+        // A room list update held back by the throttle is shown once the throttle allows.
+        if (_roomListPending && Time.time >= _nextUpdateTime)
+        {
+            OnRoomListUpdate(new List<RoomInfo>());
+        }
     }
     #endregion
 
@@ -81,6 +88,7 @@ public class LobbyManager_Network : MonoBehaviourPunCallbacks
     public override void OnJoinedLobby()
     {
         Debug.Log("Player has joined into the Lobby");
+        _cachedRoomList.Clear();
     }
     public override void OnJoinedRoom()
     {
@@ -138,19 +146,33 @@ public class LobbyManager_Network : MonoBehaviourPunCallbacks
         LobbyPanel.SetActive(true);
     }
     /// <summary>
-    /// Throttled: updates that arrive within TimeBetweenUpdates seconds of the last refresh are
-    /// dropped, so with 1.5 a change at 1.0s after a refresh is not shown.
+    /// Each update carries only the changed rooms, so they are kept by name (removed ones dropped)
+    /// and the list is shown from them. Throttled: an update that arrives within
+    /// TimeBetweenUpdates seconds of the last refresh is shown when that time is up.
     /// </summary>
     public override void OnRoomListUpdate(List<RoomInfo> roomList)
     {
         base.OnRoomListUpdate(roomList);
 
+        foreach (RoomInfo room in roomList)
+        {
+            if (room.RemovedFromList)
+            {
+                _cachedRoomList.Remove(room.Name);
+            }
+            else
+            {
+                _cachedRoomList[room.Name] = room;
+            }
+        }
+
         //if update and time for next update has been changed
 
+        _roomListPending = Time.time < _nextUpdateTime;
         if (Time.time >= _nextUpdateTime)
         {
             Debug.Log("Update Room List");
-            UpdateRoomList(roomList);
+            UpdateRoomList(new List<RoomInfo>(_cachedRoomList.Values));
             _nextUpdateTime = Time.time + TimeBetweenUpdates;
         }
     }
@@ -233,19 +255,19 @@ public class LobbyManager_Network : MonoBehaviourPunCallbacks
             Destroy(item.gameObject);
         }
         _roomItemsList.Clear();
+        RoomListing.Clear();
 
         foreach (RoomInfo room in roomInfoList)
         {
 
             if (room.IsOpen && room.IsVisible)
             {
-                // RoomListing is only ever added to, so it keeps growing across refreshes.
+                // RoomListing holds the rooms shown.
                 RoomListing.Add(room);
                 RoomItem newRoom = Instantiate(RoomItemPrefab, ContentObject);
 
-                Debug.Log("Listing Room: " + room.Name + " with size : " + MaxPlayerPerRoom);
-                // Shows the configured room size, not the room's own player count.
-                newRoom.SetRoomSize(MaxPlayerPerRoom);
+                Debug.Log("Listing Room: " + room.Name + " with size : " + room.MaxPlayers);
+                newRoom.SetRoomSize(room.MaxPlayers);
 
                 newRoom.SetRoomName(room.Name);
 

@@ -23,6 +23,8 @@ public class PhotonLobbyCMM : Singleton_Network<PhotonLobbyCMM>
 
     public GameObject RoomPanel;
     private float _nextUpdateTime;
+    private Dictionary<string, RoomInfo> _cachedRoomList = new Dictionary<string, RoomInfo>();
+    private bool _roomListPending;
 
     public float TimeBetweenUpdates = 1.5f;
     public int MaxPlayerPerRoom = 2;
@@ -47,10 +49,22 @@ public class PhotonLobbyCMM : Singleton_Network<PhotonLobbyCMM>
         RoomListing = new List<RoomInfo>();
     }
 
+    void Update()
+    {
+        // A room list update held back by the throttle is shown once the throttle allows, in the
+        // lobby.
+        if (_roomListPending && PhotonNetwork.InLobby && Time.time >= _nextUpdateTime)
+        {
+            OnRoomListUpdate(new List<RoomInfo>());
+        }
+    }
+
     //Photon callback
     public override void OnConnectedToMaster()
     {
-        // Nickname number is from 0 to 999, so names can repeat.
+        // Back on the master server after leaving a room: rejoining the lobby brings the room list
+        // again. Nickname number is from 0 to 999, so names can repeat.
+        JoinLobby();
         PhotonNetwork.NickName = "Player " + Random.Range(0, 1000); ;
     }
 
@@ -58,6 +72,7 @@ public class PhotonLobbyCMM : Singleton_Network<PhotonLobbyCMM>
     public override void OnJoinedLobby()
     {
         Debug.Log("Player has joined into the Main Lobby");
+        _cachedRoomList.Clear();
     }
 
     /// <summary>
@@ -92,17 +107,34 @@ public class PhotonLobbyCMM : Singleton_Network<PhotonLobbyCMM>
 
 
     //UI Callbacks
+    /// <summary>
+    /// Each update carries only the changed rooms, so they are kept by name (removed ones dropped)
+    /// and the list is shown from them; an update within TimeBetweenUpdates seconds of the last
+    /// refresh is shown when that time is up.
+    /// </summary>
     public override void OnRoomListUpdate(List<RoomInfo> roomList)
     {
         base.OnRoomListUpdate(roomList);
 
+        foreach (RoomInfo room in roomList)
+        {
+            if (room.RemovedFromList)
+            {
+                _cachedRoomList.Remove(room.Name);
+            }
+            else
+            {
+                _cachedRoomList[room.Name] = room;
+            }
+        }
 
         //if update and time for next update has been changed
 
+        _roomListPending = Time.time < _nextUpdateTime;
         if (Time.time >= _nextUpdateTime)
         {
             Debug.Log("Update Room List");
-            UpdateRoomList(roomList);
+            UpdateRoomList(new List<RoomInfo>(_cachedRoomList.Values));
             _nextUpdateTime = Time.time + TimeBetweenUpdates;
         }
     }
@@ -162,18 +194,19 @@ public class PhotonLobbyCMM : Singleton_Network<PhotonLobbyCMM>
             Destroy(item.gameObject);
         }
         _roomItemsList.Clear();
+        RoomListing.Clear();
 
         foreach (RoomInfo room in roomInfoList)
         {
 
             if (room.IsOpen && room.IsVisible)
             {
-                // Added to on every refresh and never cleared.
+                // RoomListing holds the rooms shown.
                 RoomListing.Add(room);
                 RoomItem newRoom = Instantiate(RoomItemPrefab, ContentObject);
 
-                Debug.Log("Listing Room: " + room.Name + " with size : " + MaxPlayerPerRoom);
-                newRoom.SetRoomSize(MaxPlayerPerRoom);
+                Debug.Log("Listing Room: " + room.Name + " with size : " + room.MaxPlayers);
+                newRoom.SetRoomSize(room.MaxPlayers);
 
                 newRoom.SetRoomName(room.Name);
 

@@ -99,6 +99,25 @@ public class PrototypeTests
         Assert.Contains("[4]   scene: VersusGame_Network", output);
     }
 
+    /// <summary>
+    /// Both lobbies' room lists, as Photon updates them with only the changed rooms: Beta, made
+    /// while the list waits out its refresh time, shows once that is up; when Alpha's last player
+    /// leaves, Alpha goes and Beta stays.
+    /// </summary>
+    [Theory]
+    [InlineData("ConnectToServer")]
+    [InlineData("Connect_PhotonRoomCMM")]
+    public void RoomListsKeepEveryRoomThroughThrottledAndPartialUpdates(string scene)
+    {
+        string output = Run(Connect(3) + "wait 1.5\ntype RoomInputField Alpha\nclick CreateButton\nwait 0.3\n@2 type RoomInputField Beta\n@2 click CreateButton\nwait 2\n"
+            + "@3 show\nclick LeaveButton\nwait 2\n@3 show\nshow\n", 3, scene);
+        List<string> shows = Shows(output, 3);
+        Assert.Contains("RoomNameText: Alpha", shows[0]);
+        Assert.Contains("RoomNameText: Beta", shows[0]);
+        Assert.DoesNotContain("RoomNameText: Alpha", shows[1]);
+        Assert.Contains("RoomNameText: Beta", shows[1]);
+    }
+
     [Fact]
     public void PhotonRoomCMMStartsTheGameAndCreatesEveryPlayerOnceAllHaveLoaded()
     {

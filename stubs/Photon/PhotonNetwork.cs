@@ -395,7 +395,7 @@ namespace Photon.Pun
                     Callback<ILobbyCallbacks>(target => target.OnJoinedLobby());
                     break;
                 case MessageType.RoomList:
-                    List<RoomInfo> roomList = message.Rooms.Select(room => new RoomInfo(room.Name, room.PlayerCount, Wire.FromTable(room.Properties))).ToList();
+                    List<RoomInfo> roomList = message.Rooms.Select(room => new RoomInfo(room.Name, room.PlayerCount, Wire.FromTable(room.Properties)) { RemovedFromList = room.Removed }).ToList();
                     Callback<ILobbyCallbacks>(target => target.OnRoomListUpdate(roomList));
                     break;
                 case MessageType.JoinedRoom:

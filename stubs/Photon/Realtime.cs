@@ -31,9 +31,10 @@ namespace Photon.Realtime
         public int EmptyRoomTtl;
     }
 
-    /// <summary> A room as the lobby lists it. </summary>
+    /// <summary> A room as the lobby lists it; RemovedFromList marks one no longer listed. </summary>
     public class RoomInfo
     {
+        public bool RemovedFromList;
         protected bool _isOpen = true;
         protected bool _isVisible = true;
         protected byte _maxPlayers;

@@ -58,12 +58,17 @@ namespace PhotonServer
             return Rooms.FirstOrDefault(room => room.Name == name);
         }
 
-        /// <summary> Every peer in the lobby gets the whole list of visible rooms again. </summary>
-        internal static void RoomListChanged()
+        /// <summary>
+        /// Every peer in the lobby gets the room that changed, as Photon's lobby updates carry only
+        /// the changed rooms; a room gone or hidden comes marked Removed.
+        /// </summary>
+        internal static void RoomListChanged(CloudRoom room)
         {
             foreach (Peer peer in Peers.Where(peer => peer.InLobby))
             {
-                peer.SendRoomList();
+                RoomSnapshot snapshot = room.Snapshot(false);
+                snapshot.Removed = !Rooms.Contains(room) || !room.IsVisible;
+                peer.Send(new Message(MessageType.RoomList) { Rooms = new[] { snapshot } });
             }
         }
     }
@@ -107,10 +112,11 @@ namespace PhotonServer
         }
     }
 
-    /// <summary> A room as the lobby list or a join reports it. </summary>
+    /// <summary> A room as the lobby list or a join reports it; Removed: no longer listed. </summary>
     public sealed class RoomSnapshot
     {
         public string Name;
+        public bool Removed;
         public int PlayerCount;
         public Dictionary<object, object> Properties;
         public Dictionary<int, Dictionary<object, object>> Actors;

@@ -123,7 +123,7 @@ namespace PhotonServer
             {
                 Send(cached);
             }
-            Cloud.RoomListChanged();
+            Cloud.RoomListChanged(room);
         }
 
         /// <summary>
@@ -149,7 +149,7 @@ namespace PhotonServer
             _actorNumber = 0;
             Send(new Message(MessageType.LeftRoom));
             Send(new Message(MessageType.ConnectedToMaster));
-            Cloud.RoomListChanged();
+            Cloud.RoomListChanged(room);
         }
 
         /// <summary>
@@ -170,7 +170,7 @@ namespace PhotonServer
             _room.SendToOthers(0, new Message(MessageType.PropertiesChanged) { Actor = actorNumber, Data = new Dictionary<object, object>(properties) });
             if (actorNumber == 0)
             {
-                Cloud.RoomListChanged();
+                Cloud.RoomListChanged(_room);
             }
         }
 
