@@ -176,7 +176,7 @@ public class PhotonRoom : Singleton_Network<PhotonRoom>
         ListPlayers();
 
         _photonPlayers = PhotonNetwork.PlayerList;
-        // Counted up rather than recounted, and not decreased when a player leaves.
+        // Counted up rather than recounted; OnPlayerLeftRoom counts down.
         playersInRoom++;
 
         if (playersInRoom > 1)
@@ -202,6 +202,7 @@ public class PhotonRoom : Singleton_Network<PhotonRoom>
 
         ClearPlayerListings();
         ListPlayers();
+        playersInRoom--;
     }
 
 

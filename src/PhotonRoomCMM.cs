@@ -130,7 +130,7 @@ public class PhotonRoomCMM : Singleton_Network<PhotonRoomCMM>
         ListPlayers();
 
         _photonPlayers = PhotonNetwork.PlayerList;
-        // Incremented on each join and never decreased on leave.
+        // Incremented on each join; OnPlayerLeftRoom counts down.
         playersInRoom++;
 
         // Only the master client sees the start button, and only when the count equals maxPlayers.
@@ -156,6 +156,22 @@ public class PhotonRoomCMM : Singleton_Network<PhotonRoomCMM>
 
         ClearPlayerListings();
         ListPlayers();
+
+        // No longer full: the start button goes and the master opens the room again.
+        playersInRoom--;
+        StartButton.SetActive(false);
+        if (PhotonNetwork.IsMasterClient && !IsGameLoaded)
+        {
+            PhotonNetwork.CurrentRoom.IsOpen = true;
+        }
+    }
+
+    public override void OnLeftRoom()
+    {
+        base.OnLeftRoom();
+
+        TogglePanel(false);
+        StartButton.SetActive(false);
     }
 
 

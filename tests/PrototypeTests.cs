@@ -102,7 +102,7 @@ public class PrototypeTests
     /// <summary>
     /// Both lobbies' room lists, as Photon updates them with only the changed rooms: Beta, made
     /// while the list waits out its refresh time, shows once that is up; when Alpha's last player
-    /// leaves, Alpha goes and Beta stays.
+    /// leaves, Alpha goes and Beta stays, also on the leaver's list.
     /// </summary>
     [Theory]
     [InlineData("ConnectToServer")]
@@ -116,6 +116,7 @@ public class PrototypeTests
         Assert.Contains("RoomNameText: Beta", shows[0]);
         Assert.DoesNotContain("RoomNameText: Alpha", shows[1]);
         Assert.Contains("RoomNameText: Beta", shows[1]);
+        Assert.Contains("RoomNameText: Beta", Shows(output, 1)[0]);
     }
 
     [Fact]
@@ -174,14 +175,16 @@ public class PrototypeTests
     [Fact]
     public void PhotonRoomCMMRulesTakenNameFullRoomClosesAndOnlyMasterStarts()
     {
-        // Client 3's taken name falls back to "Room N"; client 2 fills Arena, which closes, so
-        // once it has left, client 4's Random joins client 3's room instead.
+        // Client 3's taken name falls back to "Room N"; client 2 fills Arena, which closes; once
+        // it has left, back in the lobby, Arena opens again without its start button, and
+        // clients 4 and 2 fill the two rooms.
         string output = Run(Connect(4) + "type RoomInputField Arena\nclick CreateButton\nwait 0.3\n@3 type RoomInputField Arena\n@3 click CreateButton\nwait 0.3\n"
-            + Random(2) + "@2 click StartButton\n@2 click LeaveButton\nwait 0.3\n" + Random(4), 4, "Connect_PhotonRoomCMM");
+            + Random(2) + "@2 click StartButton\n@2 click LeaveButton\nwait 0.3\ninspect StartButton\n" + Random(4, 2) + "show\n", 4, "Connect_PhotonRoomCMM");
         Assert.Contains("[1] Created Room: Arena", output);
         Assert.Matches(@"\[3\] Created Room: Room \d+", output);
-        Assert.Contains("[1] Start Button Active", output);
         Assert.Contains("click: nothing to click at StartButton", output);
+        Assert.Contains("inspect: no active object StartButton", output);
+        Assert.Equal(2, Count(output, @"\[1\] Start Button Active"));
         Assert.Contains("[3] Start Button Active", output);
     }
 
