@@ -49,6 +49,7 @@ public class LobbyManager_Network : MonoBehaviourPunCallbacks
     {
         RoomListing = new List<RoomInfo>();
         JoinLobby();
+        PhotonNetwork.NickName = "Player " + Random.Range(0, 300);
     }
 
     void Update()

@@ -39,6 +39,7 @@ public class PhotonLobbyCMM : Singleton_Network<PhotonLobbyCMM>
         {
             Debug.Log("Current Scene - Status: Connected");
             JoinLobby();
+            PhotonNetwork.NickName = "Player " + Random.Range(0, 1000);
         }
     }
 

@@ -158,8 +158,8 @@ public class PrototypeTests
     public void LobbyManagerRulesEmptyCreateRandomPlayAndLeave()
     {
         // An empty name creates nothing; Random creates "Room N", then joins it; only the master
-        // of a full room may Play; Leave goes back to the lobby, which is joined again, and the
-        // name given back on the master shows in the row once client 2 joins again.
+        // of a full room may Play; Leave goes back to the lobby, which is joined again, and both
+        // rows show the players' names once client 2 joins again.
         string output = Run(Connect(2) + "click CreateButton\nwait 0.3\n" + Random(1, 2) + "@2 click PlayButton\n@2 click LeaveButton\nwait 0.3\n@2 show\n"
             + Random(2) + "show\n", 2, "ConnectToServer");
         Assert.Equal(1, Count(output, @"\[1\] Created Room: Room \d+\n"));
@@ -169,7 +169,7 @@ public class PrototypeTests
         Assert.Contains("click: nothing to click at PlayButton", output);
         Assert.DoesNotContain("RoomName:", Shows(output, 2)[0]);
         Assert.Equal(2, Count(output, @"\[2\] Player has joined into the Lobby"));
-        Assert.Equal(1, Count(Shows(output, 1)[0], @"PlayerName: Player \d+\n"));
+        Assert.Equal(2, Count(Shows(output, 1)[0], @"PlayerName: Player \d+\n"));
     }
 
     [Fact]
@@ -177,7 +177,7 @@ public class PrototypeTests
     {
         // Client 3's taken name falls back to "Room N"; client 2 fills Arena, which closes; once
         // it has left, back in the lobby, Arena opens again without its start button, and
-        // clients 4 and 2 fill the two rooms.
+        // clients 4 and 2 fill the two rooms, each showing its players' names.
         string output = Run(Connect(4) + "type RoomInputField Arena\nclick CreateButton\nwait 0.3\n@3 type RoomInputField Arena\n@3 click CreateButton\nwait 0.3\n"
             + Random(2) + "@2 click StartButton\n@2 click LeaveButton\nwait 0.3\ninspect StartButton\n" + Random(4, 2) + "show\n", 4, "Connect_PhotonRoomCMM");
         Assert.Contains("[1] Created Room: Arena", output);
@@ -186,6 +186,7 @@ public class PrototypeTests
         Assert.Contains("inspect: no active object StartButton", output);
         Assert.Equal(2, Count(output, @"\[1\] Start Button Active"));
         Assert.Contains("[3] Start Button Active", output);
+        Assert.Equal(2, Count(Shows(output, 1)[0], @"PlayerName: Player \d+\n"));
     }
 
     [Fact]
