@@ -36,6 +36,7 @@ public class FighterPlayerItem : MonoBehaviourPunCallbacks
 
     public void ApplyLocalChanges()
     {
+        _backgroundImage = GetComponent<Image>();
         _backgroundImage.color = HighlightColor;
         leftArrowButton.SetActive(true);
         rightArrowButton.SetActive(true);
@@ -58,14 +59,14 @@ public class FighterPlayerItem : MonoBehaviourPunCallbacks
 
     public void OnClickLeftArrow()
     {
-        //looking at playerAvatar / make sure playerAvatar/amount of object is always <FighterPlayerAvatar.Length
-        if ((int)_playerProperties["playerAvatar"] == 0)
+        //looking at playerFighterAvatar / make sure playerFighterAvatar/amount of object is always <FighterPlayerAvatar.Length
+        if ((int)_playerProperties["playerFighterAvatar"] == 0)
         {
-            _playerProperties["playerAvatar"] = FighterPlayerAvatar.Length - 1;
+            _playerProperties["playerFighterAvatar"] = FighterPlayerAvatar.Length - 1;
         }
         else
         {
-            _playerProperties["playerAvatar"] = (int)_playerProperties["playerAvatar"] - 1;
+            _playerProperties["playerFighterAvatar"] = (int)_playerProperties["playerFighterAvatar"] - 1;
         }
 
         PhotonNetwork.SetPlayerCustomProperties(_playerProperties);
@@ -73,13 +74,13 @@ public class FighterPlayerItem : MonoBehaviourPunCallbacks
 
     public void OnClickRightArrow()
     {
-        if ((int)_playerProperties["playerAvatar"] == FighterPlayerAvatar.Length - 1)
+        if ((int)_playerProperties["playerFighterAvatar"] == FighterPlayerAvatar.Length - 1)
         {
-            _playerProperties["playerAvatar"] = 0;
+            _playerProperties["playerFighterAvatar"] = 0;
         }
         else
         {
-            _playerProperties["playerAvatar"] = (int)_playerProperties["playerAvatar"] + 1;
+            _playerProperties["playerFighterAvatar"] = (int)_playerProperties["playerFighterAvatar"] + 1;
         }
 
         PhotonNetwork.SetPlayerCustomProperties(_playerProperties);
@@ -95,8 +96,11 @@ public class FighterPlayerItem : MonoBehaviourPunCallbacks
         else
         {
             _playerProperties["playerFighterAvatar"] = 0;  //This is so on arrow button clicking, the displayed gameobject moves + whichever object is instantiated at the end gets updated as the avatar for THAT particular avatar
+            // Only the local player's own row writes that 0 back, once.
+            if (player.IsLocal)
+            {
+                PhotonNetwork.SetPlayerCustomProperties(_playerProperties);
+            }
         }
-
-        PhotonNetwork.SetPlayerCustomProperties(_playerProperties);
     }
 }

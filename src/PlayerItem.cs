@@ -36,11 +36,12 @@ public class PlayerItem : MonoBehaviourPunCallbacks
     }
 
     /// <summary>
-    /// Expects _backgroundImage to be assigned before this is called.
+    /// Highlights the row's own Image as its background.
     /// </summary>
     public void ApplyLocalChanges()
     {
 
+        _backgroundImage = GetComponent<Image>();
         _backgroundImage.color = HighlightColor;
         leftArrowButton.SetActive(true);
         rightArrowButton.SetActive(true);
