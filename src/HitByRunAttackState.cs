@@ -93,8 +93,8 @@ public class HitByRunAttackState : PlayerBaseState
             multiplier = 2;
         }
 
-        // Knockback: direction x times HitVelocity, times 2 on a stunned hit, times HitMulitplier.
-        _ctx.CurrentMovementX = _ctx.HitLogic.HitDirection.x * _ctx.RunAttackLogic.HitVelocity * multiplier * _ctx.HitLogic.HitMulitplier;
+        // Knockback: direction x times HitVelocity, times 2 on a stunned hit, times HitMultiplier.
+        _ctx.CurrentMovementX = _ctx.HitLogic.HitDirection.x * _ctx.RunAttackLogic.HitVelocity * multiplier * _ctx.HitLogic.HitMultiplier;
 
         // Faces the attacker: a push towards +x turns the fighter to 270 degrees, one towards -x to 90.
         if (Mathf.Round(_ctx.HitLogic.HitDirection.x) > 0)

@@ -108,9 +108,9 @@ public class HitByUppercutAttackState : PlayerBaseState
         {
             multiplier = 2;
         }
-        // With a stunned target the launch is doubled, then scaled by HitMulitplier.
-        _ctx.CurrentMovementY = _ctx.UppercutAttackLogic.UppercutAttackVelocity * multiplier * _ctx.HitLogic.HitMulitplier;
-        _ctx.AppliedMovementY = _ctx.UppercutAttackLogic.UppercutAttackVelocity * multiplier * _ctx.HitLogic.HitMulitplier;
+        // With a stunned target the launch is doubled, then scaled by HitMultiplier.
+        _ctx.CurrentMovementY = _ctx.UppercutAttackLogic.UppercutAttackVelocity * multiplier * _ctx.HitLogic.HitMultiplier;
+        _ctx.AppliedMovementY = _ctx.UppercutAttackLogic.UppercutAttackVelocity * multiplier * _ctx.HitLogic.HitMultiplier;
     }
 
     private void HandleGravity()

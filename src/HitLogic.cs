@@ -6,7 +6,7 @@ using UnityEngine;
 public class HitLogic : MonoBehaviour
 {
     public bool WasHit;
-    public int HitMulitplier { get; set; } = 1;
+    public int HitMultiplier { get; set; } = 1;
     public Vector3 HitDirection { get; set; }
     
     private void Start() {

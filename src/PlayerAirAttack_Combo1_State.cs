@@ -183,7 +183,7 @@ public class PlayerAirAttack_Combo1_State : PlayerBaseState
         _ctx.EnemyController.EnduranceLogic.Endurance -= _ctx
             .AirAttackLogic
             .AttackDamage;
-        _ctx.EnemyController.HitLogic.HitMulitplier = _ctx
+        _ctx.EnemyController.HitLogic.HitMultiplier = _ctx
             .SpecialAbilities
             .PowerMultiplier;
         enemyContext.SwitchState(enemyFactory.HitByRunAttack());

@@ -181,7 +181,7 @@ public class PlayerIdleAttack_Combo1_State : PlayerBaseState
         _ctx.EnemyController.EnduranceLogic.Endurance -= _ctx
             .IdleAttackLogic
             .AttackDamage_C1;
-        _ctx.EnemyController.HitLogic.HitMulitplier = _ctx
+        _ctx.EnemyController.HitLogic.HitMultiplier = _ctx
             .SpecialAbilities
             .PowerMultiplier;
         enemyContext.SwitchState(enemyFactory.HitByIdleAttack());

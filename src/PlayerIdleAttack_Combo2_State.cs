@@ -178,7 +178,7 @@ public class PlayerIdleAttack_Combo2_State : PlayerBaseState
         _ctx.EnemyController.EnduranceLogic.Endurance -= _ctx
             .IdleAttackLogic
             .AttackDamage_C2;
-        _ctx.EnemyController.HitLogic.HitMulitplier = _ctx
+        _ctx.EnemyController.HitLogic.HitMultiplier = _ctx
             .SpecialAbilities
             .PowerMultiplier;
         // Combo 2 uses the same hit reaction as combo 1.

@@ -162,7 +162,7 @@ public class PlayerIdleAttack_Combo3_State : PlayerBaseState
         _ctx.EnemyController.EnduranceLogic.Endurance -= _ctx
             .IdleAttackLogic
             .AttackDamage_C3;
-        _ctx.EnemyController.HitLogic.HitMulitplier = _ctx
+        _ctx.EnemyController.HitLogic.HitMultiplier = _ctx
             .SpecialAbilities
             .PowerMultiplier;
         // The finisher uses the run attack hit reaction, not the idle attack one.

@@ -168,7 +168,7 @@ public class PlayerIdleAttack_Uppercut1_State : PlayerBaseState
         _ctx.EnemyController.EnduranceLogic.Endurance -= _ctx
             .UppercutAttackLogic
             .AttackDamage;
-        _ctx.EnemyController.HitLogic.HitMulitplier = _ctx
+        _ctx.EnemyController.HitLogic.HitMultiplier = _ctx
             .SpecialAbilities
             .PowerMultiplier;
         // The opponent enters the uppercut hit state; the direction and multiplier set above are

@@ -169,7 +169,7 @@ public class PlayerRunAttackState : PlayerBaseState
         _ctx.EnemyController.EnduranceLogic.Endurance -= _ctx
             .RunAttackLogic
             .AttackDamage;
-        _ctx.EnemyController.HitLogic.HitMulitplier = _ctx
+        _ctx.EnemyController.HitLogic.HitMultiplier = _ctx
             .SpecialAbilities
             .PowerMultiplier;
         enemyContext.SwitchState(enemyFactory.HitByRunAttack());

@@ -32,7 +32,7 @@ public class RPC_CombatCall : MonoBehaviourPun
     [PunRPC]
     void RPC_HitMultiplier(int attackMultiplier)
     {
-        Player.HitLogic.HitMulitplier = attackMultiplier;
+        Player.HitLogic.HitMultiplier = attackMultiplier;
     }
 
     [PunRPC]
