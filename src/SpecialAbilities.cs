@@ -39,7 +39,7 @@ public class SpecialAbilities : MonoBehaviour
     public GameObject EnemyBudRef { get; set; }
 
     public float Charge { get; private set; }
-    public bool IsSpecialAbilityAvaiable => Charge >= MaxCharge;
+    public bool IsSpecialAbilityAvailable => Charge >= MaxCharge;
     public FighterSpecialAbilityData SpecialAbilityData => FighterSpecialAbilitiesInventory.GetSpecialAbility(_specialAbility);
 
     public bool IsInvulnerable => _endTimes.ContainsKey(SpecialAbility.Invulnerability);
@@ -160,7 +160,7 @@ public class SpecialAbilities : MonoBehaviour
     /// </summary>
     private void OnSpecialAbility()
     {
-        if (!_player.CanInteract || !IsSpecialAbilityAvaiable) return;
+        if (!_player.CanInteract || !IsSpecialAbilityAvailable) return;
 
         Charge = 0f;
         _player.EffectsManager.PlayEffect(FighterEffectsManager.Effects.SpecialAbilityActivation);
