@@ -109,7 +109,7 @@ public class PlayerAirAttack_Combo1_State : PlayerBaseState
         _ctx.HitEnemies = Physics.OverlapSphere(
             _ctx.rightLegAttackPoint.position,
             _ctx.AttackRange,
-            (int)_ctx.EnemyLayers
+            _ctx.EnemyLayers
         );
         if (
             _ctx.HitEnemies.Length != 0

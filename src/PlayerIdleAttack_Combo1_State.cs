@@ -112,7 +112,7 @@ public class PlayerIdleAttack_Combo1_State : PlayerBaseState
         _ctx.HitEnemies = Physics.OverlapSphere(
             _ctx.rightArmAttackPoint.position,
             _ctx.AttackRange,
-            (int)_ctx.EnemyLayers
+            _ctx.EnemyLayers
         );
         if (
             _ctx.HitEnemies.Length != 0

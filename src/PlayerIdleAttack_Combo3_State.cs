@@ -96,7 +96,7 @@ public class PlayerIdleAttack_Combo3_State : PlayerBaseState
         _ctx.HitEnemies = Physics.OverlapSphere(
             _ctx.rightLegAttackPoint.position,
             _ctx.AttackRange,
-            (int)_ctx.EnemyLayers
+            _ctx.EnemyLayers
         );
         if (
             _ctx.HitEnemies.Length != 0

@@ -99,7 +99,7 @@ public class PlayerIdleAttack_Uppercut1_State : PlayerBaseState
         _ctx.HitEnemies = Physics.OverlapSphere(
             _ctx.leftArmAttackPoint.position,
             _ctx.AttackRange,
-            (int)_ctx.EnemyLayers
+            _ctx.EnemyLayers
         );
         if (
             _ctx.HitEnemies.Length != 0

@@ -105,7 +105,7 @@ public class PlayerRunAttackState : PlayerBaseState
         _ctx.HitEnemies = Physics.OverlapSphere(
             _ctx.rightLegAttackPoint.position,
             _ctx.AttackRange,
-            (int)_ctx.EnemyLayers
+            _ctx.EnemyLayers
         );
         if (
             _ctx.HitEnemies.Length != 0
