@@ -147,7 +147,7 @@ public class PlayerAirAttack_Combo1_State : PlayerBaseState
         }
 
         PlayerStateFactory enemyFactory = _ctx.EnemyController.States;
-        PlayerBaseState enemyContext = _ctx.EnemyController.CurrentState;
+        PlayerBaseState enemyState = _ctx.EnemyController.CurrentState;
 
         // A blocking opponent loses stamina equal to the attack damage and takes no endurance
         // damage or hit reaction.
@@ -186,7 +186,7 @@ public class PlayerAirAttack_Combo1_State : PlayerBaseState
         _ctx.EnemyController.HitLogic.HitMultiplier = _ctx
             .SpecialAbilities
             .PowerMultiplier;
-        enemyContext.SwitchState(enemyFactory.HitByRunAttack());
+        enemyState.SwitchState(enemyFactory.HitByRunAttack());
 
         if (_ctx.Online)
         {

@@ -147,7 +147,7 @@ public class PlayerIdleAttack_Combo1_State : PlayerBaseState
         }
 
         PlayerStateFactory enemyFactory = _ctx.EnemyController.States;
-        PlayerBaseState enemyContext = _ctx.EnemyController.CurrentState;
+        PlayerBaseState enemyState = _ctx.EnemyController.CurrentState;
 
         // Blocking opponents lose stamina by AttackDamage_C1 and skip the endurance loss, the
         // multiplier and the hit state.
@@ -184,7 +184,7 @@ public class PlayerIdleAttack_Combo1_State : PlayerBaseState
         _ctx.EnemyController.HitLogic.HitMultiplier = _ctx
             .SpecialAbilities
             .PowerMultiplier;
-        enemyContext.SwitchState(enemyFactory.HitByIdleAttack());
+        enemyState.SwitchState(enemyFactory.HitByIdleAttack());
 
         if (_ctx.Online)
         {

@@ -146,7 +146,7 @@ public class PlayerIdleAttack_Combo2_State : PlayerBaseState
         }
 
         PlayerStateFactory enemyFactory = _ctx.EnemyController.States;
-        PlayerBaseState enemyContext = _ctx.EnemyController.CurrentState;
+        PlayerBaseState enemyState = _ctx.EnemyController.CurrentState;
 
         // Blocking only costs the opponent stamina; online it goes out by RPC to the others and is
         // not applied locally.
@@ -182,7 +182,7 @@ public class PlayerIdleAttack_Combo2_State : PlayerBaseState
             .SpecialAbilities
             .PowerMultiplier;
         // Combo 2 uses the same hit reaction as combo 1.
-        enemyContext.SwitchState(enemyFactory.HitByIdleAttack());
+        enemyState.SwitchState(enemyFactory.HitByIdleAttack());
 
         if (_ctx.Online)
         {

@@ -131,7 +131,7 @@ public class PlayerIdleAttack_Combo3_State : PlayerBaseState
         }
 
         PlayerStateFactory enemyFactory = _ctx.EnemyController.States;
-        PlayerBaseState enemyContext = _ctx.EnemyController.CurrentState;
+        PlayerBaseState enemyState = _ctx.EnemyController.CurrentState;
 
         // A blocked finisher drains AttackDamage_C3 from stamina and does no endurance damage.
         if (
@@ -166,7 +166,7 @@ public class PlayerIdleAttack_Combo3_State : PlayerBaseState
             .SpecialAbilities
             .PowerMultiplier;
         // The finisher uses the run attack hit reaction, not the idle attack one.
-        enemyContext.SwitchState(enemyFactory.HitByRunAttack());
+        enemyState.SwitchState(enemyFactory.HitByRunAttack());
 
         if (_ctx.Online)
         {

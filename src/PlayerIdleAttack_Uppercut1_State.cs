@@ -135,7 +135,7 @@ public class PlayerIdleAttack_Uppercut1_State : PlayerBaseState
         }
 
         PlayerStateFactory enemyFactory = _ctx.EnemyController.States;
-        PlayerBaseState enemyContext = _ctx.EnemyController.CurrentState;
+        PlayerBaseState enemyState = _ctx.EnemyController.CurrentState;
 
         // While the opponent is blocking, the uppercut only costs them stamina equal to its
         // damage.
@@ -173,7 +173,7 @@ public class PlayerIdleAttack_Uppercut1_State : PlayerBaseState
             .PowerMultiplier;
         // The opponent enters the uppercut hit state; the direction and multiplier set above are
         // ready before it enters.
-        enemyContext.SwitchState(enemyFactory.HitByUppercutAttack());
+        enemyState.SwitchState(enemyFactory.HitByUppercutAttack());
 
         if (_ctx.Online)
         {

@@ -140,7 +140,7 @@ public class PlayerRunAttackState : PlayerBaseState
         }
 
         PlayerStateFactory enemyFactory = _ctx.EnemyController.States;
-        PlayerBaseState enemyContext = _ctx.EnemyController.CurrentState;
+        PlayerBaseState enemyState = _ctx.EnemyController.CurrentState;
 
         // Blocking opponents lose RunAttackLogic.AttackDamage in stamina instead of endurance.
         if (
@@ -172,7 +172,7 @@ public class PlayerRunAttackState : PlayerBaseState
         _ctx.EnemyController.HitLogic.HitMultiplier = _ctx
             .SpecialAbilities
             .PowerMultiplier;
-        enemyContext.SwitchState(enemyFactory.HitByRunAttack());
+        enemyState.SwitchState(enemyFactory.HitByRunAttack());
 
         if (_ctx.Online)
         {
