@@ -16,7 +16,7 @@ public class LockStepManager : Singleton_Network<LockStepManager>
     private int initialLockStepTurnLength = 200;  //in ms -> 100 = 1 tenth of a second. 200 = 2 tenths of a second, etc.
     private int initialGameFrameTurnLength = 50; //in ms. First guess, update later when it's possible
 
-    private int AccumilatedTime;
+    private int AccumulatedTime;
 
     private int GameFrameTurnLength;
     private int GameFrame;
@@ -71,12 +71,12 @@ public class LockStepManager : Singleton_Network<LockStepManager>
 
     public void Update()
     {
-        AccumilatedTime += Convert.ToInt32(Time.deltaTime * 1000); //In milliseconds
+        AccumulatedTime += Convert.ToInt32(Time.deltaTime * 1000); //In milliseconds
 
-        while (AccumilatedTime > GameFrameTurnLength)
+        while (AccumulatedTime > GameFrameTurnLength)
         {
             GameFrameTurn();
-            AccumilatedTime -= GameFrameTurnLength;
+            AccumulatedTime -= GameFrameTurnLength;
         }
     }
 
