@@ -30,7 +30,7 @@ public class BuilderSpecialAbilities : MonoBehaviour
     public GameObject EnemyBudRef { get; set; }
 
     public float Charge { get; private set; }
-    public bool IsSpecialAbilityAvaiable => Charge >= MaxCharge;
+    public bool IsSpecialAbilityAvailable => Charge >= MaxCharge;
     public BuilderSpecialAbilityData SpecialAbilityData => BuilderSpecialAbilitiesInventory.GetSpecialAbility(_specialAbility);
 
     private BuilderManager _builderManager;
@@ -85,7 +85,7 @@ public class BuilderSpecialAbilities : MonoBehaviour
     /// </summary>
     private void OnSpecialAbility()
     {
-        if (!_builderManager.CanInteract || !IsSpecialAbilityAvaiable) return;
+        if (!_builderManager.CanInteract || !IsSpecialAbilityAvailable) return;
 
         Charge = 0f;
         _builderManager.EffectsManager.PlayEffect(BuilderEffectsManager.Effects.SpecialAbilityActivation);

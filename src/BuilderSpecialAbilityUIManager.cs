@@ -23,7 +23,7 @@ public class BuilderSpecialAbilityUIManager : MonoBehaviour
 
         // Charge is truncated to an int for the bar.
         ProgressBar.current = (int)Player.SpecialAbilities.Charge;
-        IconImage.color = Player.SpecialAbilities.IsSpecialAbilityAvaiable ? ReadyIconColor : NotReadyIconColor;
+        IconImage.color = Player.SpecialAbilities.IsSpecialAbilityAvailable ? ReadyIconColor : NotReadyIconColor;
     }
 
     public void Setup(BuilderManager builder)
