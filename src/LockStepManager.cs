@@ -213,9 +213,9 @@ public class LockStepManager : Singleton_Network<LockStepManager>
 
         //Send the action
         //Add to your own actions first
-        pendingActions.AddAction(actionToSend, Convert.ToInt32((PhotonNetwork.LocalPlayer.ActorNumber - 1).ToString()), LockStepTurnID, LockStepTurnID);
+        pendingActions.AddAction(actionToSend, PhotonNetwork.LocalPlayer.ActorNumber - 1, LockStepTurnID, LockStepTurnID);
         confirmedActions.StartTimer();
-        confirmedActions.ConfirmAction(Convert.ToInt32((PhotonNetwork.LocalPlayer.ActorNumber - 1).ToString()), LockStepTurnID, LockStepTurnID);
+        confirmedActions.ConfirmAction(PhotonNetwork.LocalPlayer.ActorNumber - 1, LockStepTurnID, LockStepTurnID);
 
         //GetViewID, get playerActorID -1
         photonView.RPC("RecieveAction", RpcTarget.Others, new object[]{ LockStepTurnID, (PhotonNetwork.LocalPlayer.ActorNumber - 1).ToString() ,
