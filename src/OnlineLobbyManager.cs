@@ -248,9 +248,9 @@ public class OnlineLobbyManager : MonoBehaviour
         List<PlayerData> team = _teams[playerData.Team];
         // Only the team named by playerData.Team is searched, so a player whose Team value is
         // stale is not removed.
-        foreach(var listOpponentData in team)
+        foreach(var teamPlayerData in team)
         {
-            if(playerData == listOpponentData)
+            if(playerData == teamPlayerData)
             {
                 // Returning right after Remove avoids continuing to enumerate the list that was
                 // just changed.
