@@ -362,12 +362,12 @@ public class OnlineLobbyManager : MonoBehaviour
         if (room.PlayerCount == 1)
             return;
 
-        foreach (var playerData in room.Players.Values)
+        foreach (var player in room.Players.Values)
         {
             // A player who has not published a team yet is added when their properties arrive.
-            if (playerData != localPlayer && playerData.CustomProperties.ContainsKey("team"))
+            if (player != localPlayer && player.CustomProperties.ContainsKey("team"))
             {
-                PlayerData playerDataInRoom = OnlineLobbyEventsManager.GetPlayerDataFromPlayer(playerData);
+                PlayerData playerDataInRoom = OnlineLobbyEventsManager.GetPlayerDataFromPlayer(player);
                 AddPlayerDataToTeam(playerDataInRoom, playerDataInRoom.Team);
             }
         }
