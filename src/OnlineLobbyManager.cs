@@ -224,13 +224,13 @@ public class OnlineLobbyManager : MonoBehaviour
         OnlineLobbyEventsManager.SetReady(isReady);
     }
 
-    private PlayerData GetPlayerDataFromTeams(int PlayerId)
+    private PlayerData GetPlayerDataFromTeams(int playerId)
     {
         foreach(var team in _teams)
         {
             foreach(var playerData in team)
             {
-                if(playerData.Id == PlayerId)
+                if(playerData.Id == playerId)
                     return playerData;
             }
         }
