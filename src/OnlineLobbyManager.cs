@@ -375,12 +375,12 @@ public class OnlineLobbyManager : MonoBehaviour
 
     private void CheckMatchReady()
     {
-        bool isMatchReady = _isMatchReady;
+        bool wasMatchReady = _isMatchReady;
         // Both teams must be complete with one fighter and one builder each, and every player in
         // the room must be ready.
         _isMatchReady = AreTeamsWellFormed() && AreAllPlayersReady();
 
-        if (_isMatchReady != isMatchReady)
+        if (_isMatchReady != wasMatchReady)
         {
             if (_isMatchReady)
             {
