@@ -41,7 +41,7 @@ public class OnlineLobbyEventsManager : MonoBehaviourPunCallbacks
         // Create failures are forwarded to the join-fail event, so one handler covers both.
         onRoomCreateFail += (string returnCode, string message) =>
         {
-            onLocalPlayerJoinFail?.Invoke(returnCode.ToString(), message);
+            onLocalPlayerJoinFail?.Invoke(returnCode, message);
         };
     }
 
