@@ -97,7 +97,6 @@ public class VersusOfflineLobbyUIManager : MonoBehaviour
 
     private void ResetCharacterPreview(int playerIndex)
     {
-        PlayerCharacterPreview characterPreview = PlayersCharacterPreviews[playerIndex];
-        characterPreview.HideCharacter();
+        PlayersCharacterPreviews[playerIndex].HideCharacter();
     }
 }
