@@ -126,7 +126,7 @@ public class OnlineLobbyUIManager : MonoBehaviour
         // Rows 0 and 1 show team 0 and rows 2 and 3 show team 1; an empty slot shows as searching.
         if (teams != null && teams.Count > 0 && teams[0].Count > 0)
         {
-            PlayerRows[0].SetPlayerdata(teams[0][0].TeamColor, false, teams[0][0].Name);
+            PlayerRows[0].SetPlayerData(teams[0][0].TeamColor, false, teams[0][0].Name);
         }
         else
         {
@@ -135,7 +135,7 @@ public class OnlineLobbyUIManager : MonoBehaviour
 
         if (teams != null && teams.Count > 0 && teams[0].Count > 1)
         {
-            PlayerRows[1].SetPlayerdata(teams[0][1].TeamColor, false, teams[0][1].Name);
+            PlayerRows[1].SetPlayerData(teams[0][1].TeamColor, false, teams[0][1].Name);
         }
         else
         {
@@ -144,7 +144,7 @@ public class OnlineLobbyUIManager : MonoBehaviour
 
         if (teams != null && teams.Count > 1 && teams[1].Count > 0)
         {
-            PlayerRows[2].SetPlayerdata(teams[1][0].TeamColor, false, teams[1][0].Name);
+            PlayerRows[2].SetPlayerData(teams[1][0].TeamColor, false, teams[1][0].Name);
         }
         else
         {
@@ -153,7 +153,7 @@ public class OnlineLobbyUIManager : MonoBehaviour
 
         if (teams != null && teams.Count > 1 && teams[1].Count > 1)
         {
-            PlayerRows[3].SetPlayerdata(teams[1][1].TeamColor, false, teams[1][1].Name);
+            PlayerRows[3].SetPlayerData(teams[1][1].TeamColor, false, teams[1][1].Name);
         }
         else
         {

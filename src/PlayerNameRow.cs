@@ -11,7 +11,7 @@ public class PlayerNameRow : MonoBehaviour
     /// Shows a filled slot; the host badge is visible only when isHost is true, and the colour
     /// image is re-enabled after SetSearching hid it.
     /// </summary>
-    public void SetPlayerdata(Color teamColor, bool isHost, string playerName)
+    public void SetPlayerData(Color teamColor, bool isHost, string playerName)
     {
         PlayerColorImage.gameObject.SetActive(true);
         PlayerColorImage.color = teamColor;
