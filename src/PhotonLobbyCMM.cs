@@ -10,7 +10,7 @@ using UnityEngine.UI;
 /// </summary>
 public class PhotonLobbyCMM : Singleton_Network<PhotonLobbyCMM>
 {
-    public static PhotonLobbyCMM PhotoLobby;
+    public static PhotonLobbyCMM PhotonLobby;
 
     public List<RoomInfo> RoomListing;
     public InputField RoomInputField;
@@ -34,7 +34,7 @@ public class PhotonLobbyCMM : Singleton_Network<PhotonLobbyCMM>
     void Awake()
     {
 
-        PhotoLobby = Instance;
+        PhotonLobby = Instance;
         if (PhotonNetwork.IsConnected)
         {
             Debug.Log("Current Scene - Status: Connected");

@@ -38,7 +38,7 @@ public class RoomItem : MonoBehaviour
         }
         else
         {
-            PhotonLobbyCMM.PhotoLobby.JoinRoom(RoomNameText.text);
+            PhotonLobbyCMM.PhotonLobby.JoinRoom(RoomNameText.text);
         }
     }
 }
