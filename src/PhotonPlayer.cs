@@ -42,21 +42,21 @@ public class PhotonPlayer : MonoBehaviourPunCallbacks
         {
             if (MyTeam == 1)
             {
-                int spawnPointindex = UnityEngine.Random.Range(0, GameSetup.gameSetup.SpawnPointTeam1.Length);
+                int spawnPointIndex = UnityEngine.Random.Range(0, GameSetup.gameSetup.SpawnPointTeam1.Length);
 
                 // Only the owner spawns, so each fighter is created once across the network.
                 if (_photonView.IsMine)
                 {
-                    myAvatar = PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs", "FighterPlayerAvatar"), GameSetup.gameSetup.SpawnPointTeam1[spawnPointindex].position, GameSetup.gameSetup.SpawnPointTeam1[spawnPointindex].rotation, 0);
+                    myAvatar = PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs", "FighterPlayerAvatar"), GameSetup.gameSetup.SpawnPointTeam1[spawnPointIndex].position, GameSetup.gameSetup.SpawnPointTeam1[spawnPointIndex].rotation, 0);
                 }
             }
             else if (MyTeam == 2)
             {
-                int spawnPointindex = UnityEngine.Random.Range(0, GameSetup.gameSetup.SpawnPointTeam2.Length);
+                int spawnPointIndex = UnityEngine.Random.Range(0, GameSetup.gameSetup.SpawnPointTeam2.Length);
 
                 if (_photonView.IsMine)
                 {
-                    myAvatar = PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs", "FighterPlayerAvatar"), GameSetup.gameSetup.SpawnPointTeam2[spawnPointindex].position, GameSetup.gameSetup.SpawnPointTeam2[spawnPointindex].rotation, 0);
+                    myAvatar = PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs", "FighterPlayerAvatar"), GameSetup.gameSetup.SpawnPointTeam2[spawnPointIndex].position, GameSetup.gameSetup.SpawnPointTeam2[spawnPointIndex].rotation, 0);
 
                 }
 
