@@ -309,9 +309,6 @@ public class LobbyManager_Network : MonoBehaviourPunCallbacks
             newPlayerItem.SetPlayerInfo(playerInfo.Value);
 
             PlayerItemsList.Add(newPlayerItem);
-
-            Player _players = playerInfo.Value;
-            Player _localPlayer = PhotonNetwork.LocalPlayer;
         }
     }
 
